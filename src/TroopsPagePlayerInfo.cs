@@ -1,0 +1,219 @@
+#region
+
+using System.Collections;
+using System.Collections.Generic;
+using I2.Loc;
+using UnityEngine;
+
+#endregion
+
+/// <summary>
+/// Shows one side of a battle report: player and alliance header, troops grouped by name, and a bar
+/// of surviving over starting troops.
+/// </summary>
+public class TroopsPagePlayerInfo : MonoBehaviour
+{
+    public UIProgressBar troopProgress;
+
+    public UITable troopTable;
+
+    public UILabel labelAlliance;
+    public UILabel labelName;
+    public UILabel cityName;
+    public UISprite spritePlayerPortrait;
+    public UILabel currentPower;
+    public UILabel labelK;
+    public UILabel labelX;
+    public UILabel labelY;
+
+    public GameObject allianceDataContainer;
+
+    public UILabel troopTypeLabelTemplate;
+    public HorizontalTroopList troopInfoTableTemplate;
+
+    private string _troopTableEntryName;
+    private string _troopLabelEntryName;
+    private readonly List<HorizontalTroopList> _troopTableEntries = new List<HorizontalTroopList>();
+    private readonly List<UILabel> _troopLabelEntries = new List<UILabel>();
+
+    private char _currentChar = 'a';
+
+    public void Start()
+    {
+        // Template names are cached so Clear can restore them on pooled objects before returning
+        // them to the pool.
+        _troopTableEntryName = troopInfoTableTemplate.gameObject.name;
+        _troopLabelEntryName = troopTypeLabelTemplate.gameObject.name;
+    }
+
+    /// <summary>
+    /// Each value pairs the starting count (Key) with the surviving count (Value) for that troop.
+    /// </summary>
+    public void SetTroopData(Dictionary<TroopInfo, KeyValuePair<int, int>> unitMap)
+    {
+        // Spawned rows from a previous call are returned to the pool first, so calling this again
+        // does not stack duplicate rows.
+        Clear();
+        int totalCount = 0;
+        int currentCount = 0;
+        // Troops sharing m_Name end up under one heading, even when they are different TroopInfo
+        // keys.
+        Dictionary<string, List<KeyValuePair<TroopInfo, KeyValuePair<int, int>>>> troopsByName = new Dictionary<string, List<KeyValuePair<TroopInfo, KeyValuePair<int, int>>>>();
+        foreach (KeyValuePair<TroopInfo, KeyValuePair<int, int>> keyValuePair in unitMap)
+        {
+            TroopInfo key = keyValuePair.Key;
+            if (!troopsByName.ContainsKey(key.m_Name))
+                troopsByName.Add(key.m_Name, new List<KeyValuePair<TroopInfo, KeyValuePair<int, int>>>());
+
+            troopsByName[key.m_Name].Add(keyValuePair);
+        }
+
+        // Each group spawns a heading label followed by its troop list, so the table holds label
+        // and list in alternating pairs.
+        foreach (string current in troopsByName.Keys)
+        {
+            GameObject obj;
+            UILabel label;
+
+            obj = PrefabManager.Instance.Spawn(troopTypeLabelTemplate.gameObject, troopTable.gameObject.transform);
+            label = obj.GetComponent<UILabel>();
+            label.text = ScriptLocalization.Get(current);
+            // The letter names 'a', 'b', 'c' and so on give each spawned child a name that sorts
+            // in spawn order. After 'z' the names run on into '{', '|' and other symbols.
+            obj.name = _currentChar.ToString();
+            _currentChar++;
+            obj.SetActive(true);
+            _troopLabelEntries.Add(label);
+            obj = PrefabManager.Instance.Spawn(troopInfoTableTemplate.gameObject, troopTable.gameObject.transform);
+            obj.name = _currentChar.ToString();
+            _currentChar++;
+            var troopList = obj.GetComponent<HorizontalTroopList>();
+            obj.SetActive(true);
+            // Each list reports back once it has laid itself out, and the table repositions only
+            // after every list has done so.
+            troopList.OnTablePositioned += OnTablePositioned;
+            troopList.SetData(troopsByName[current]);
+            _troopTableEntries.Add(troopList);
+        }
+
+        foreach (TroopInfo key in unitMap.Keys)
+        {
+            int maxCount = unitMap[key].Key;
+            totalCount += maxCount;
+            int value = unitMap[key].Value;
+            currentCount += value;
+        }
+
+        // With no troops the bar is shown full instead of dividing by zero. For example, 300
+        // survivors out of 400 gives 0.75.
+        if (totalCount == 0)
+            troopProgress.value = 1f;
+        else if (currentCount == totalCount)
+            troopProgress.value = 1f;
+        else if (totalCount - currentCount == 0)
+            troopProgress.value = 0.0f;
+        else
+            troopProgress.value = currentCount / (float)totalCount;
+    }
+
+    public void SetPlayerInfo(Hashtable ht, bool isAttacker)
+    {
+        if (ht == null)
+            return;
+
+        // Only the nested "attacker" or "defender" table is read. If that key is missing or is not
+        // a Hashtable, SetPlayerData receives null.
+        SetPlayerData(!isAttacker ? ht["defender"] as Hashtable : ht["attacker"] as Hashtable);
+        // The coordinates are fixed values and do not come from the hashtable.
+        Coordinate coord = isAttacker ? new Coordinate(1, 100, 100) : new Coordinate(1, 101, 100);
+        labelK.text = coord.K.ToString();
+        labelX.text = coord.X.ToString();
+        labelY.text = coord.Y.ToString();
+    }
+
+    /// <summary>
+    /// Resets the letter counter so the next fill starts naming from 'a' again.
+    /// </summary>
+    public void Clear()
+    {
+        _currentChar = 'a';
+        foreach (var item in _troopTableEntries)
+        {
+            item.Clear();
+
+            var obj = item.gameObject;
+            obj.SetActive(false);
+            obj.name = _troopTableEntryName;
+            PrefabManager.Instance.Destroy(obj, true);
+        }
+
+        _troopTableEntries.Clear();
+
+        foreach (var item in _troopLabelEntries)
+        {
+            var obj = item.gameObject;
+            obj.SetActive(false);
+            obj.name = _troopLabelEntryName;
+            PrefabManager.Instance.Destroy(obj, true);
+        }
+
+        _troopLabelEntries.Clear();
+    }
+
+    private void SetPlayerData(Hashtable hashtable)
+    {
+        // If the payload has no name, the localized "Monster" text is shown in its place.
+        labelName.text = hashtable.ContainsKey("name") ? hashtable["name"].ToString() : ScriptLocalization.Get("Monster");
+
+        if (hashtable.ContainsKey("end_power"))
+        {
+            // end_power must parse as an int. A value outside the int range makes int.Parse throw.
+            int powerNum = int.Parse(hashtable["end_power"].ToString());
+            currentPower.text = powerNum.ToString();
+            currentPower.gameObject.SetActive(true);
+        }
+        else
+        {
+            currentPower.gameObject.SetActive(false);
+        }
+
+        if (hashtable.ContainsKey("city_name"))
+        {
+            cityName.text = hashtable["city_name"] as string;
+            cityName.gameObject.SetActive(true);
+        }
+        else
+        {
+            cityName.gameObject.SetActive(false);
+        }
+
+        var alliance = hashtable["alliance"] as Hashtable;
+        if (alliance == null)
+        {
+            allianceDataContainer.SetActive(false);
+        }
+        else
+        {
+            string text = alliance["name"] as string;
+            // Displays as "(ACR) Alliance Name". A missing acronym leaves empty parentheses.
+            labelAlliance.text = "(" + alliance["acronym"] + ") " + text;
+            allianceDataContainer.SetActive(true);
+            allianceDataContainer.SetActive(true);
+        }
+    }
+
+    private void OnTablePositioned(HorizontalTroopList obj)
+    {
+        // Unsubscribing here means each list adds to the positioned check only once per fill.
+        obj.OnTablePositioned -= OnTablePositioned;
+        bool positioned = true;
+        foreach (var item in _troopTableEntries)
+        {
+            positioned &= item.positioned;
+        }
+
+        // This stays false until every entry reports positioned, so an early callback does not lay
+        // out a half-built table.
+        troopTable.repositionNow = positioned;
+    }
+}
