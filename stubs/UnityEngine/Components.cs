@@ -1,0 +1,120 @@
+// Stand-in for Unity's rendering and animation components, attributes and IMGUI. Nothing is drawn
+// or animated: each keeps what is set and answers plainly.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public string sortingLayerName = "Default";
+        public int sortingOrder;
+        public int sortingLayerID;
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Color color = Color.white;
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+
+        public float speed = 1f;
+
+        public bool isPlayingBack { get; private set; }
+
+        public float GetFloat(string name)
+        {
+            float v;
+            return m_Floats.TryGetValue(name, out v) ? v : 0f;
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            m_Floats[name] = value;
+        }
+
+        public void StartPlayback()
+        {
+            isPlayingBack = true;
+        }
+
+        public void StopPlayback()
+        {
+            isPlayingBack = false;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TooltipAttribute : Attribute
+    {
+        public TooltipAttribute(string tooltip)
+        {
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute
+    {
+    }
+
+    public sealed class GUILayoutOption
+    {
+        internal readonly float value;
+
+        internal GUILayoutOption(float value)
+        {
+            this.value = value;
+        }
+    }
+
+    /// <summary>
+    /// IMGUI: nothing is drawn and no button is ever pressed.
+    /// </summary>
+    public static class GUILayout
+    {
+        public static bool Button(string text, params GUILayoutOption[] options)
+        {
+            return false;
+        }
+
+        public static void Label(string text, params GUILayoutOption[] options)
+        {
+        }
+
+        public static GUILayoutOption Width(float width)
+        {
+            return new GUILayoutOption(width);
+        }
+
+        public static GUILayoutOption Height(float height)
+        {
+            return new GUILayoutOption(height);
+        }
+    }
+}
+
+namespace UnityEngine.Internal
+{
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor)]
+    public sealed class ExcludeFromDocsAttribute : Attribute
+    {
+    }
+}
