@@ -1,13 +1,83 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
+using UnityEngine;
 
 /// <summary>
-/// Owns the config tables. Its static helpers read the header-plus-rows form of a table: a column
-/// index by header name, and typed cells with defaults for a missing column or an empty cell.
+/// Owns the config tables, loaded by Init from the data files under Resources/Config, and a
+/// registry of every row by internal id. Its static helpers read the header-plus-rows form of a
+/// table: a column index by header name, and typed cells with defaults for a missing column or an
+/// empty cell.
 /// </summary>
 public class ConfigManager
 {
+	static ConfigManager _inst;
+
+	public static ConfigManager inst
+	{
+		get
+		{
+			if (_inst == null)
+			{
+				_inst = new ConfigManager();
+			}
+			return _inst;
+		}
+	}
+
+	public ConfigBenefitCalc DB_BenefitCalc = new ConfigBenefitCalc();
+	public ConfigBuilding DB_Building = new ConfigBuilding();
+	public ConfigProperties DB_Properties = new ConfigProperties();
+	public ConfigKingdomBuff DB_KingdomBuff = new ConfigKingdomBuff();
+	public ConfigKingSkill DB_KingSkill = new ConfigKingSkill();
+	public ConfigUnit_Statistics DB_Unit_Statistics = new ConfigUnit_Statistics();
+
+	Dictionary<int, object> _allDatas = new Dictionary<int, object>();
+
+	public void Init()
+	{
+		Load("Properties", DB_Properties.BuildDB);
+		Load("BenefitCalc", DB_BenefitCalc.BuildDB);
+		Load("Building", DB_Building.BuildDB);
+		Load("KingdomBuff", DB_KingdomBuff.BuildDB);
+		Load("KingSkill", DB_KingSkill.BuildDB);
+		Load("Unit_Statistics", DB_Unit_Statistics.BuildDB);
+	}
+
+	static void Load(string table, Action<object> buildDB)
+	{
+		TextAsset asset = Resources.Load<TextAsset>("Config/" + table);
+		if (asset == null)
+		{
+			D.error("The Config({0}) load error ; no data file", table);
+			return;
+		}
+		buildDB(Utils.Json2Object(asset.text, false));
+	}
+
+	public void ClearData()
+	{
+		DB_BenefitCalc.Clear();
+		DB_Building.Clear();
+		DB_Properties.Clear();
+		DB_KingdomBuff.Clear();
+		DB_KingSkill.Clear();
+		DB_Unit_Statistics.Clear();
+		_allDatas.Clear();
+	}
+
+	/// <summary>
+	/// Registers a row under its internal id; the first row of an id stays.
+	/// </summary>
+	public void AddData(int internalId, object data)
+	{
+		if (!_allDatas.ContainsKey(internalId))
+		{
+			_allDatas.Add(internalId, data);
+		}
+	}
+
 	public static int GetIndex(ArrayList headers, string name)
 	{
 		return headers == null ? -1 : headers.IndexOf(name);

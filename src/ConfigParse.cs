@@ -48,7 +48,7 @@ public class ConfigParse
 			return rows;
 		}
 		FieldInfo keyField = typeof(T).GetField(keyFieldName);
-		FieldInfo idField = typeof(T).GetField("internalId");
+		FieldInfo idField = typeof(T).GetField("internalId", BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
 		List<KeyValuePair<FieldInfo, int>> columns = new List<KeyValuePair<FieldInfo, int>>();
 		foreach (FieldInfo field in typeof(T).GetFields())
 		{

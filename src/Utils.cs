@@ -1,3 +1,6 @@
+using System.Collections;
+using System.Globalization;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -15,5 +18,54 @@ public static class Utils
 			return y0;
 		}
 		return y0 + (y1 - y0) * (x - x0) / (x1 - x0);
+	}
+
+	/// <summary>
+	/// JSON text to Hashtable (objects), ArrayList (arrays) and plain values; with valueAsString,
+	/// numbers and booleans come back as their text. Null for text that is not JSON.
+	/// </summary>
+	public static object Json2Object(string json, bool valueAsString)
+	{
+		JToken token;
+		try
+		{
+			token = JToken.Parse(json);
+		}
+		catch (Newtonsoft.Json.JsonException)
+		{
+			return null;
+		}
+		return ToObject(token, valueAsString);
+	}
+
+	static object ToObject(JToken token, bool valueAsString)
+	{
+		switch (token.Type)
+		{
+		case JTokenType.Object:
+			Hashtable hash = new Hashtable();
+			foreach (JProperty p in ((JObject)token).Properties())
+			{
+				hash[p.Name] = ToObject(p.Value, valueAsString);
+			}
+			return hash;
+		case JTokenType.Array:
+			ArrayList list = new ArrayList();
+			foreach (JToken item in (JArray)token)
+			{
+				list.Add(ToObject(item, valueAsString));
+			}
+			return list;
+		case JTokenType.Null:
+			return null;
+		case JTokenType.Boolean:
+			return valueAsString ? ((bool)token ? "true" : "false") : (object)(bool)token;
+		case JTokenType.Integer:
+		case JTokenType.Float:
+			object number = ((JValue)token).Value;
+			return valueAsString ? System.Convert.ToString(number, CultureInfo.InvariantCulture) : number;
+		default:
+			return token.ToString();
+		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,8 @@ public abstract class SceneTest : IDisposable
 	protected SceneTest()
 	{
 		EngineLoop.Reset();
+		DB.DBManager.inst.Dispose();
+		GameServer.Load(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerState.json")));
 		Application.logMessageReceived += OnLog;
 	}
 

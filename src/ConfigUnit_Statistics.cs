@@ -1,0 +1,29 @@
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// The troops' base statistics, by unit id.
+/// </summary>
+public class ConfigUnit_Statistics
+{
+	Dictionary<string, Unit_StatisticsInfo> datas;
+	Dictionary<int, Unit_StatisticsInfo> dicByUniqueId;
+	ConfigParse parse = new ConfigParse();
+
+	public void BuildDB(object res)
+	{
+		parse.Parse<Unit_StatisticsInfo, string>(res as Hashtable, "ID", out datas, out dicByUniqueId);
+	}
+
+	public Unit_StatisticsInfo GetData(string id)
+	{
+		Unit_StatisticsInfo info;
+		return datas.TryGetValue(id, out info) ? info : null;
+	}
+
+	public void Clear()
+	{
+		datas = null;
+		dicByUniqueId = null;
+	}
+}

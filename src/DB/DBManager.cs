@@ -1,0 +1,89 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace DB
+{
+	/// <summary>
+	/// The client's store of the server's data. The records of each reply and push ("db": table name
+	/// to records, "db_remove": table name to keys) go to the table of that name.
+	/// </summary>
+	public class DBManager
+	{
+		static DBManager _inst;
+
+		public static DBManager inst
+		{
+			get
+			{
+				if (_inst == null)
+				{
+					_inst = new DBManager();
+				}
+				return _inst;
+			}
+		}
+
+		public UserDB DB_User = new UserDB();
+		public CityDB DB_City = new CityDB();
+		public LocalBenefitDB DB_Local_Benefit = new LocalBenefitDB();
+		public UserBenefitParamDB DB_UserBenefitParam = new UserBenefitParamDB();
+		public DragonKnightDB DB_DragonKnight = new DragonKnightDB();
+		public DragonDB DB_Dragon = new DragonDB();
+		public KingdomBuffDB DB_KingdomBuff = new KingdomBuffDB();
+
+		Dictionary<string, IDBTable> _tables;
+
+		Dictionary<string, IDBTable> Tables
+		{
+			get
+			{
+				if (_tables == null)
+				{
+					_tables = new Dictionary<string, IDBTable>();
+					foreach (IDBTable table in new IDBTable[] { DB_User, DB_City, DB_Local_Benefit, DB_UserBenefitParam, DB_DragonKnight, DB_Dragon, DB_KingdomBuff })
+					{
+						_tables.Add(table.TableName, table);
+					}
+				}
+				return _tables;
+			}
+		}
+
+		/// <summary>
+		/// Drops every record; the next inst starts empty.
+		/// </summary>
+		public void Dispose()
+		{
+			foreach (IDBTable table in Tables.Values)
+			{
+				table.Clear();
+			}
+			_inst = null;
+		}
+
+		public void UpdateDatas(Hashtable updates, Hashtable removes)
+		{
+			IDBTable table;
+			if (updates != null)
+			{
+				foreach (DictionaryEntry entry in updates)
+				{
+					if (Tables.TryGetValue(entry.Key.ToString(), out table) && entry.Value is ArrayList)
+					{
+						table.UpdateDatas((ArrayList)entry.Value);
+					}
+				}
+			}
+			if (removes != null)
+			{
+				foreach (DictionaryEntry entry in removes)
+				{
+					if (Tables.TryGetValue(entry.Key.ToString(), out table) && entry.Value is ArrayList)
+					{
+						table.RemoveDatas((ArrayList)entry.Value);
+					}
+				}
+			}
+		}
+	}
+}
