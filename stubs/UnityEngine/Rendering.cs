@@ -1,0 +1,33 @@
+// Stand-in for Unity's rendering types that the NGUI stand-in and its callers name: cameras,
+// textures and 32-bit colours. Nothing is drawn: each keeps what is set.
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+    }
+
+    public class Texture : Object
+    {
+    }
+
+    public struct Color32
+    {
+        public byte r;
+        public byte g;
+        public byte b;
+        public byte a;
+
+        public Color32(byte r, byte g, byte b, byte a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public static implicit operator Color(Color32 c)
+        {
+            return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
+        }
+    }
+}
