@@ -21,6 +21,21 @@ public class ConfigUnit_Statistics
 		return datas.TryGetValue(id, out info) ? info : null;
 	}
 
+	/// <summary>
+	/// The troop of that class ("infantry", ...) and tier.
+	/// </summary>
+	public Unit_StatisticsInfo GetData(string className, int level)
+	{
+		foreach (Unit_StatisticsInfo info in datas.Values)
+		{
+			if (info.Troop_Class_ID == "class_" + className && info.Troop_Tier == level)
+			{
+				return info;
+			}
+		}
+		return null;
+	}
+
 	public void Clear()
 	{
 		datas = null;

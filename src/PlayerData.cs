@@ -41,6 +41,11 @@ public class PlayerData
 		get { return DBManager.inst.DB_City.GetByUid(uid); }
 	}
 
+	public CityData CityData
+	{
+		get { return playerCityData; }
+	}
+
 	public DragonData dragonData
 	{
 		get { return DBManager.inst.DB_Dragon.Get(uid); }

@@ -34,4 +34,22 @@ public class Unit_StatisticsInfo
 
 	[Config(Name = "speed")]
 	public float Speed;
+
+	[Config(Name = "type")]
+	public string Type;
+
+	[Config(Name = "power")]
+	public int Power;
+
+	[Config(Name = "icon")]
+	public string Troop_ICON;
+
+	[Config(Name = "loc_id")]
+	public string Troop_Name_LOC_ID;
+
+	[Config(Name = "tier")]
+	public int Troop_Tier;
+
+	[Config(Name = "priority")]
+	public int Priority;
 }

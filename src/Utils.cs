@@ -21,6 +21,31 @@ public static class Utils
 	}
 
 	/// <summary>
+	/// A count in short form: 950, 12.3K, 4.5M, 1.2B.
+	/// </summary>
+	public static string FormatShortThousands(int value)
+	{
+		string[] units = { "", "K", "M", "B" };
+		double shown = value;
+		int unit = 0;
+		while (System.Math.Abs(shown) >= 1000 && unit < units.Length - 1)
+		{
+			shown /= 1000;
+			unit++;
+		}
+		return unit == 0 ? value.ToString() : (System.Math.Floor(shown * 10) / 10).ToString("0.#", CultureInfo.InvariantCulture) + units[unit];
+	}
+
+	/// <summary>
+	/// The Roman numeral of 1 to 9; other numbers as digits.
+	/// </summary>
+	public static string GetRomaNumeralsBelowTen(int number)
+	{
+		string[] numerals = { "I", "II", "III", "IV", "V", "VI", "VII", "VIII", "IX" };
+		return number >= 1 && number <= 9 ? numerals[number - 1] : number.ToString();
+	}
+
+	/// <summary>
 	/// JSON text to Hashtable (objects), ArrayList (arrays) and plain values; with valueAsString,
 	/// numbers and booleans come back as their text. Null for text that is not JSON.
 	/// </summary>

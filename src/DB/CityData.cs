@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 
 namespace DB
 {
@@ -11,6 +12,7 @@ namespace DB
 		public long uid;
 		public int level;
 		public Coordinate cityLocation;
+		public Dictionary<string, int> troops = new Dictionary<string, int>();
 
 		public void Decode(Hashtable record)
 		{
@@ -20,6 +22,27 @@ namespace DB
 			DatabaseTools.UpdateData(record, "world_id", ref cityLocation.K);
 			DatabaseTools.UpdateData(record, "map_x", ref cityLocation.X);
 			DatabaseTools.UpdateData(record, "map_y", ref cityLocation.Y);
+			Hashtable garrison = record["troops"] as Hashtable;
+			if (garrison != null)
+			{
+				troops.Clear();
+				foreach (DictionaryEntry entry in garrison)
+				{
+					int count = 0;
+					DatabaseTools.UpdateData(garrison, entry.Key.ToString(), ref count);
+					troops[entry.Key.ToString()] = count;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Moves the garrison count of a troop kind by amount.
+		/// </summary>
+		public void OffsetTroopTypeCount(string troopType, int amount)
+		{
+			int count;
+			troops.TryGetValue(troopType, out count);
+			troops[troopType] = count + amount;
 		}
 	}
 }

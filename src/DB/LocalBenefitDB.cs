@@ -24,6 +24,14 @@ namespace DB
 			data.Decode(record);
 		}
 
+		/// <summary>
+		/// The benefit id that a short key (as battle reports name boosts) stands for.
+		/// </summary>
+		public string GetLongID(string shortKey)
+		{
+			return ConfigManager.inst.DB_Properties.GetIDByShortKey(shortKey);
+		}
+
 		public new LocalBenefitData Get(string id)
 		{
 			LocalBenefitData data = base.Get(id);

@@ -75,6 +75,20 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>
+    /// AddComponent adds the required components first, when the object lacks them.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public readonly Type m_Type0;
+
+        public RequireComponent(Type requiredComponent)
+        {
+            m_Type0 = requiredComponent;
+        }
+    }
+
     public sealed class GUILayoutOption
     {
         internal readonly float value;

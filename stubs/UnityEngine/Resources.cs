@@ -102,7 +102,7 @@ namespace UnityEngine
             {
                 return asset;
             }
-            asset = LoadFile(path, type) ?? (type == typeof(TextAsset) ? null : Placeholder(path));
+            asset = LoadFile(path, type) ?? (type == typeof(TextAsset) ? null : Placeholder(path, type));
             if (asset != null)
             {
                 s_Loaded[key] = asset;
@@ -130,20 +130,33 @@ namespace UnityEngine
             return null;
         }
 
-        static GameObject Placeholder(string path)
+        static Object Placeholder(string path, Type type)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            GameObject go = new GameObject(name, true);
-            Type type = ComponentType(name);
-            if (type != null)
+            if (type != null && type != typeof(Object) && type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
-                AddBlank(go, type, 0);
+                Object art = (Object)Activator.CreateInstance(type, true);
+                art.name = name;
+                return art;
+            }
+            GameObject go = new GameObject(name, true);
+            Type component = ComponentType(name);
+            if (component != null)
+            {
+                AddBlank(go, component, 0);
             }
             return go;
         }
 
         static void AddBlank(GameObject go, Type type, int depth)
         {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (go.GetComponent(required.m_Type0) == null)
+                {
+                    AddBlank(go, required.m_Type0, depth + 1);
+                }
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = go;
             go.m_Components.Add(c);

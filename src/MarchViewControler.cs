@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The view of a march on the map.
+/// </summary>
+public class MarchViewControler : MonoBehaviour
+{
+}
