@@ -49,16 +49,24 @@ namespace DB
 			}
 		}
 
+		public DBManager()
+		{
+			_inst = this;
+		}
+
 		/// <summary>
 		/// Drops every record; the next inst starts empty.
 		/// </summary>
-		public void Dispose()
+		public static void Dispose()
 		{
-			foreach (IDBTable table in Tables.Values)
+			if (_inst != null)
 			{
-				table.Clear();
+				foreach (IDBTable table in _inst.Tables.Values)
+				{
+					table.Clear();
+				}
+				_inst = null;
 			}
-			_inst = null;
 		}
 
 		public void UpdateDatas(Hashtable updates, Hashtable removes)

@@ -16,7 +16,7 @@ public abstract class SceneTest : IDisposable
 	protected SceneTest()
 	{
 		EngineLoop.Reset();
-		DB.DBManager.inst.Dispose();
+		DB.DBManager.Dispose();
 		GameServer.Load(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerState.json")));
 		Application.logMessageReceived += OnLog;
 	}
