@@ -43,6 +43,10 @@ public class ConfigManager
 		Load("KingdomBuff", DB_KingdomBuff.BuildDB);
 		Load("KingSkill", DB_KingSkill.BuildDB);
 		Load("Unit_Statistics", DB_Unit_Statistics.BuildDB);
+		Load("PlayerProfile", DB_PlayerProfile.BuildDB);
+		Load("WonderTitle", DB_WonderTitle.BuildDB);
+		Load("EquipmentMain", DB_EquipmentMain.BuildDB);
+		Load("DragonKnightEquipmentMain", DB_DragonKnightEquipmentMain.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -64,6 +68,10 @@ public class ConfigManager
 		DB_KingdomBuff.Clear();
 		DB_KingSkill.Clear();
 		DB_Unit_Statistics.Clear();
+		DB_PlayerProfile.Clear();
+		DB_WonderTitle.Clear();
+		DB_EquipmentMain.Clear();
+		DB_DragonKnightEquipmentMain.Clear();
 		_allDatas.Clear();
 	}
 
@@ -109,5 +117,18 @@ public class ConfigManager
 	{
 		string cell = GetString(row, index).Trim().ToLowerInvariant();
 		return cell == "true" || (cell != "false" && GetDouble(row, index) != 0);
+	}
+
+	public ConfigPlayerProfile DB_PlayerProfile = new ConfigPlayerProfile();
+	public ConfigWonderTitle DB_WonderTitle = new ConfigWonderTitle();
+	public ConfigEquipmentMain DB_EquipmentMain = new ConfigEquipmentMain();
+	public ConfigEquipmentMain DB_DragonKnightEquipmentMain = new ConfigEquipmentMain();
+
+	/// <summary>
+	/// The equipment table of the bag.
+	/// </summary>
+	public ConfigEquipmentMain GetEquipmentMain(BagType bagType)
+	{
+		return bagType == BagType.DragonKnight ? DB_DragonKnightEquipmentMain : DB_EquipmentMain;
 	}
 }

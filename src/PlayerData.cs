@@ -45,4 +45,16 @@ public class PlayerData
 	{
 		get { return DBManager.inst.DB_Dragon.Get(uid); }
 	}
+
+	public HeroData heroData
+	{
+		get { return DBManager.inst.DB_hero.Get(uid); }
+	}
+
+	public DragonKnightData dragonKnightData
+	{
+		get { return DBManager.inst.DB_DragonKnight.Get(uid); }
+	}
+
+	public MailController mail = new MailController();
 }

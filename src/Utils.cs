@@ -68,4 +68,30 @@ public static class Utils
 			return token.ToString();
 		}
 	}
+
+	/// <summary>
+	/// Tells the player that the feature is not there yet.
+	/// </summary>
+	public static void PopUpCommingSoon()
+	{
+		UI.UIManager.inst.toast.Show(I2.Loc.ScriptLocalization.Get("toast_coming_soon", true), null, 2f, false);
+	}
+
+	/// <summary>
+	/// Shows the tip of an item after a hold; StopShowItemTip cancels it.
+	/// </summary>
+	public static void DelayShowTip(int itemId, Transform anchor, long inventoryItemId, long uid)
+	{
+		ItemTip.Instance.DelayShow(itemId, anchor, inventoryItemId, uid);
+	}
+
+	public static void ShowItemTip(int itemId, Transform anchor, long inventoryItemId, long uid)
+	{
+		ItemTip.Instance.Show(itemId, anchor, inventoryItemId, uid);
+	}
+
+	public static void StopShowItemTip()
+	{
+		ItemTip.Instance.Hide();
+	}
 }

@@ -40,7 +40,7 @@ namespace DB
 				if (_tables == null)
 				{
 					_tables = new Dictionary<string, IDBTable>();
-					foreach (IDBTable table in new IDBTable[] { DB_User, DB_City, DB_Local_Benefit, DB_UserBenefitParam, DB_DragonKnight, DB_Dragon, DB_KingdomBuff })
+					foreach (IDBTable table in new IDBTable[] { DB_User, DB_City, DB_Local_Benefit, DB_UserBenefitParam, DB_DragonKnight, DB_Dragon, DB_KingdomBuff, DB_hero, DB_HeroInventory, DB_DragonKnightInventory })
 					{
 						_tables.Add(table.TableName, table);
 					}
@@ -84,6 +84,18 @@ namespace DB
 					}
 				}
 			}
+		}
+
+		public HeroDB DB_hero = new HeroDB();
+		public InventoryDB DB_HeroInventory = new InventoryDB(BagType.Hero, "hero_inventory");
+		public InventoryDB DB_DragonKnightInventory = new InventoryDB(BagType.DragonKnight, "dragon_knight_inventory");
+
+		/// <summary>
+		/// The equipment of the bag.
+		/// </summary>
+		public InventoryDB GetInventory(BagType bagType)
+		{
+			return bagType == BagType.DragonKnight ? DB_DragonKnightInventory : DB_HeroInventory;
 		}
 	}
 }

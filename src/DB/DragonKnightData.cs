@@ -25,6 +25,7 @@ namespace DB
 					benefits[entry.Key.ToString()] = value;
 				}
 			}
+			equipments.Decode(record["equipments"] as Hashtable);
 		}
 
 		public float GetBenefitValue(string propertyId)
@@ -32,5 +33,7 @@ namespace DB
 			float value;
 			return benefits.TryGetValue(propertyId, out value) ? value : 0f;
 		}
+
+		public EquipmentSlots equipments = new EquipmentSlots();
 	}
 }

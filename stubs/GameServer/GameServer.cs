@@ -49,6 +49,7 @@ public partial class GameServer
         s_Instance.State = JObject.Parse(stateJson);
         s_Instance.Received = new List<KeyValuePair<string, JObject>>();
         s_Instance.RegisterActions();
+        s_Instance.RegisterProfileActions();
     }
 
     partial void RegisterActions();

@@ -380,7 +380,20 @@ namespace UnityEngine
                 }
                 return list;
             }
+            if (IsSerializableClass(type))
+            {
+                // Unity copies a [Serializable] class by value.
+                object copy = Activator.CreateInstance(type, true);
+                CopyFields(value, copy, map);
+                return copy;
+            }
             return value;
+        }
+
+        internal static bool IsSerializableClass(Type type)
+        {
+            return type.IsClass && type.IsSerializable && !typeof(Object).IsAssignableFrom(type)
+                && (type.Namespace == null || !type.Namespace.StartsWith("System")) && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
         }
     }
 }

@@ -2,7 +2,8 @@
 // else a file of the game's Resources folder (copied beside the build; text files load as
 // TextAsset), else a blank placeholder, as missing art is: a GameObject named after the asset. When
 // the last path segment names a component type, the placeholder carries that component, and its
-// null serialized fields of a component or GameObject type get blank children carrying that type.
+// null serialized fields of a component or GameObject type get blank children carrying that type
+// (arrays and lists get empty ones, [Serializable] classes new instances filled the same way).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -153,26 +154,50 @@ namespace UnityEngine
             }
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
             {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                FillFields(go, c, t, depth);
+            }
+        }
+
+        /// <summary>
+        /// Gives the null serialized fields of the object blank values: children for GameObjects and
+        /// components, empty arrays and lists, and new instances of [Serializable] classes (their
+        /// own fields filled the same way).
+        /// </summary>
+        static void FillFields(GameObject go, object target, Type type, int depth)
+        {
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!Cloner.IsSerialized(f) || f.GetValue(target) != null)
                 {
-                    if (!Cloner.IsSerialized(f) || f.GetValue(c) != null)
-                    {
-                        continue;
-                    }
-                    if (f.FieldType == typeof(GameObject))
-                    {
-                        f.SetValue(c, BlankChild(go, f.Name));
-                    }
-                    else if (f.FieldType == typeof(Transform))
-                    {
-                        f.SetValue(c, BlankChild(go, f.Name).transform);
-                    }
-                    else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
-                    {
-                        GameObject child = BlankChild(go, f.Name);
-                        AddBlank(child, f.FieldType, depth + 1);
-                        f.SetValue(c, child.GetComponent(f.FieldType));
-                    }
+                    continue;
+                }
+                if (f.FieldType == typeof(GameObject))
+                {
+                    f.SetValue(target, BlankChild(go, f.Name));
+                }
+                else if (f.FieldType == typeof(Transform))
+                {
+                    f.SetValue(target, BlankChild(go, f.Name).transform);
+                }
+                else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
+                {
+                    GameObject child = BlankChild(go, f.Name);
+                    AddBlank(child, f.FieldType, depth + 1);
+                    f.SetValue(target, child.GetComponent(f.FieldType));
+                }
+                else if (f.FieldType.IsArray)
+                {
+                    f.SetValue(target, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                }
+                else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    f.SetValue(target, Activator.CreateInstance(f.FieldType));
+                }
+                else if (Cloner.IsSerializableClass(f.FieldType))
+                {
+                    object value = Activator.CreateInstance(f.FieldType, true);
+                    FillFields(go, value, f.FieldType, depth);
+                    f.SetValue(target, value);
                 }
             }
         }
