@@ -18,14 +18,12 @@ namespace DB
 			DatabaseTools.UpdateData(record, "name", ref userName);
 			DatabaseTools.UpdateData(record, "language", ref language);
 			DatabaseTools.UpdateData(record, "world_id", ref world_id);
-			DatabaseTools.UpdateData(record, "alliance_id", ref allianceId);
 			DatabaseTools.UpdateData(record, "title", ref Title);
 			DatabaseTools.UpdateData(record, "portrait", ref portrait);
 			DatabaseTools.UpdateData(record, "signature", ref signature);
 			DatabaseTools.UpdateData(record, "power", ref power);
 		}
 
-		public long allianceId;
 		/// <summary>
 		/// The kingdom title given by the king (a WonderTitle id); 0 for none.
 		/// </summary>

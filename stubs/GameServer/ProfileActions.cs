@@ -1,12 +1,12 @@
 // Stand-in for the game's server: the actions of the player profile (a player's statistics, the
-// records of a player one looks at, the kingdom titles, an alliance's details).
+// records of a player one looks at, the kingdom titles).
+// State: "profiles" (uid -> {statistic id: value}), "wonder_titles" (world id -> {title id:
+// {"uid"}}), and the "user", "city", "hero", "hero_inventory" and "alliance" tables of "db".
 using Newtonsoft.Json.Linq;
 
 public partial class GameServer
 {
-    partial void RegisterProfileActions();
-
-    partial void RegisterProfileActions()
+    void RegisterProfileActions()
     {
         // The statistics of the target: state "profiles" -> uid -> {statistic id: value}.
         On("player:loadUserProfile", args =>
@@ -37,13 +37,6 @@ public partial class GameServer
         {
             JToken titles = State["wonder_titles"] == null ? null : State["wonder_titles"][args["target_world_id"].ToString()];
             return Reply(titles == null ? new JObject() : titles.DeepClone(), null);
-        });
-
-        On("Alliance:getAllianceDetailInfo", args =>
-        {
-            JObject db = new JObject();
-            AddRecords(db, "alliance", "alliance_id", (long)args["alliance_id"]);
-            return Reply(new JObject(), db);
         });
     }
 
