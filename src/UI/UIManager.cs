@@ -59,22 +59,21 @@ namespace UI
 			DontDestroyOnLoad(gameObject);
 			gameObject.AddComponent<UIRoot>();
 
-			ui2DCamera = AddCamera("Camera");
+			ui2DCamera = AddCamera("Camera", true);
 			ui2DCamera.gameObject.AddComponent<UICamera>();
-
 			// The map's camera is off until the world map shows.
-			tileCamera = AddCamera("TileCamera").gameObject.AddComponent<TileCamera>();
-			tileCamera.gameObject.SetActive(false);
-			cityCamera = AddCamera("CityCamera");
+			tileCamera = AddCamera("TileCamera", false).gameObject.AddComponent<TileCamera>();
+			cityCamera = AddCamera("CityCamera", true);
 
 			manualBlocker = new GameObject("ManualBlocker");
 			manualBlocker.transform.SetParent(ui2DCamera.transform, false);
 			manualBlocker.SetActive(false);
 		}
 
-		Camera AddCamera(string name)
+		Camera AddCamera(string name, bool active)
 		{
 			GameObject go = new GameObject(name);
+			go.SetActive(active);
 			go.transform.SetParent(transform, false);
 			return go.AddComponent<Camera>();
 		}
