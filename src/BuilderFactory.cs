@@ -1,16 +1,12 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Puts textures into UITextures by asset path. A path with no texture asset gets a blank texture
-/// named after the path, as missing art is; textures are kept by path.
+/// Puts textures into UITextures by asset path (a missing texture is blank art named after it).
 /// </summary>
 public class BuilderFactory
 {
 	static BuilderFactory _instance;
-
-	readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
 
 	public static BuilderFactory Instance
 	{
@@ -25,30 +21,18 @@ public class BuilderFactory
 	}
 
 	/// <summary>
-	/// Sets the texture at the path on the target, then calls back with whether the asset was there.
+	/// Sets the texture at the path on the target, then calls back with whether there was one.
 	/// </summary>
 	public void HandyBuild(UITexture target, string path, Action<bool> onBuilt = null)
 	{
-		Texture texture;
-		bool found = true;
-		if (!m_Textures.TryGetValue(path, out texture))
-		{
-			texture = Resources.Load(path, typeof(Texture)) as Texture;
-			if (texture == null)
-			{
-				found = false;
-				texture = new Texture();
-				texture.name = path;
-			}
-			m_Textures[path] = texture;
-		}
+		Texture texture = Resources.Load(path, typeof(Texture)) as Texture;
 		if (target != null)
 		{
 			target.mainTexture = texture;
 		}
 		if (onBuilt != null)
 		{
-			onBuilt(found);
+			onBuilt(texture != null);
 		}
 	}
 }

@@ -12,10 +12,10 @@ public class Icon : MonoBehaviour
 	{
 		if (texture != null)
 		{
-			NGUITools.SetActive(texture.gameObject, !string.IsNullOrEmpty(data.image));
-			if (!string.IsNullOrEmpty(data.image))
+			NGUITools.SetActive(texture.gameObject, !string.IsNullOrEmpty(data.iconPath));
+			if (!string.IsNullOrEmpty(data.iconPath))
 			{
-				BuilderFactory.Instance.HandyBuild(texture, data.image);
+				BuilderFactory.Instance.HandyBuild(texture, data.iconPath);
 			}
 		}
 		for (int i = 0; i < labels.Length; i++)
