@@ -599,7 +599,7 @@ public class GameEngine : MonoBehaviour
                 PVPSystem.Create();
                 PVPSystem.inst.Show(true);
                 UI.UIManager.inst.Cloud.PokeCloud(null);
-                OnGameModeReady();
+                GameModeReady();
                 break;
             case GameMode.DragonKnight:
                 CitadelSystem.inst.Dispose(true);

@@ -24,4 +24,15 @@ public class KingdomBuffPayload
 	{
 		get { return DBManager.inst.DB_KingdomBuff.GetAll(); }
 	}
+
+	/// <summary>
+	/// The buffs live in the DB; only the instance is dropped.
+	/// </summary>
+	public void Dispose()
+	{
+		if (_instance == this)
+		{
+			_instance = null;
+		}
+	}
 }

@@ -44,4 +44,23 @@ public class MessageHub
 			port.Dispatch(data);
 		}
 	}
+
+	/// <summary>
+	/// The ports are made as their actions are first asked for, so there is nothing to set up.
+	/// </summary>
+	public void Init()
+	{
+	}
+
+	/// <summary>
+	/// Drops every port with its push handlers; the next inst starts empty.
+	/// </summary>
+	public void Dispose()
+	{
+		_ports.Clear();
+		if (_inst == this)
+		{
+			_inst = null;
+		}
+	}
 }

@@ -45,4 +45,6 @@ public class PlayerData
 	{
 		get { return DBManager.inst.DB_Dragon.Get(uid); }
 	}
+
+	public OnlineFriendsManager onlineFriendsManager = new OnlineFriendsManager();
 }

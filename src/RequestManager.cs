@@ -109,4 +109,12 @@ public class RequestManager : MonoBehaviour
 		}
 		return reply;
 	}
+
+	/// <summary>
+	/// Drops the replies not yet handled: their callbacks belong to the game that is being torn down.
+	/// </summary>
+	public void Dispose()
+	{
+		_waiting.Clear();
+	}
 }

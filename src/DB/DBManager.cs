@@ -85,5 +85,13 @@ namespace DB
 				}
 			}
 		}
+
+		/// <summary>
+		/// Makes this the DBManager that inst gives.
+		/// </summary>
+		public void Init()
+		{
+			_inst = this;
+		}
 	}
 }

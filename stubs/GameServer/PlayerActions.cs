@@ -14,5 +14,6 @@ public partial class GameServer
             data["city_id"] = city == null ? 0 : city["city_id"];
             return Reply(data, (JObject)State["db"].DeepClone());
         });
+        RegisterMarchActions();
     }
 }

@@ -50,6 +50,11 @@ namespace UnityEngine
         {
             isPlayingBack = false;
         }
+
+        public void Stop()
+        {
+            isPlayingBack = false;
+        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

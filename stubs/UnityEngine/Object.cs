@@ -167,7 +167,10 @@ namespace UnityEngine
                     }
                 }
             }
-            return result.ToArray();
+            // Typed as the type asked for, so that "as Animation[]" works as in Unity.
+            Object[] typed = (Object[])Array.CreateInstance(type, result.Count);
+            result.CopyTo(typed);
+            return typed;
         }
 
         public static T Instantiate<T>(T original) where T : Object

@@ -1,0 +1,68 @@
+using UnityEngine;
+
+/// <summary>
+/// The dragon-knight dungeon mode. Setup makes the dungeon's scene object, Show puts it on screen
+/// and tells GameEngine the mode is ready; Hide takes it off screen and Shutdown removes it.
+/// </summary>
+public class DragonKnightSystem
+{
+	static DragonKnightSystem _instance;
+
+	GameObject _root;
+
+	public static DragonKnightSystem Instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = new DragonKnightSystem();
+			}
+			return _instance;
+		}
+	}
+
+	/// <summary>
+	/// True while the dungeon is on screen.
+	/// </summary>
+	public bool IsReady { get; private set; }
+
+	public void Setup()
+	{
+		if (_root == null)
+		{
+			_root = new GameObject("DragonKnightSystem");
+			_root.SetActive(false);
+		}
+	}
+
+	public void Show()
+	{
+		Setup();
+		_root.SetActive(true);
+		IsReady = true;
+		if (GameEngine.IsAvailable)
+		{
+			GameEngine.Instance.GameModeReady();
+		}
+	}
+
+	public void Hide()
+	{
+		if (_root != null)
+		{
+			_root.SetActive(false);
+		}
+		IsReady = false;
+	}
+
+	public void Shutdown()
+	{
+		Hide();
+		if (_root != null)
+		{
+			Object.Destroy(_root);
+			_root = null;
+		}
+	}
+}
