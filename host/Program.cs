@@ -1,8 +1,11 @@
 // The start of the game: it plays the engine's part. It builds the boot scene (the object that holds
 // GameEngine and RequestManager, and the black cover camera), registers it as "BootScene" so that a
-// restart can load it again, prints the game's log, and runs frames until Application.Quit() or the
-// number of frames given as the first argument. Everything else is the game's own code.
+// restart can load it again, prints the game's log, and runs frames until Application.Quit(): at the
+// engine's frame rate, or as fast as it can for the number of frames given as the first argument.
+// Everything else is the game's own code.
 using System;
+using System.Diagnostics;
+using System.Threading;
 using UnityEngine;
 
 public static class Program
@@ -21,9 +24,28 @@ public static class Program
 		Application.logMessageReceived += PrintLog;
 		EngineLoop.RegisterScene(BootScene, BuildBootScene);
 		Application.LoadLevel(BootScene);
-		int run = EngineLoop.Run(frames);
+		int run = frames >= 0 ? EngineLoop.Run(frames) : RunInRealTime();
 		Console.WriteLine("[Host] {0} frames run", run);
 		return 0;
+	}
+
+	/// <summary>
+	/// Runs frames at the engine's frame rate until Application.Quit().
+	/// </summary>
+	static int RunInRealTime()
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		int run = 0;
+		while (EngineLoop.Run(1) == 1)
+		{
+			run++;
+			int wait = (int)(run * EngineLoop.FrameStep * 1000f - clock.ElapsedMilliseconds);
+			if (wait > 0)
+			{
+				Thread.Sleep(wait);
+			}
+		}
+		return run;
 	}
 
 	/// <summary>

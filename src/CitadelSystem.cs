@@ -120,6 +120,7 @@ public class CitadelSystem : MonoBehaviour
 	public void Init()
 	{
 		IsReady = true;
+		Debug.Log("City ready");
 		if (GameEngine.IsAvailable)
 		{
 			GameEngine.Instance.GameModeReady();
