@@ -14,6 +14,5 @@ public partial class GameServer
             data["city_id"] = city == null ? 0 : city["city_id"];
             return Reply(data, (JObject)State["db"].DeepClone());
         });
-        RegisterMarchActions();
     }
 }
