@@ -1,7 +1,8 @@
-using UnityEngine;
+using Funplus;
 
 /// <summary>
-/// The account the game signs in with: the guest account of this device until another is bound.
+/// The player's account: the account signed in to the platform's sign-in service, which the game
+/// logs in to its server with.
 /// </summary>
 public class AccountManager
 {
@@ -19,11 +20,9 @@ public class AccountManager
 		}
 	}
 
-	public string AccountId { get; private set; }
-
-	public AccountManager()
+	public string AccountId
 	{
-		AccountId = SystemInfo.deviceUniqueIdentifier;
+		get { return FunplusAccount.Instance.Fpid; }
 	}
 
 	public void Dispose()

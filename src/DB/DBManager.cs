@@ -49,16 +49,24 @@ namespace DB
 			}
 		}
 
+		public DBManager()
+		{
+			_inst = this;
+		}
+
 		/// <summary>
 		/// Drops every record; the next inst starts empty.
 		/// </summary>
-		public void Dispose()
+		public static void Dispose()
 		{
-			foreach (IDBTable table in Tables.Values)
+			if (_inst != null)
 			{
-				table.Clear();
+				foreach (IDBTable table in _inst.Tables.Values)
+				{
+					table.Clear();
+				}
+				_inst = null;
 			}
-			_inst = null;
 		}
 
 		public void UpdateDatas(Hashtable updates, Hashtable removes)
@@ -87,11 +95,10 @@ namespace DB
 		}
 
 		/// <summary>
-		/// Makes this the DBManager that inst gives.
+		/// The manager becomes inst when it is made and its tables are made with it: nothing to set up.
 		/// </summary>
 		public void Init()
 		{
-			_inst = this;
 		}
 	}
 }
