@@ -62,4 +62,5 @@ public class PlayerData
 	}
 
 	public MailController mail = new MailController();
+	public OnlineFriendsManager onlineFriendsManager = new OnlineFriendsManager();
 }

@@ -105,5 +105,12 @@ namespace DB
 		{
 			return bagType == BagType.DragonKnight ? DB_DragonKnightInventory : DB_HeroInventory;
 		}
+
+		/// <summary>
+		/// The manager becomes inst when it is made and its tables are made with it: nothing to set up.
+		/// </summary>
+		public void Init()
+		{
+		}
 	}
 }
