@@ -13,4 +13,12 @@ public class KingSkillInfo
 
 	[Config(Name = "kingdom_buff_id")]
 	public int KingdomBuffId;
+
+	/// <summary>
+	/// King skills are cast on player cities; any other tile is no target.
+	/// </summary>
+	public bool MeetCondition(TileData tile)
+	{
+		return tile != null && tile.TileType == TileType.City;
+	}
 }

@@ -68,4 +68,117 @@ public static class Utils
 			return token.ToString();
 		}
 	}
+
+	/// <summary>
+	/// Whether the player holds alliance title 4 (R4).
+	/// </summary>
+	public static bool IsR4Member()
+	{
+		return GetMyAllianceTitle() == 4;
+	}
+
+	/// <summary>
+	/// Whether the player holds a leader's alliance title, 5 or 6 (R5).
+	/// </summary>
+	public static bool IsR5Member()
+	{
+		return GetMyAllianceTitle() >= 5;
+	}
+
+	/// <summary>
+	/// The player's title in the alliance; 0 without an alliance.
+	/// </summary>
+	static int GetMyAllianceTitle()
+	{
+		var alliance = PlayerData.inst.allianceData;
+		var member = alliance == null ? null : alliance.members.Get(PlayerData.inst.uid);
+		return member == null ? 0 : member.title;
+	}
+
+	/// <summary>
+	/// Whether one of the player's marches reinforces the city of that player.
+	/// </summary>
+	public static bool IsPlayerReinforcedBySelf(long uid)
+	{
+		var city = DB.DBManager.inst.DB_City.GetByUid(uid);
+		var marches = DB.DBManager.inst.DB_March.GetMarchListByUserId(PlayerData.inst.uid);
+		if (city == null || marches == null)
+		{
+			return false;
+		}
+		foreach (var march in marches)
+		{
+			if (march.type == DB.MarchData.MarchType.reinforce && march.targetLocation.Equals(city.cityLocation))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Whether enemies are demolishing the alliance fortress of that id.
+	/// </summary>
+	public static bool IsSomeoneAttackingMyFortress(long fortressId)
+	{
+		var fortress = DB.DBManager.inst.DB_AllianceFortress.Get(fortressId);
+		return fortress != null && fortress.State == "demolishing";
+	}
+
+	/// <summary>
+	/// Opens the titles of a kingdom, about the player of that uid (0 for none).
+	/// </summary>
+	public static void ShowKingdomTitleDetail(int kingdomId, long uid)
+	{
+		UI.UIManager.inst.OpenDlg("Wonder/KingdomTitleDlg", new KingdomTitleDlg.Parameter() { kingdomId = kingdomId, uid = uid }, true, true, true);
+	}
+
+	/// <summary>
+	/// A temple spell may be cast on a city in the kingdom where the player's city stands that is
+	/// neither the player's nor an ally's. error gets the localization key of the refusal.
+	/// </summary>
+	public static bool CanSpellToTargetTile(TempleSkillInfo skillInfo, TileData tile, ref string error)
+	{
+		if (tile.Location.K != PlayerData.inst.playerCityData.cityLocation.K)
+		{
+			error = "toast_spell_target_other_kingdom";
+			return false;
+		}
+		if (tile.OwnerID == PlayerData.inst.uid || (tile.AllianceID > 0 && tile.AllianceID == PlayerData.inst.allianceId))
+		{
+			error = "toast_spell_target_ally";
+			return false;
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// A king skill may be cast on any city of the king's kingdom.
+	/// </summary>
+	public static bool CanSpellToTargetTile(KingSkillInfo skillInfo, TileData tile, ref string error)
+	{
+		if (tile.Location.K != PlayerData.inst.userData.world_id)
+		{
+			error = "toast_spell_target_other_kingdom";
+			return false;
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// Asks the server again for the map block that holds the location, as entering it does.
+	/// </summary>
+	public static void RefreshBlock(Coordinate location)
+	{
+		ArrayList block = new ArrayList();
+		block.Add(location.K);
+		block.Add(BlockData.CalculateBlockID(location.X, location.Y));
+		ArrayList enter = new ArrayList();
+		enter.Add(block);
+		Hashtable postData = new Hashtable();
+		postData["leave"] = new ArrayList();
+		postData["enter"] = enter;
+		postData["city_id"] = PlayerData.inst.cityId;
+		MessageHub.inst.GetPortByAction("Map:enterKingdomBlock").SendLoader(postData, null, true, false);
+	}
 }

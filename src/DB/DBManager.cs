@@ -40,7 +40,7 @@ namespace DB
 				if (_tables == null)
 				{
 					_tables = new Dictionary<string, IDBTable>();
-					foreach (IDBTable table in new IDBTable[] { DB_User, DB_City, DB_Local_Benefit, DB_UserBenefitParam, DB_DragonKnight, DB_Dragon, DB_KingdomBuff })
+					foreach (IDBTable table in new IDBTable[] { DB_User, DB_City, DB_Local_Benefit, DB_UserBenefitParam, DB_DragonKnight, DB_Dragon, DB_KingdomBuff, DB_AllianceMagic, DB_Activity })
 					{
 						_tables.Add(table.TableName, table);
 					}
@@ -85,5 +85,8 @@ namespace DB
 				}
 			}
 		}
+
+		public AllianceMagicDB DB_AllianceMagic = new AllianceMagicDB();
+		public ActivityDB DB_Activity = new ActivityDB();
 	}
 }

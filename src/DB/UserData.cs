@@ -18,6 +18,23 @@ namespace DB
 			DatabaseTools.UpdateData(record, "name", ref userName);
 			DatabaseTools.UpdateData(record, "language", ref language);
 			DatabaseTools.UpdateData(record, "world_id", ref world_id);
+			DatabaseTools.UpdateData(record, "current_world_id", ref current_world_id);
+			DatabaseTools.UpdateData(record, "is_king", ref IsKing);
+			if (current_world_id == 0)
+			{
+				current_world_id = world_id;
+			}
 		}
+
+		/// <summary>
+		/// The kingdom the player is in now; the home kingdom (world_id) unless the server tells
+		/// another.
+		/// </summary>
+		public int current_world_id;
+
+		/// <summary>
+		/// Whether the player is the king of the home kingdom.
+		/// </summary>
+		public bool IsKing;
 	}
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// What the kingdom touch circle is opened for: a map tile.
+/// </summary>
+public enum CircleMode
+{
+	Tile,
+}
