@@ -151,11 +151,24 @@ public static class Utils
 	}
 
 	/// <summary>
-	/// Opens the titles of a kingdom, about the player of that uid (0 for none).
+	/// Opens the titles of a kingdom once the server has told them, to nominate the player of that
+	/// uid (0 for none).
 	/// </summary>
 	public static void ShowKingdomTitleDetail(int kingdomId, long uid)
 	{
-		UI.UIManager.inst.OpenDlg("Wonder/KingdomTitleDlg", new KingdomTitleDlg.Parameter() { kingdomId = kingdomId, uid = uid }, true, true, true);
+		Hashtable param = new Hashtable();
+		param["target_world_id"] = kingdomId;
+		MessageHub.inst.GetPortByAction("wonder:loadTitleInfo").SendRequest(param, (ret, data) =>
+		{
+			if (ret)
+			{
+				if (data != null)
+				{
+					ConfigManager.inst.DB_WonderTitle.UpdateWonderTitleData(data as Hashtable, true);
+				}
+				UI.UIManager.inst.OpenDlg("Wonder/KingdomTitleDlg", new KingdomTitleDlg.Parameter() { kingdomId = kingdomId, needNominateUserId = uid }, true, true, true);
+			}
+		}, true);
 	}
 
 	/// <summary>
