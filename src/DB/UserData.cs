@@ -22,6 +22,12 @@ namespace DB
 			DatabaseTools.UpdateData(record, "portrait", ref portrait);
 			DatabaseTools.UpdateData(record, "signature", ref signature);
 			DatabaseTools.UpdateData(record, "power", ref power);
+			DatabaseTools.UpdateData(record, "current_world_id", ref current_world_id);
+			DatabaseTools.UpdateData(record, "is_king", ref IsKing);
+			if (current_world_id == 0)
+			{
+				current_world_id = world_id;
+			}
 		}
 
 		/// <summary>
@@ -36,5 +42,16 @@ namespace DB
 		{
 			get { return "Texture/Hero/player_portrait_" + portrait; }
 		}
+
+		/// <summary>
+		/// The kingdom the player is in now; the home kingdom (world_id) unless the server tells
+		/// another.
+		/// </summary>
+		public int current_world_id;
+
+		/// <summary>
+		/// Whether the player is the king of the home kingdom.
+		/// </summary>
+		public bool IsKing;
 	}
 }
