@@ -43,6 +43,11 @@ public class ConfigManager
 		Load("KingdomBuff", DB_KingdomBuff.BuildDB);
 		Load("KingSkill", DB_KingSkill.BuildDB);
 		Load("Unit_Statistics", DB_Unit_Statistics.BuildDB);
+		Load("GameConfig", DB_GameConfig.BuildDB);
+		Load("AllianceBuildings", DB_AllianceBuildings.BuildDB);
+		Load("WorldBoss", DB_WorldBoss.BuildDB);
+		Load("WorldEncount", DB_WorldEncount.BuildDB);
+		Load("FestivalVisit", DB_FestivalVisit.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -64,6 +69,11 @@ public class ConfigManager
 		DB_KingdomBuff.Clear();
 		DB_KingSkill.Clear();
 		DB_Unit_Statistics.Clear();
+		DB_GameConfig.Clear();
+		DB_AllianceBuildings.Clear();
+		DB_WorldBoss.Clear();
+		DB_WorldEncount.Clear();
+		DB_FestivalVisit.Clear();
 		_allDatas.Clear();
 	}
 
@@ -110,4 +120,10 @@ public class ConfigManager
 		string cell = GetString(row, index).Trim().ToLowerInvariant();
 		return cell == "true" || (cell != "false" && GetDouble(row, index) != 0);
 	}
+
+	public ConfigGameConfig DB_GameConfig = new ConfigGameConfig();
+	public ConfigAllianceBuildings DB_AllianceBuildings = new ConfigAllianceBuildings();
+	public ConfigWorldBoss DB_WorldBoss = new ConfigWorldBoss();
+	public ConfigWorldEncount DB_WorldEncount = new ConfigWorldEncount();
+	public ConfigFestivalVisit DB_FestivalVisit = new ConfigFestivalVisit();
 }

@@ -247,7 +247,7 @@ public class PVPMap : MonoBehaviour
     /// The highlight and the circle are closed before the camera moves, so neither stays on a tile
     /// that is no longer in view.
     /// </summary>
-    public void GotoLocation(Coordinate location, bool smoothTranslation)
+    public void GotoLocation(Coordinate location, bool smoothTranslation = false)
     {
         if (m_TileCamera != null)
         {
@@ -2922,7 +2922,7 @@ public class PVPMap : MonoBehaviour
     /// Fortress placement passes alliance data and every other mode passes the player's city data.
     /// The camera is moved before the highlight is set up at the target.
     /// </summary>
-    public void EnterTeleportMode(Coordinate target, TeleportMode teleportMode, int allianceBuildingID, bool keepTargetInCenter = false)
+    public void EnterTeleportMode(Coordinate target, TeleportMode teleportMode, int allianceBuildingID = 0, bool keepTargetInCenter = false)
     {
         SetPVPMapMode(PVPMapMode.Teleport);
 

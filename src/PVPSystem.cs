@@ -343,7 +343,7 @@ public class PVPSystem : MonoBehaviour
 
 	public void Teleport(Coordinate target)
 	{
-		Map.EnterTeleportMode(target, TeleportMode.ADVANCE_TELEPORT, TeleportUIHelper.TeleportType.ADVANCE_CRYSTAL, false);
+		Map.EnterTeleportMode(target, TeleportMode.ADVANCE_TELEPORT, (int)TeleportUIHelper.TeleportType.ADVANCE_CRYSTAL, false);
 	}
 
 	public void Teleport2CurTile()
@@ -378,7 +378,7 @@ public class PVPSystem : MonoBehaviour
 
 	public void KingdomTeleportBack()
 	{
-		Map.EnterTeleportMode(Map.SelectedTile.Location, TeleportMode.KINGDOM_TELEPORT_BACK, TeleportUIHelper.TeleportType.KIGNDOM_BACK, false);
+		Map.EnterTeleportMode(Map.SelectedTile.Location, TeleportMode.KINGDOM_TELEPORT_BACK, (int)TeleportUIHelper.TeleportType.KIGNDOM_BACK, false);
 	}
 
 	/// <summary>

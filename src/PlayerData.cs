@@ -36,7 +36,7 @@ public class PlayerData
 		get { return DBManager.inst.DB_User.Get(uid); }
 	}
 
-	public CityData playerCityData
+	public DB.CityData playerCityData
 	{
 		get { return DBManager.inst.DB_City.GetByUid(uid); }
 	}
@@ -44,5 +44,42 @@ public class PlayerData
 	public DragonData dragonData
 	{
 		get { return DBManager.inst.DB_Dragon.Get(uid); }
+	}
+
+	/// <summary>
+	/// The id of the player's city on the map server; 0 before the city is loaded.
+	/// </summary>
+	public long cityId
+	{
+		get
+		{
+			DB.CityData city = playerCityData;
+			return city == null ? 0 : city.cityId;
+		}
+	}
+
+	/// <summary>
+	/// The player's alliance; 0 when in none.
+	/// </summary>
+	public long allianceId
+	{
+		get
+		{
+			UserData user = userData;
+			return user == null ? 0 : user.allianceId;
+		}
+	}
+
+	public AllianceData allianceData
+	{
+		get { return allianceId == 0 ? null : DBManager.inst.DB_Alliance.Get(allianceId); }
+	}
+
+	/// <summary>
+	/// The player's city as the city view models it: its place and buildings.
+	/// </summary>
+	public CityManager CityData
+	{
+		get { return CityManager.inst; }
 	}
 }

@@ -68,4 +68,29 @@ public static class Utils
 			return token.ToString();
 		}
 	}
+
+	/// <summary>
+	/// Runs the action after that many seconds of game time (on the frame loop).
+	/// </summary>
+	public static void ExecuteInSecs(float seconds, System.Action action)
+	{
+		Oscillator.Instance.StartCoroutine(ExecuteAfter(seconds, action));
+	}
+
+	static IEnumerator ExecuteAfter(float seconds, System.Action action)
+	{
+		yield return new WaitForSeconds(seconds);
+		if (action != null)
+		{
+			action();
+		}
+	}
+
+	/// <summary>
+	/// The text of a localization term.
+	/// </summary>
+	public static string XLAT(string term)
+	{
+		return I2.Loc.ScriptLocalization.Get(term, true);
+	}
 }

@@ -3,7 +3,10 @@ using System.Collections;
 namespace DB
 {
 	/// <summary>
-	/// A city's record: its owner, level and place on the world map.
+	/// A city's record: its owner, level and place on the world map, its state (peace shield, on
+	/// fire, smoking), its buildings' levels and march slots, and a pending clear-away (the server
+	/// moving the city: 1 rebuild, 2 sent back, 3 forced back, 4 world teleport at login). When a
+	/// record moves the city, isLocationChanged is set and lastCityLocation keeps the old place.
 	/// </summary>
 	public class CityData
 	{
@@ -14,12 +17,59 @@ namespace DB
 
 		public void Decode(Hashtable record)
 		{
+			Coordinate oldLocation = cityLocation;
 			DatabaseTools.UpdateData(record, "city_id", ref cityId);
 			DatabaseTools.UpdateData(record, "uid", ref uid);
 			DatabaseTools.UpdateData(record, "level", ref level);
 			DatabaseTools.UpdateData(record, "world_id", ref cityLocation.K);
 			DatabaseTools.UpdateData(record, "map_x", ref cityLocation.X);
 			DatabaseTools.UpdateData(record, "map_y", ref cityLocation.Y);
+			string text = null;
+			if (DatabaseTools.UpdateData(record, "state", ref text))
+			{
+				System.Enum.TryParse(text, out state);
+			}
+			DatabaseTools.UpdateData(record, "peace_shield_job_id", ref peaceShieldJobId);
+			DatabaseTools.UpdateData(record, "march_slot", ref marchSlot);
+			DatabaseTools.UpdateData(record, "trigger_clear_away", ref triggerClearAway);
+			DatabaseTools.UpdateData(record, "clear_away", ref clearAway);
+			DatabaseTools.UpdateData(record, "trigger_anti_clear_away", ref triggerAntiClearAway);
+			buildings.Decode(record["buildings"] as Hashtable);
+			if (oldLocation.K != 0 && (oldLocation.K != cityLocation.K || oldLocation.X != cityLocation.X || oldLocation.Y != cityLocation.Y))
+			{
+				lastCityLocation = oldLocation;
+				isLocationChanged = true;
+			}
+		}
+
+		public State state;
+
+		/// <summary>
+		/// The job of the city's peace shield; 0 while it has none.
+		/// </summary>
+		public long peaceShieldJobId;
+		public CityBuildingsData buildings = new CityBuildingsData();
+		public int marchSlot;
+		public bool triggerClearAway;
+		public int clearAway;
+
+		/// <summary>
+		/// The move was made to escape a clear-away: no effect plays at the old place.
+		/// </summary>
+		public bool triggerAntiClearAway;
+		public bool isLocationChanged;
+		public Coordinate lastCityLocation;
+
+		/// <summary>
+		/// Set while the city's teleport effect plays.
+		/// </summary>
+		public bool teleporting;
+
+		public enum State
+		{
+			normal,
+			onfire,
+			smoke
 		}
 	}
 }

@@ -40,7 +40,9 @@ namespace DB
 				if (_tables == null)
 				{
 					_tables = new Dictionary<string, IDBTable>();
-					foreach (IDBTable table in new IDBTable[] { DB_User, DB_City, DB_Local_Benefit, DB_UserBenefitParam, DB_DragonKnight, DB_Dragon, DB_KingdomBuff })
+					foreach (IDBTable table in new IDBTable[] { DB_User, DB_City, DB_Local_Benefit, DB_UserBenefitParam, DB_DragonKnight, DB_Dragon, DB_KingdomBuff,
+						DB_Map, DB_Alliance, DB_March, DB_ZoneBorder, DB_AllianceFortress, DB_AllianceHospital, DB_AllianceBoss, DB_AllianceTemple,
+						DB_AlliancePortal, DB_AllianceSuperMine, DB_AllianceWarehouse, DB_WorldBossDB, DB_Wonder, DB_WonderTower, DB_Item, DB_Kingdom })
 					{
 						_tables.Add(table.TableName, table);
 					}
@@ -85,5 +87,22 @@ namespace DB
 				}
 			}
 		}
+
+		public MapDB DB_Map = new MapDB();
+		public AllianceDB DB_Alliance = new AllianceDB();
+		public MarchDB DB_March = new MarchDB();
+		public ZoneBorderDB DB_ZoneBorder = new ZoneBorderDB();
+		public AllianceFortressDB DB_AllianceFortress = new AllianceFortressDB();
+		public AllianceHospitalDB DB_AllianceHospital = new AllianceHospitalDB();
+		public AllianceBossDB DB_AllianceBoss = new AllianceBossDB();
+		public AllianceTempleDB DB_AllianceTemple = new AllianceTempleDB();
+		public AlliancePortalDB DB_AlliancePortal = new AlliancePortalDB();
+		public AllianceSuperMineDB DB_AllianceSuperMine = new AllianceSuperMineDB();
+		public AllianceWarehouseDB DB_AllianceWarehouse = new AllianceWarehouseDB();
+		public WorldBossDB DB_WorldBossDB = new WorldBossDB();
+		public WonderDB DB_Wonder = new WonderDB();
+		public WonderTowerDB DB_WonderTower = new WonderTowerDB();
+		public ItemDB DB_Item = new ItemDB();
+		public KingdomDB DB_Kingdom = new KingdomDB();
 	}
 }

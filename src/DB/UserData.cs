@@ -18,6 +18,9 @@ namespace DB
 			DatabaseTools.UpdateData(record, "name", ref userName);
 			DatabaseTools.UpdateData(record, "language", ref language);
 			DatabaseTools.UpdateData(record, "world_id", ref world_id);
+			DatabaseTools.UpdateData(record, "alliance_id", ref allianceId);
 		}
+
+		public long allianceId;
 	}
 }

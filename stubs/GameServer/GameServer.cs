@@ -48,7 +48,15 @@ public partial class GameServer
         s_Instance = new GameServer();
         s_Instance.State = JObject.Parse(stateJson);
         s_Instance.Received = new List<KeyValuePair<string, JObject>>();
-        s_Instance.RegisterActions();
+        // Each area's file (<Area>Actions.cs) registers its actions in a method named
+        // Register<Area>Actions; every such method runs.
+        foreach (System.Reflection.MethodInfo method in typeof(GameServer).GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+        {
+            if (method.Name.StartsWith("Register") && method.Name.EndsWith("Actions") && method.GetParameters().Length == 0)
+            {
+                method.Invoke(s_Instance, null);
+            }
+        }
     }
 
     partial void RegisterActions();

@@ -50,6 +50,19 @@ namespace UnityEngine
         {
             isPlayingBack = false;
         }
+
+        /// <summary>
+        /// Sets the trigger parameter; GetBool reads it as set.
+        /// </summary>
+        public void SetTrigger(string name)
+        {
+            m_Floats[name] = 1f;
+        }
+
+        public bool GetBool(string name)
+        {
+            return GetFloat(name) != 0f;
+        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

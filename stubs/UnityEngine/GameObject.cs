@@ -440,6 +440,14 @@ namespace UnityEngine
             }
             EngineLoop.DestroyComponent(this);
         }
+
+        /// <summary>
+        /// Appends the components found to the list.
+        /// </summary>
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
+        {
+            result.AddRange(m_GameObject.GetComponentsInChildren<T>(includeInactive));
+        }
     }
 
     public class Behaviour : Component

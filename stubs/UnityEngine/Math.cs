@@ -189,6 +189,20 @@ namespace UnityEngine
         {
             return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
         }
+
+        /// <summary>
+        /// With allowInverse, a rect of negative width or height contains the points between its
+        /// edges as well.
+        /// </summary>
+        public bool Contains(Vector3 p, bool allowInverse)
+        {
+            if (!allowInverse)
+            {
+                return Contains(p);
+            }
+            Rect r = new Rect(Mathf.Min(xMin, xMax), Mathf.Min(yMin, yMax), Mathf.Abs(width), Mathf.Abs(height));
+            return r.Contains(p);
+        }
     }
 
     /// <summary>

@@ -1,9 +1,63 @@
 // Stand-in for Unity's rendering types that the NGUI stand-in and its callers name: cameras,
-// textures and 32-bit colours. Nothing is drawn: each keeps what is set.
+// textures and 32-bit colours. Nothing is drawn: each keeps what is set; a camera maps points
+// between the world and its view as Unity's does.
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
+        public bool orthographic;
+        public float orthographicSize = 5f;
+        public float fieldOfView = 60f;
+
+        public float aspect
+        {
+            get { return Screen.height == 0 ? 1f : (float)Screen.width / Screen.height; }
+        }
+
+        /// <summary>
+        /// The ray through a point of the view (0..1 on each axis) from the camera: along the
+        /// camera's forward from the point's place on the view plane when orthographic, else from
+        /// the camera through the point.
+        /// </summary>
+        public Ray ViewportPointToRay(Vector3 position)
+        {
+            float nx = 2f * position.x - 1f;
+            float ny = 2f * position.y - 1f;
+            Transform t = transform;
+            if (orthographic)
+            {
+                Vector3 origin = t.position + t.right * (nx * orthographicSize * aspect) + t.up * (ny * orthographicSize);
+                return new Ray(origin, t.forward);
+            }
+            float tanY = (float)System.Math.Tan(0.5f * fieldOfView * Mathf.Deg2Rad);
+            Vector3 direction = t.forward + t.right * (nx * tanY * aspect) + t.up * (ny * tanY);
+            return new Ray(t.position, direction);
+        }
+
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return ViewportPointToRay(new Vector3(position.x / Mathf.Max(1, Screen.width), position.y / Mathf.Max(1, Screen.height), position.z));
+        }
+
+        /// <summary>
+        /// The point's place in the view (0..1 on each axis) and its depth along the camera's
+        /// forward.
+        /// </summary>
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Transform t = transform;
+            Vector3 offset = position - t.position;
+            float x = Vector3.Dot(offset, t.right);
+            float y = Vector3.Dot(offset, t.up);
+            float z = Vector3.Dot(offset, t.forward);
+            if (orthographic)
+            {
+                return new Vector3(0.5f + 0.5f * x / (orthographicSize * aspect), 0.5f + 0.5f * y / orthographicSize, z);
+            }
+            float tanY = (float)System.Math.Tan(0.5f * fieldOfView * Mathf.Deg2Rad);
+            float depth = Mathf.Abs(z) < 1e-6f ? 1e-6f : z;
+            return new Vector3(0.5f + 0.5f * x / (depth * tanY * aspect), 0.5f + 0.5f * y / (depth * tanY), z);
+        }
     }
 
     public class Texture : Object

@@ -1,0 +1,8 @@
+/// <summary>
+/// The tabs of the alliance dialog.
+/// </summary>
+public enum AllianceDlgType
+{
+	Info,
+	PlayerList
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace DB
+{
+	/// <summary>
+	/// The alliance fortresses on the map, by id.
+	/// </summary>
+	public class AllianceFortressDB : DBTable<long, AllianceFortressData>
+	{
+		public event Action<AllianceFortressData> onDataUpdate;
+		public event Action<AllianceFortressData> onDataRemoved;
+
+		public override string TableName
+		{
+			get { return "alliance_fortress"; }
+		}
+
+		protected override long GetKey(Hashtable record)
+		{
+			long key = 0;
+			DatabaseTools.UpdateData(record, "id", ref key);
+			return key;
+		}
+
+		protected override void Decode(AllianceFortressData data, Hashtable record)
+		{
+			data.Decode(record);
+		}
+
+		protected override void OnCreated(long key, AllianceFortressData data)
+		{
+			OnUpdated(key, data);
+		}
+
+		protected override void OnUpdated(long key, AllianceFortressData data)
+		{
+			if (onDataUpdate != null)
+			{
+				onDataUpdate(data);
+			}
+		}
+
+		protected override void OnRemoved(long key, AllianceFortressData data)
+		{
+			if (onDataRemoved != null)
+			{
+				onDataRemoved(data);
+			}
+		}
+
+		/// <summary>
+		/// The record of the building standing at that place; null when none does.
+		/// </summary>
+		public AllianceFortressData GetDataByCoordinate(Coordinate location)
+		{
+			foreach (AllianceFortressData data in datas.Values)
+			{
+				if (data.Location.K == location.K && data.Location.X == location.X && data.Location.Y == location.Y)
+				{
+					return data;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The fortress of the player's alliance built from that building config; null when it has
+		/// none.
+		/// </summary>
+		public AllianceFortressData GetMyFortressDataByBuildingConfigId(int configId)
+		{
+			long allianceId = PlayerData.inst.allianceId;
+			if (allianceId == 0)
+			{
+				return null;
+			}
+			foreach (AllianceFortressData data in datas.Values)
+			{
+				if (data.AllianceId == allianceId && data.ConfigId == configId)
+				{
+					return data;
+				}
+			}
+			return null;
+		}
+	}
+}

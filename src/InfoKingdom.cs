@@ -1,0 +1,11 @@
+using UI;
+
+/// <summary>
+/// The popup that explains the world map (opened on the first visit and from a resource tile).
+/// </summary>
+public class InfoKingdom : Popup
+{
+	public class Parameter : PopupParameter
+	{
+	}
+}
