@@ -36,9 +36,14 @@ public class PlayerData
 		get { return DBManager.inst.DB_User.Get(uid); }
 	}
 
-	public DB.CityData playerCityData
+	public CityData playerCityData
 	{
 		get { return DBManager.inst.DB_City.GetByUid(uid); }
+	}
+
+	public CityData CityData
+	{
+		get { return playerCityData; }
 	}
 
 	public DragonData dragonData
@@ -73,13 +78,5 @@ public class PlayerData
 	public AllianceData allianceData
 	{
 		get { return allianceId == 0 ? null : DBManager.inst.DB_Alliance.Get(allianceId); }
-	}
-
-	/// <summary>
-	/// The player's city as the city view models it: its place and buildings.
-	/// </summary>
-	public CityManager CityData
-	{
-		get { return CityManager.inst; }
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 
 namespace DB
 {
@@ -14,6 +15,7 @@ namespace DB
 		public long uid;
 		public int level;
 		public Coordinate cityLocation;
+		public Dictionary<string, int> troops = new Dictionary<string, int>();
 
 		public void Decode(Hashtable record)
 		{
@@ -24,6 +26,17 @@ namespace DB
 			DatabaseTools.UpdateData(record, "world_id", ref cityLocation.K);
 			DatabaseTools.UpdateData(record, "map_x", ref cityLocation.X);
 			DatabaseTools.UpdateData(record, "map_y", ref cityLocation.Y);
+			Hashtable garrison = record["troops"] as Hashtable;
+			if (garrison != null)
+			{
+				troops.Clear();
+				foreach (DictionaryEntry entry in garrison)
+				{
+					int count = 0;
+					DatabaseTools.UpdateData(garrison, entry.Key.ToString(), ref count);
+					troops[entry.Key.ToString()] = count;
+				}
+			}
 			string text = null;
 			if (DatabaseTools.UpdateData(record, "state", ref text))
 			{
@@ -40,6 +53,16 @@ namespace DB
 				lastCityLocation = oldLocation;
 				isLocationChanged = true;
 			}
+		}
+
+		/// <summary>
+		/// Moves the garrison count of a troop kind by amount.
+		/// </summary>
+		public void OffsetTroopTypeCount(string troopType, int amount)
+		{
+			int count;
+			troops.TryGetValue(troopType, out count);
+			troops[troopType] = count + amount;
 		}
 
 		public State state;
@@ -64,6 +87,25 @@ namespace DB
 		/// Set while the city's teleport effect plays.
 		/// </summary>
 		public bool teleporting;
+
+		public Coordinate Location
+		{
+			get { return cityLocation; }
+		}
+
+		/// <summary>
+		/// The city's stronghold, with its level.
+		/// </summary>
+		public CityManager.BuildingItem mStronghold
+		{
+			get
+			{
+				CityManager.BuildingItem item = new CityManager.BuildingItem();
+				item.mType = CityManager.STRONGHOLD;
+				item.mLevel = buildings.level_stronghold;
+				return item;
+			}
+		}
 
 		public enum State
 		{
