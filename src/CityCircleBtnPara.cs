@@ -1,7 +1,8 @@
 /// <summary>
 /// One button of the ring menu (touch circle) around a tile: its icon (atlas and sprite), its
 /// label key and what a tap runs. A disabled button is shown grey and runs nothing; a tap on it
-/// shows its message (a localization key or a text) or runs its disabled-click event.
+/// shows its message (disabledToastKey: a localization key, or a text) or runs its
+/// disabled-click event.
 /// </summary>
 public class CityCircleBtnPara
 {
@@ -10,18 +11,18 @@ public class CityCircleBtnPara
 	public string labelKey;
 	public EventDelegate onClick;
 	public bool enabled;
-	public string message;
+	public string disabledToastKey;
 	public EventDelegate onDisabledClick;
 	public object userData;
 
-	public CityCircleBtnPara(AtlasType atlas, string spriteName, string labelKey, EventDelegate onClick, bool enabled = true, string message = null, EventDelegate onDisabledClick = null, object userData = null)
+	public CityCircleBtnPara(AtlasType atlas, string spriteName, string labelKey, EventDelegate onClick, bool enabled = true, string disabledToastKey = null, EventDelegate onDisabledClick = null, object userData = null)
 	{
 		this.atlas = atlas;
 		this.spriteName = spriteName;
 		this.labelKey = labelKey;
 		this.onClick = onClick;
 		this.enabled = enabled;
-		this.message = message;
+		this.disabledToastKey = disabledToastKey;
 		this.onDisabledClick = onDisabledClick;
 		this.userData = userData;
 	}

@@ -7,5 +7,9 @@ public class InfoKingdom : Popup
 {
 	public class Parameter : PopupParameter
 	{
+		/// <summary>
+		/// The page shown first.
+		/// </summary>
+		public int initIndex;
 	}
 }

@@ -3,7 +3,8 @@ using System.Collections;
 namespace DB
 {
 	/// <summary>
-	/// An alliance: its name and tag, its creator and its members with their titles.
+	/// An alliance: its name and tag, its badge (symbol code), its creator and its members with
+	/// their titles.
 	/// </summary>
 	public class AllianceData
 	{
@@ -17,6 +18,11 @@ namespace DB
 		public string allianceName = string.Empty;
 		public string allianceAcronym = string.Empty;
 		public long creatorId;
+
+		/// <summary>
+		/// The badge: flag, shield and pattern packed in one number.
+		/// </summary>
+		public int allianceSymbolCode;
 		public AllianceMembers members = new AllianceMembers();
 
 		public void Decode(Hashtable record)
@@ -25,11 +31,20 @@ namespace DB
 			DatabaseTools.UpdateData(record, "name", ref allianceName);
 			DatabaseTools.UpdateData(record, "acronym", ref allianceAcronym);
 			DatabaseTools.UpdateData(record, "creator_uid", ref creatorId);
+			DatabaseTools.UpdateData(record, "symbol_code", ref allianceSymbolCode);
 			ArrayList memberRecords = record["members"] as ArrayList;
 			if (memberRecords != null)
 			{
 				members.Decode(memberRecords);
 			}
+		}
+
+		/// <summary>
+		/// The name with the tag: "(TAG)Name".
+		/// </summary>
+		public string allianceFullName
+		{
+			get { return string.IsNullOrEmpty(allianceAcronym) ? allianceName : "(" + allianceAcronym + ")" + allianceName; }
 		}
 
 		public AllianceMemberData GetHighLord()

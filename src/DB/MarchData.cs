@@ -20,6 +20,7 @@ namespace DB
 		public enum MarchType
 		{
 			normal,
+			reinforce,
 			trade_warehouse
 		}
 
