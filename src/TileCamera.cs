@@ -36,7 +36,7 @@ public class TileCamera : MonoBehaviour
 	/// </summary>
 	public bool ActiveKingdomOnly { get; set; }
 
-	public bool EnableDragging { get; set; }
+	public bool EnableDragging { get; set; } = true;
 
 	public float NormalSize
 	{
@@ -73,8 +73,10 @@ public class TileCamera : MonoBehaviour
 
 	void Awake()
 	{
-		EnableDragging = true;
-		SetupCamera();
+		if (m_Camera == null)
+		{
+			SetupCamera();
+		}
 	}
 
 	/// <summary>
