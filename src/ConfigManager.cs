@@ -47,6 +47,11 @@ public class ConfigManager
 		Load("WonderTitle", DB_WonderTitle.BuildDB);
 		Load("EquipmentMain", DB_EquipmentMain.BuildDB);
 		Load("DragonKnightEquipmentMain", DB_DragonKnightEquipmentMain.BuildDB);
+		Load("GameConfig", DB_GameConfig.BuildDB);
+		Load("AllianceBuildings", DB_AllianceBuildings.BuildDB);
+		Load("WorldBoss", DB_WorldBoss.BuildDB);
+		Load("WorldEncount", DB_WorldEncount.BuildDB);
+		Load("FestivalVisit", DB_FestivalVisit.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -72,6 +77,11 @@ public class ConfigManager
 		DB_WonderTitle.Clear();
 		DB_EquipmentMain.Clear();
 		DB_DragonKnightEquipmentMain.Clear();
+		DB_GameConfig.Clear();
+		DB_AllianceBuildings.Clear();
+		DB_WorldBoss.Clear();
+		DB_WorldEncount.Clear();
+		DB_FestivalVisit.Clear();
 		_allDatas.Clear();
 	}
 
@@ -131,4 +141,9 @@ public class ConfigManager
 	{
 		return bagType == BagType.DragonKnight ? DB_DragonKnightEquipmentMain : DB_EquipmentMain;
 	}
+	public ConfigGameConfig DB_GameConfig = new ConfigGameConfig();
+	public ConfigAllianceBuildings DB_AllianceBuildings = new ConfigAllianceBuildings();
+	public ConfigWorldBoss DB_WorldBoss = new ConfigWorldBoss();
+	public ConfigWorldEncount DB_WorldEncount = new ConfigWorldEncount();
+	public ConfigFestivalVisit DB_FestivalVisit = new ConfigFestivalVisit();
 }

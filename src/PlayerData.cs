@@ -63,4 +63,33 @@ public class PlayerData
 
 	public MailController mail = new MailController();
 	public OnlineFriendsManager onlineFriendsManager = new OnlineFriendsManager();
+
+	/// <summary>
+	/// The id of the player's city on the map server; 0 before the city is loaded.
+	/// </summary>
+	public long cityId
+	{
+		get
+		{
+			DB.CityData city = playerCityData;
+			return city == null ? 0 : city.cityId;
+		}
+	}
+
+	/// <summary>
+	/// The player's alliance; 0 when in none.
+	/// </summary>
+	public long allianceId
+	{
+		get
+		{
+			UserData user = userData;
+			return user == null ? 0 : user.allianceId;
+		}
+	}
+
+	public AllianceData allianceData
+	{
+		get { return allianceId == 0 ? null : DBManager.inst.DB_Alliance.Get(allianceId); }
+	}
 }

@@ -24,6 +24,7 @@ namespace DB
 			DatabaseTools.UpdateData(record, "power", ref power);
 			DatabaseTools.UpdateData(record, "current_world_id", ref current_world_id);
 			DatabaseTools.UpdateData(record, "is_king", ref IsKing);
+			DatabaseTools.UpdateData(record, "alliance_id", ref allianceId);
 			if (current_world_id == 0)
 			{
 				current_world_id = world_id;
@@ -53,5 +54,7 @@ namespace DB
 		/// Whether the player is the king of the home kingdom.
 		/// </summary>
 		public bool IsKing;
+
+		public long allianceId;
 	}
 }
