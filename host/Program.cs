@@ -23,6 +23,7 @@ public static class Program
 		Application.platform = RuntimePlatform.Android;
 		Application.logMessageReceived += PrintLog;
 		EngineLoop.RegisterScene(BootScene, BuildBootScene);
+		RegisterPrefabs();
 		Application.LoadLevel(BootScene);
 		int run = frames >= 0 ? EngineLoop.Run(frames) : RunInRealTime();
 		Console.WriteLine("[Host] {0} frames run", run);
@@ -64,6 +65,19 @@ public static class Program
 		gameEngine.needDeactive = new GameObject[0];
 		engine.AddComponent<RequestManager>();
 		engine.SetActive(true);
+	}
+
+	/// <summary>
+	/// The project's prefabs whose name is not the name of their component: the world map's
+	/// placement markers.
+	/// </summary>
+	public static void RegisterPrefabs()
+	{
+		Resources.RegisterPrefab("Prefab/Kingdom/TELEPORT_HIGHLIGHT", typeof(TeleportHighlight));
+		Resources.RegisterPrefab("Prefab/Kingdom/ALLIANCE_TURRET", typeof(AllianceTurretHighlight));
+		Resources.RegisterPrefab("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(SingleCastSpellDialog));
+		Resources.RegisterPrefab("Prefab/Kingdom/SPELL_RANGE", typeof(SpellRangeHighlight));
+		Resources.RegisterPrefab("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", typeof(SingleCastSpellSelection));
 	}
 
 	static void PrintLog(string message, string stackTrace, LogType type)

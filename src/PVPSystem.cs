@@ -143,6 +143,7 @@ public class PVPSystem : MonoBehaviour
 		GodLight.transform.SetParent(UIManager.inst.tileCamera.transform, false);
 		Fog = GameObject.Instantiate(Fog) as GameObject;
 		Fog.transform.SetParent(UIManager.inst.tileCamera.transform, false);
+		KingdomCircleBtnCollection.Instance.Create();
 	}
 
 	private void Shutdown()

@@ -76,6 +76,21 @@ namespace UnityEngine
             s_Registered[path] = asset;
         }
 
+        /// <summary>
+        /// Registers a prefab under the path: an object outside the scene carrying these components,
+        /// filled as a blank placeholder is. For prefabs whose name is not their component's.
+        /// </summary>
+        public static GameObject RegisterPrefab(string path, params Type[] components)
+        {
+            GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1), true);
+            foreach (Type component in components)
+            {
+                AddBlank(prefab, component, 0);
+            }
+            Register(path, prefab);
+            return prefab;
+        }
+
         public static void Unregister(string path)
         {
             s_Registered.Remove(path);
