@@ -54,6 +54,11 @@ public class AssetManager
 		return asset;
 	}
 
+	public Object Load(string path, Type type = null)
+	{
+		return HandyLoad(path, type);
+	}
+
 	/// <summary>
 	/// Logs the assets held.
 	/// </summary>

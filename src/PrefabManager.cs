@@ -205,6 +205,30 @@ public class PrefabManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A copy of the prefab under the parent, at once, taken from the prefab's pool when one is
+	/// there; Destroy takes it back.
+	/// </summary>
+	public GameObject Spawn(GameObject prefab, Transform parent)
+	{
+		string key = "#" + prefab.GetInstanceID();
+		Stack<GameObject> pool = Pool(key);
+		while (pool.Count > 0)
+		{
+			GameObject pooled = pool.Pop();
+			if (pooled)
+			{
+				pooled.transform.SetParent(parent, false);
+				Initialize(pooled);
+				return pooled;
+			}
+		}
+		GameObject go = Object.Instantiate(prefab, parent) as GameObject;
+		m_Spawned[go] = key;
+		Initialize(go);
+		return go;
+	}
+
 	private Stack<GameObject> Pool(string name)
 	{
 		Stack<GameObject> pool;
