@@ -28,22 +28,18 @@ public class BindAccountPopup : Popup
     public override void OnOpen(UIControler.UIParameter orgParam)
     {
         base.OnOpen(orgParam);
-
-
-    }
-
-    public override void OnClose(UIControler.UIParameter orgParam)
-    {
-        base.OnClose(orgParam);
-
-
-        // The action is read from the parameter passed to OnClose, not OnOpen; a parameter of
-        // another type leaves the stored action unchanged.
+        // The action comes with the parameter the popup is opened with; a parameter of another
+        // type leaves the stored action unchanged.
         Paramer param = orgParam as Paramer;
         if (param != null)
         {
             closeCallBack = param.closeCallBack;
         }
+    }
+
+    public override void OnClose(UIControler.UIParameter orgParam)
+    {
+        base.OnClose(orgParam);
     }
 
     public class Paramer : Popup.PopupParameter

@@ -270,4 +270,12 @@ public static class Utils
 	{
 		return I2.Loc.ScriptLocalization.Get(term, true);
 	}
+
+	/// <summary>
+	/// Opens the shared confirmation box with the warning title and the cancel and confirm labels.
+	/// </summary>
+	public static void ShowWarning(string content, ChooseConfirmationBox.ButtonState buttonState, System.Action onConfirm, System.Action onCancel)
+	{
+		UI.UIManager.inst.ShowConfirmationBox(XLAT("id_uppercase_warning"), content, XLAT("id_uppercase_cancel"), XLAT("id_uppercase_confirm"), buttonState, onConfirm, onCancel, null);
+	}
 }
