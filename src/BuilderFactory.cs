@@ -35,4 +35,12 @@ public class BuilderFactory
 			onBuilt(texture != null);
 		}
 	}
+
+	/// <summary>
+	/// As HandyBuild; textures are neither cached nor resized here, so the two flags change nothing.
+	/// </summary>
+	public void HandyBuild(UITexture target, string path, Action<bool> onBuilt, bool cache, bool resize)
+	{
+		HandyBuild(target, path, onBuilt);
+	}
 }

@@ -52,6 +52,12 @@ public class ConfigManager
 		Load("WorldBoss", DB_WorldBoss.BuildDB);
 		Load("WorldEncount", DB_WorldEncount.BuildDB);
 		Load("FestivalVisit", DB_FestivalVisit.BuildDB);
+		Load("Items", DB_Items.BuildDB);
+		Load("Artifact", DB_Artifact.BuildDB);
+		Load("EquipmentScroll", DB_EquipmentScroll.BuildDB);
+		Load("DragonKnightEquipmentScroll", DB_DragonKnightEquipmentScroll.BuildDB);
+		Load("EquipmentProperty", DB_EquipmentProperty.BuildDB);
+		Load("DragonKnightEquipmentProperty", DB_DragonKnightEquipmentProperty.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -82,6 +88,12 @@ public class ConfigManager
 		DB_WorldBoss.Clear();
 		DB_WorldEncount.Clear();
 		DB_FestivalVisit.Clear();
+		DB_Items.Clear();
+		DB_Artifact.Clear();
+		DB_EquipmentScroll.Clear();
+		DB_DragonKnightEquipmentScroll.Clear();
+		DB_EquipmentProperty.Clear();
+		DB_DragonKnightEquipmentProperty.Clear();
 		_allDatas.Clear();
 	}
 
@@ -146,4 +158,20 @@ public class ConfigManager
 	public ConfigWorldBoss DB_WorldBoss = new ConfigWorldBoss();
 	public ConfigWorldEncount DB_WorldEncount = new ConfigWorldEncount();
 	public ConfigFestivalVisit DB_FestivalVisit = new ConfigFestivalVisit();
+	public ConfigItems DB_Items = new ConfigItems();
+	public ConfigArtifact DB_Artifact = new ConfigArtifact();
+	public ConfigEquipmentScroll DB_EquipmentScroll = new ConfigEquipmentScroll();
+	public ConfigEquipmentScroll DB_DragonKnightEquipmentScroll = new ConfigEquipmentScroll();
+	public ConfigEquipmentProperty DB_EquipmentProperty = new ConfigEquipmentProperty();
+	public ConfigEquipmentProperty DB_DragonKnightEquipmentProperty = new ConfigEquipmentProperty();
+
+	public ConfigEquipmentScroll GetEquipmentScroll(BagType bagType)
+	{
+		return bagType == BagType.DragonKnight ? DB_DragonKnightEquipmentScroll : DB_EquipmentScroll;
+	}
+
+	public ConfigEquipmentProperty GetEquipmentProperty(BagType bagType)
+	{
+		return bagType == BagType.DragonKnight ? DB_DragonKnightEquipmentProperty : DB_EquipmentProperty;
+	}
 }

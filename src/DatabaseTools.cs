@@ -75,4 +75,13 @@ public static class DatabaseTools
 		value = flag;
 		return true;
 	}
+
+	/// <summary>
+	/// The list a record's field holds, or null when it holds none.
+	/// </summary>
+	public static bool CheckAndParseOrgData(object data, out ArrayList list)
+	{
+		list = data as ArrayList;
+		return list != null;
+	}
 }

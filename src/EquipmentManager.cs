@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The lord's equipment.
 /// </summary>
@@ -33,5 +35,14 @@ public class EquipmentManager
 		{
 			_instance = null;
 		}
+	}
+
+	/// <summary>
+	/// Colours the label by quality: 1 white, 2 green, 3 blue, 4 purple, 5 and above orange.
+	/// </summary>
+	public void ConfigQualityLabelWithColor(UILabel label, int quality)
+	{
+		Color[] colors = { Color.white, new Color(0.29f, 0.8f, 0.2f), new Color(0.25f, 0.6f, 1f), new Color(0.75f, 0.35f, 1f), new Color(1f, 0.6f, 0.1f) };
+		label.color = colors[Mathf.Clamp(quality, 1, colors.Length) - 1];
 	}
 }

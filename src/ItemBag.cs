@@ -55,4 +55,16 @@ public class ItemBag
 		request["count"] = count;
 		MessageHub.inst.GetPortByAction(USE_ITEM_ACTION).SendRequest(request, callback, true);
 	}
+
+	/// <summary>
+	/// The kinds of item of the Items table; a row of no kind named here is props.
+	/// </summary>
+	public enum ItemType
+	{
+		props,
+		equipment,
+		equipment_scroll,
+		dk_equipment,
+		dk_equipment_scroll
+	}
 }

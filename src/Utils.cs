@@ -270,4 +270,40 @@ public static class Utils
 	{
 		return I2.Loc.ScriptLocalization.Get(term, true);
 	}
+
+	/// <summary>
+	/// A whole number with thousands separators: "1234567" gives "1,234,567"; other text stays.
+	/// </summary>
+	public static string FormatThousands(string number)
+	{
+		long value;
+		return long.TryParse(number, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value.ToString("#,0", CultureInfo.InvariantCulture) : number;
+	}
+
+	/// <summary>
+	/// A duration as "hh:mm:ss" (none below zero); withDays puts whole days before it, as
+	/// "1d 02:03:04". The last flag is not used.
+	/// </summary>
+	public static string FormatTime(int seconds, bool withDays = false, bool unused = false)
+	{
+		seconds = Mathf.Max(seconds, 0);
+		int days = withDays ? seconds / 86400 : 0;
+		seconds -= days * 86400;
+		string time = string.Format("{0:00}:{1:00}:{2:00}", seconds / 3600, seconds / 60 % 60, seconds % 60);
+		return days > 0 ? days + "d " + time : time;
+	}
+
+	/// <summary>
+	/// Puts the frame of the item's quality on the texture.
+	/// </summary>
+	public static void SetItemBackground(UITexture frame, int itemId)
+	{
+		ItemStaticInfo info = ConfigManager.inst.DB_Items.GetItem(itemId);
+		BuilderFactory.Instance.HandyBuild(frame, "Texture/Equipment/frame_equipment_" + (info == null ? 1 : info.Quality));
+	}
+
+	public static void DelayShowTip(int itemId, Transform anchor)
+	{
+		DelayShowTip(itemId, anchor, 0L, 0L);
+	}
 }

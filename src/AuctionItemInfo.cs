@@ -1,0 +1,24 @@
+/// <summary>
+/// One lot of the auction hall as the server sent it; itemRemainedTime is the end time (server
+/// seconds).
+/// </summary>
+public class AuctionItemInfo
+{
+	public int itemIndex;
+	public int itemId;
+	public int itemCount;
+	public int itemServerType;
+	public int itemArtifactId;
+	public int itemRemainedTime;
+	public long itemCurrentPrice;
+	public long itemMinAddAmount;
+	public long itemYourBidPrice;
+	public long itemFeePrice;
+	public bool isYourBiddingPrice;
+	public AuctionHelper.AuctionType auctionType;
+
+	public bool IsArtifact
+	{
+		get { return itemArtifactId > 0; }
+	}
+}
