@@ -47,6 +47,11 @@ namespace UnityEngine
             s_KeyDownFrames[key] = Time.frameCount + 1;
         }
 
+        internal static void Reset()
+        {
+            s_KeyDownFrames.Clear();
+        }
+
         public static bool GetKeyDown(KeyCode key)
         {
             int frame;
