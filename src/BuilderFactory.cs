@@ -35,4 +35,23 @@ public class BuilderFactory
 			onBuilt(texture != null);
 		}
 	}
+
+	/// <summary>
+	/// HandyBuild, with the loader's cache and size flags, which change nothing here.
+	/// </summary>
+	public void HandyBuild(UITexture target, string path, Action<bool> onBuilt, bool cache, bool resize)
+	{
+		HandyBuild(target, path, onBuilt);
+	}
+
+	/// <summary>
+	/// Takes the texture off the target.
+	/// </summary>
+	public void Release(UITexture target)
+	{
+		if (target != null)
+		{
+			target.mainTexture = null;
+		}
+	}
 }

@@ -74,8 +74,6 @@ public class LeaderBoardPlayerInfo : UI.Popup
 		{
 			this.blockLabel.text = ScriptLocalization.Get("lord_details_uppercase_unblock_button", true);
 		}
-		// The block button is always hidden here, even though its label is set just above.
-		NGUITools.SetActive(this.blockBtn.gameObject, false);
 		NGUITools.SetActive(this.symbol.gameObject, false);
 		// The alliance symbol appears only when the row carries a tag.
 		if (!string.IsNullOrEmpty(this._data.Tag))

@@ -270,4 +270,13 @@ public static class Utils
 	{
 		return I2.Loc.ScriptLocalization.Get(term, true);
 	}
+
+	/// <summary>
+	/// A whole number with thousands separators: "1234567" gives "1,234,567".
+	/// </summary>
+	public static string FormatThousands(string number)
+	{
+		long value;
+		return long.TryParse(number, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value.ToString("#,0", CultureInfo.InvariantCulture) : number;
+	}
 }

@@ -56,5 +56,10 @@ namespace DB
 		public bool IsKing;
 
 		public long allianceId;
+
+		public static string GetPortraitIconPath(int portrait)
+		{
+			return "Texture/Hero/player_portrait_" + portrait;
+		}
 	}
 }

@@ -1,23 +1,34 @@
 // Stand-in for the NGUI widget library: EventDelegate, the callback lists of buttons, toggles,
 // inputs, bars, triggers and tweens. One calls a delegate, or a method found by name (public or
-// not) on a target behaviour when it runs.
+// not) on a target behaviour when it runs. As in NGUI, the target and the method name are
+// serialized: a copy made by Instantiate calls the copy of its target.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     readonly Callback m_Callback;
-    readonly MonoBehaviour m_Target;
-    readonly string m_MethodName;
+    [SerializeField] MonoBehaviour m_Target;
+    [SerializeField] string m_MethodName;
+
+    EventDelegate()
+    {
+    }
 
     public EventDelegate(Callback call)
     {
         m_Callback = call;
+        if (call != null && call.Target is MonoBehaviour)
+        {
+            m_Target = (MonoBehaviour)call.Target;
+            m_MethodName = call.Method.Name;
+        }
     }
 
     public EventDelegate(MonoBehaviour target, string methodName)

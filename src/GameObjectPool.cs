@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Reuses the copies of a template: AddChild gives the released copies again, first released
+/// first, so rows keep their order, else a new copy, under the parent; Release hides a copy and
+/// keeps it under the root.
+/// </summary>
+public class GameObjectPool
+{
+	GameObject _template;
+	GameObject _root;
+	readonly List<GameObject> _free = new List<GameObject>();
+
+	public void Initialize(GameObject template, GameObject root)
+	{
+		_template = template;
+		_root = root;
+	}
+
+	public GameObject AddChild(GameObject parent)
+	{
+		while (_free.Count > 0)
+		{
+			GameObject go = _free[0];
+			_free.RemoveAt(0);
+			if (go != null)
+			{
+				go.transform.SetParent(parent.transform, false);
+				return go;
+			}
+		}
+		return NGUITools.AddChild(parent, _template);
+	}
+
+	public void Release(GameObject go)
+	{
+		go.SetActive(false);
+		go.transform.SetParent(_root.transform, false);
+		_free.Add(go);
+	}
+}
