@@ -43,4 +43,15 @@ public class BuilderFactory
 	{
 		HandyBuild(target, path, onBuilt);
 	}
+
+	/// <summary>
+	/// Takes the texture off the target.
+	/// </summary>
+	public void Release(UITexture target)
+	{
+		if (target != null)
+		{
+			target.mainTexture = null;
+		}
+	}
 }

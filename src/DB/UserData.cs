@@ -58,5 +58,10 @@ namespace DB
 
 		public long allianceId;
 		public CurrencyData currency = new CurrencyData();
+
+		public static string GetPortraitIconPath(int portrait)
+		{
+			return "Texture/Hero/player_portrait_" + portrait;
+		}
 	}
 }
