@@ -69,7 +69,7 @@ public static class Program
 
 	/// <summary>
 	/// The project's prefabs whose name is not the name of their component: the world map's
-	/// placement markers.
+	/// placement markers, the profile's name/value row.
 	/// </summary>
 	public static void RegisterPrefabs()
 	{
@@ -78,6 +78,7 @@ public static class Program
 		Resources.RegisterPrefab("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(SingleCastSpellDialog));
 		Resources.RegisterPrefab("Prefab/Kingdom/SPELL_RANGE", typeof(SpellRangeHighlight));
 		Resources.RegisterPrefab("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", typeof(SingleCastSpellSelection));
+		Resources.RegisterPrefab("Prefab/UI/Dialogs/PlayerProfile/LabelPair", typeof(PlayerProfileLabelPair));
 	}
 
 	static void PrintLog(string message, string stackTrace, LogType type)

@@ -52,6 +52,7 @@ public class ConfigManager
 		Load("WorldBoss", DB_WorldBoss.BuildDB);
 		Load("WorldEncount", DB_WorldEncount.BuildDB);
 		Load("FestivalVisit", DB_FestivalVisit.BuildDB);
+		Load("Hero_Point", DB_Hero_Point.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -82,6 +83,7 @@ public class ConfigManager
 		DB_WorldBoss.Clear();
 		DB_WorldEncount.Clear();
 		DB_FestivalVisit.Clear();
+		DB_Hero_Point.Clear();
 		_allDatas.Clear();
 	}
 
@@ -146,4 +148,5 @@ public class ConfigManager
 	public ConfigWorldBoss DB_WorldBoss = new ConfigWorldBoss();
 	public ConfigWorldEncount DB_WorldEncount = new ConfigWorldEncount();
 	public ConfigFestivalVisit DB_FestivalVisit = new ConfigFestivalVisit();
+	public ConfigHero_Point DB_Hero_Point = new ConfigHero_Point();
 }

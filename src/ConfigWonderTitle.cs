@@ -50,4 +50,9 @@ public class ConfigWonderTitle
 		byId = null;
 		dicByUniqueId = null;
 	}
+
+	public void UpdateWonderTitleData(Hashtable data)
+	{
+		UpdateWonderTitleData(data, false);
+	}
 }

@@ -205,7 +205,7 @@ public class PlayerProfileDlg : Dialog
 
     private void UpdateSlider()
     {
-        HeroData heroData = DBManager.inst.DB_hero.Get(PlayerData.inst.cityId);
+        HeroData heroData = DBManager.inst.DB_hero.Get(PlayerData.inst.uid);
         if (heroData != null)
         {
             // Level 0, an empty level table or the top level all show a full bar, which also keeps
@@ -241,7 +241,7 @@ public class PlayerProfileDlg : Dialog
             recoverTime = recoverTimeInfo.ValueInt;
             // The base recovery value is passed through the player's benefit calculation and
             // rounded up, e.g. 7.2 becomes 8.
-            recoverTime = Mathf.CeilToInt((float)ConfigManager.inst.DB_BenefitCalc.GetFinalData(recoverTime, "calc_spirit_recover_speed"));
+            recoverTime = Mathf.CeilToInt(ConfigManager.inst.DB_BenefitCalc.GetFinalData((float)recoverTime, "calc_spirit_recover_speed"));
         }
         vitSlider.contextLable.text = heroData.spirit + "/" + maxRecoverTime;
         vitSlider.slider.value = (heroData.spirit * 1.0f) / maxRecoverTime;
@@ -390,7 +390,7 @@ public class PlayerProfileDlg : Dialog
 
     private void UpdateArtifactStatus() {
         for (var i = 0; i < allArtifactSlot.Length; ++i) {
-            allArtifactSlot[i].RefreshForPlayer(PlayerData.inst.cityId);
+            allArtifactSlot[i].RefreshForPlayer(PlayerData.inst.uid);
         }
 
         artifactTimeLimitedSlot.RefreshForPlayer(PlayerData.inst.uid, true);
@@ -409,7 +409,7 @@ public class PlayerProfileDlg : Dialog
     }
 
     public void OnButtonViewEquipmentEffectClicked() {
-        var heroData = DBManager.inst.DB_hero.Get(PlayerData.inst.cityId);
+        var heroData = DBManager.inst.DB_hero.Get(PlayerData.inst.uid);
         var cityData = PlayerData.inst.playerCityData;
 
         if (heroData != null && cityData != null) {

@@ -270,4 +270,35 @@ public static class Utils
 	{
 		return I2.Loc.ScriptLocalization.Get(term, true);
 	}
+
+	/// <summary>
+	/// A Hashtable of the key, value, key, value... given.
+	/// </summary>
+	public static Hashtable Hash(params object[] keysAndValues)
+	{
+		Hashtable hash = new Hashtable();
+		for (int i = 0; i + 1 < keysAndValues.Length; i += 2)
+		{
+			hash[keysAndValues[i]] = keysAndValues[i + 1];
+		}
+		return hash;
+	}
+
+	/// <summary>
+	/// A duration as "HH:MM:SS" ("MM:SS" under an hour unless showHours; with showDays, whole days
+	/// as "Nd " before it); below 0 is 0.
+	/// </summary>
+	public static string FormatTime(int seconds, bool showHours, bool showDays)
+	{
+		seconds = Mathf.Max(0, seconds);
+		int hours = seconds / 3600;
+		string days = string.Empty;
+		if (showDays && hours >= 24)
+		{
+			days = hours / 24 + "d ";
+			hours %= 24;
+		}
+		string time = string.Format("{0:00}:{1:00}", seconds / 60 % 60, seconds % 60);
+		return days + (showHours || seconds >= 3600 ? string.Format("{0:00}:", hours) : string.Empty) + time;
+	}
 }

@@ -37,5 +37,23 @@ namespace DB
 			int itemId;
 			return m_Slots.TryGetValue(slot, out itemId) ? itemId : 0;
 		}
+
+		/// <summary>
+		/// The item ids worn, by slot order.
+		/// </summary>
+		public List<int> GetAllEquipments()
+		{
+			List<int> slots = new List<int>(m_Slots.Keys);
+			slots.Sort();
+			List<int> items = new List<int>();
+			foreach (int slot in slots)
+			{
+				if (m_Slots[slot] != 0)
+				{
+					items.Add(m_Slots[slot]);
+				}
+			}
+			return items;
+		}
 	}
 }

@@ -41,6 +41,12 @@ namespace DB
 				DatabaseTools.UpdateData(timeLimited, "end_time", ref timeLimitedArtifactEndTime);
 			}
 			DatabaseTools.UpdateData(record, "new_profile", ref newProfile);
+			DatabaseTools.UpdateData(record, "level", ref level);
+			DatabaseTools.UpdateData(record, "xp", ref xp);
+			DatabaseTools.UpdateData(record, "spirit", ref spirit);
+			DatabaseTools.UpdateData(record, "spirit_recover_time", ref spirit_recover_time);
+			DatabaseTools.UpdateData(record, "skill_points", ref skill_points);
+			DatabaseTools.UpdateData(record, "equip_switch_index", ref EquipSwitchIndex);
 		}
 
 		/// <summary>
@@ -50,6 +56,29 @@ namespace DB
 		{
 			int artifactId;
 			return artifacts.TryGetValue(slot, out artifactId) ? artifactId : 0;
+		}
+
+		public int level;
+		public int xp;
+		public int spirit;
+
+		/// <summary>
+		/// When the stamina is full again (server seconds).
+		/// </summary>
+		public long spirit_recover_time;
+		public int skill_points;
+
+		/// <summary>
+		/// The equipment set worn, numbered from 1.
+		/// </summary>
+		public int EquipSwitchIndex;
+
+		/// <summary>
+		/// The artifact ids by slot.
+		/// </summary>
+		public Dictionary<int, int> Artifacts
+		{
+			get { return artifacts; }
 		}
 	}
 }

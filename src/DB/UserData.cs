@@ -25,6 +25,7 @@ namespace DB
 			DatabaseTools.UpdateData(record, "current_world_id", ref current_world_id);
 			DatabaseTools.UpdateData(record, "is_king", ref IsKing);
 			DatabaseTools.UpdateData(record, "alliance_id", ref allianceId);
+			DatabaseTools.UpdateData(record, "troops_killed", ref troopsKilled);
 			if (current_world_id == 0)
 			{
 				current_world_id = world_id;
@@ -56,5 +57,6 @@ namespace DB
 		public bool IsKing;
 
 		public long allianceId;
+		public long troopsKilled;
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the actions of the player profile (a player's statistics, the
 // records of a player one looks at, the kingdom titles).
 // State: "profiles" (uid -> {statistic id: value}), "wonder_titles" (world id -> {title id:
-// {"uid"}}), and the "user", "city", "hero", "hero_inventory" and "alliance" tables of "db".
+// {"uid"}}), "ios_exchange_switch", and the "user", "city", "hero", "hero_inventory", "alliance"
+// and "achievement" tables of "db".
 using Newtonsoft.Json.Linq;
 
 public partial class GameServer
@@ -30,6 +31,16 @@ public partial class GameServer
                 AddRecords(db, "alliance", "alliance_id", (long)user["alliance_id"]);
             }
             return Reply(new JObject(), db);
+        });
+
+        // The player's achievements, and whether the iOS exchange is on (state "ios_exchange_switch").
+        On("Player:loadUserAchievement", args =>
+        {
+            JObject db = new JObject();
+            AddRecords(db, "achievement", "uid", (long)args["uid"]);
+            JObject data = new JObject();
+            data["ios_exchange_switch"] = State["ios_exchange_switch"] ?? false;
+            return Reply(data, db);
         });
 
         // The holders of the titles of a kingdom: state "wonder_titles" -> world id -> {title id: {"uid"}}.

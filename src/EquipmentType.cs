@@ -1,0 +1,7 @@
+/// <summary>
+/// Whose equipment sets a switch slot shows.
+/// </summary>
+public enum EquipmentType
+{
+	PLAYER
+}
