@@ -58,6 +58,7 @@ public class ConfigManager
 		Load("DragonKnightEquipmentScroll", DB_DragonKnightEquipmentScroll.BuildDB);
 		Load("EquipmentProperty", DB_EquipmentProperty.BuildDB);
 		Load("DragonKnightEquipmentProperty", DB_DragonKnightEquipmentProperty.BuildDB);
+		Load("Hero_Point", DB_Hero_Point.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -94,6 +95,7 @@ public class ConfigManager
 		DB_DragonKnightEquipmentScroll.Clear();
 		DB_EquipmentProperty.Clear();
 		DB_DragonKnightEquipmentProperty.Clear();
+		DB_Hero_Point.Clear();
 		_allDatas.Clear();
 	}
 
@@ -174,4 +176,5 @@ public class ConfigManager
 	{
 		return bagType == BagType.DragonKnight ? DB_DragonKnightEquipmentProperty : DB_EquipmentProperty;
 	}
+	public ConfigHero_Point DB_Hero_Point = new ConfigHero_Point();
 }

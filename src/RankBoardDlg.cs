@@ -1,7 +1,8 @@
 using UI;
 
 /// <summary>
-/// The ranking board dialog ("LeaderBoard/LeaderRankBoardDlg"); here only its board types.
+/// The leaderboard dialog of a scope ("LeaderBoard/LeaderRankBoardDlg"); only its parameter is used
+/// here.
 /// </summary>
 public class RankBoardDlg : Dialog
 {
@@ -9,5 +10,10 @@ public class RankBoardDlg : Dialog
 	{
 		General,
 		Kingdom
+	}
+
+	public class Parameter : DialogParameter
+	{
+		public LeaderBoardType LeaderBoardType;
 	}
 }

@@ -289,19 +289,6 @@ public static class Utils
 	}
 
 	/// <summary>
-	/// A duration as "hh:mm:ss" (none below zero); withDays puts whole days before it, as
-	/// "1d 02:03:04". The last flag is not used.
-	/// </summary>
-	public static string FormatTime(int seconds, bool withDays = false, bool unused = false)
-	{
-		seconds = Mathf.Max(seconds, 0);
-		int days = withDays ? seconds / 86400 : 0;
-		seconds -= days * 86400;
-		string time = string.Format("{0:00}:{1:00}:{2:00}", seconds / 3600, seconds / 60 % 60, seconds % 60);
-		return days > 0 ? days + "d " + time : time;
-	}
-
-	/// <summary>
 	/// Puts the frame of the item's quality on the texture.
 	/// </summary>
 	public static void SetItemBackground(UITexture frame, int itemId)
@@ -313,5 +300,36 @@ public static class Utils
 	public static void DelayShowTip(int itemId, Transform anchor)
 	{
 		DelayShowTip(itemId, anchor, 0L, 0L);
+	}
+
+	/// <summary>
+	/// A Hashtable of the key, value, key, value... given.
+	/// </summary>
+	public static Hashtable Hash(params object[] keysAndValues)
+	{
+		Hashtable hash = new Hashtable();
+		for (int i = 0; i + 1 < keysAndValues.Length; i += 2)
+		{
+			hash[keysAndValues[i]] = keysAndValues[i + 1];
+		}
+		return hash;
+	}
+
+	/// <summary>
+	/// A duration as "HH:MM:SS" ("MM:SS" under an hour unless showHours; with showDays, whole days
+	/// as "Nd " before it); below 0 is 0.
+	/// </summary>
+	public static string FormatTime(int seconds, bool showHours = false, bool showDays = false)
+	{
+		seconds = Mathf.Max(0, seconds);
+		int hours = seconds / 3600;
+		string days = string.Empty;
+		if (showDays && hours >= 24)
+		{
+			days = hours / 24 + "d ";
+			hours %= 24;
+		}
+		string time = string.Format("{0:00}:{1:00}", seconds / 60 % 60, seconds % 60);
+		return days + (showHours || seconds >= 3600 ? string.Format("{0:00}:", hours) : string.Empty) + time;
 	}
 }

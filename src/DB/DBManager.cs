@@ -43,7 +43,7 @@ namespace DB
 					foreach (IDBTable table in new IDBTable[] { DB_User, DB_City, DB_Local_Benefit, DB_UserBenefitParam, DB_DragonKnight, DB_Dragon, DB_KingdomBuff,
 						DB_hero, DB_HeroInventory, DB_DragonKnightInventory, DB_AllianceMagic, DB_Activity,
 						DB_Map, DB_Alliance, DB_March, DB_ZoneBorder, DB_AllianceFortress, DB_AllianceHospital, DB_AllianceBoss, DB_AllianceTemple,
-						DB_AlliancePortal, DB_AllianceSuperMine, DB_AllianceWarehouse, DB_WorldBossDB, DB_Wonder, DB_WonderTower, DB_Item, DB_Kingdom, DB_Contacts })
+						DB_AlliancePortal, DB_AllianceSuperMine, DB_AllianceWarehouse, DB_WorldBossDB, DB_Wonder, DB_WonderTower, DB_Item, DB_Kingdom, DB_Contacts, DB_Achievements, DB_Artifact })
 					{
 						_tables.Add(table.TableName, table);
 					}
@@ -134,5 +134,7 @@ namespace DB
 		public ItemDB DB_Item = new ItemDB();
 		public KingdomDB DB_Kingdom = new KingdomDB();
 		public ContactDB DB_Contacts = new ContactDB();
+		public AchievementDB DB_Achievements = new AchievementDB();
+		public ArtifactDB DB_Artifact = new ArtifactDB();
 	}
 }

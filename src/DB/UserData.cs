@@ -26,6 +26,7 @@ namespace DB
 			DatabaseTools.UpdateData(record, "is_king", ref IsKing);
 			DatabaseTools.UpdateData(record, "alliance_id", ref allianceId);
 			DatabaseTools.UpdateData(record, "gold", ref currency.gold);
+			DatabaseTools.UpdateData(record, "troops_killed", ref troopsKilled);
 			if (current_world_id == 0)
 			{
 				current_world_id = world_id;
@@ -63,5 +64,6 @@ namespace DB
 		{
 			return "Texture/Hero/player_portrait_" + portrait;
 		}
+		public long troopsKilled;
 	}
 }
