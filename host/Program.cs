@@ -78,6 +78,7 @@ public static class Program
 		Resources.RegisterPrefab("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(SingleCastSpellDialog));
 		Resources.RegisterPrefab("Prefab/Kingdom/SPELL_RANGE", typeof(SpellRangeHighlight));
 		Resources.RegisterPrefab("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", typeof(SingleCastSpellSelection));
+		Resources.RegisterPrefab(UI.UIManager.POPUP_ROOT + "Activity/ActivityRankPopup", typeof(TimeLimitActivityRankPopup));
 	}
 
 	static void PrintLog(string message, string stackTrace, LogType type)

@@ -88,7 +88,7 @@ public class ActivityDetailDlg : Dialog
         paras.Add("1", data.CurrentRound.index.ToString() + "/" + data.TotalRounds.ToString());
         ActivityMainSubInfo subInfo = ConfigManager.inst.DB_ActivityMainSub.GetData(data.CurrentRound.ActivitySubConfigID);
         subTitleLabel.text = ScriptLocalization.GetWithPara("event_stage_num", paras, true);
-        subTitleLabel.text += " " + subInfo.LocName;
+        subTitleLabel.text += " " + ScriptLocalization.Get(subInfo.LocName, true);
 
 
         // tabLabels needs six entries: each tab's text is written to two labels, pairs 0-1, 2-3

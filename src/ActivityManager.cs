@@ -7,6 +7,7 @@ public class ActivityManager
 {
 	const string FALLEN_KNIGHT = "fallen_knight";
 	const string KINGDOM_INVASION = "kingdom_invasion";
+	const string ALLIANCE_BOSS = "alliance_boss";
 
 	static ActivityManager _inst;
 
@@ -48,5 +49,33 @@ public class ActivityManager
 	public void Dispose()
 	{
 		_inst = null;
+	}
+
+	public event System.Action OnTimeLimitActivityStartNewRound;
+	public event System.Action OnTimeLimitActivityFinish;
+
+	/// <summary>
+	/// Tells the listeners that the timed event moved to a new round, or ended.
+	/// </summary>
+	public void TimeLimitActivityChanged(bool finished)
+	{
+		System.Action handler = finished ? OnTimeLimitActivityFinish : OnTimeLimitActivityStartNewRound;
+		if (handler != null)
+		{
+			handler();
+		}
+	}
+
+	/// <summary>
+	/// The time left of the alliance boss event (the portal's fights); empty while none runs.
+	/// </summary>
+	public string GetPortalTimeStr()
+	{
+		ActivityData boss = DBManager.inst.DB_Activity.Get(ALLIANCE_BOSS);
+		if (boss == null || !boss.IsRunning)
+		{
+			return string.Empty;
+		}
+		return Utils.FormatTime((int)(boss.endTime - NetServerTime.inst.ServerTimestamp), true, true);
 	}
 }

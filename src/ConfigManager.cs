@@ -52,6 +52,12 @@ public class ConfigManager
 		Load("WorldBoss", DB_WorldBoss.BuildDB);
 		Load("WorldEncount", DB_WorldEncount.BuildDB);
 		Load("FestivalVisit", DB_FestivalVisit.BuildDB);
+		Load("Achievement", DB_Achievement.BuildDB);
+		Load("AchievementMain", DB_AchievementMain.BuildDB);
+		Load("Items", DB_Items.BuildDB);
+		Load("ActivityMain", DB_ActivityMain.BuildDB);
+		Load("ActivityMainSub", DB_ActivityMainSub.BuildDB);
+		Load("ActivityReward", DB_ActivityReward.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -82,6 +88,12 @@ public class ConfigManager
 		DB_WorldBoss.Clear();
 		DB_WorldEncount.Clear();
 		DB_FestivalVisit.Clear();
+		DB_Achievement.Clear();
+		DB_AchievementMain.Clear();
+		DB_Items.Clear();
+		DB_ActivityMain.Clear();
+		DB_ActivityMainSub.Clear();
+		DB_ActivityReward.Clear();
 		_allDatas.Clear();
 	}
 
@@ -146,4 +158,10 @@ public class ConfigManager
 	public ConfigWorldBoss DB_WorldBoss = new ConfigWorldBoss();
 	public ConfigWorldEncount DB_WorldEncount = new ConfigWorldEncount();
 	public ConfigFestivalVisit DB_FestivalVisit = new ConfigFestivalVisit();
+	public ConfigTable<AchievementInfo> DB_Achievement = new ConfigTable<AchievementInfo>();
+	public ConfigTable<AchievementMainInfo> DB_AchievementMain = new ConfigTable<AchievementMainInfo>();
+	public ConfigItems DB_Items = new ConfigItems();
+	public ConfigTable<ActivityMainInfo> DB_ActivityMain = new ConfigTable<ActivityMainInfo>();
+	public ConfigTable<ActivityMainSubInfo> DB_ActivityMainSub = new ConfigTable<ActivityMainSubInfo>();
+	public ConfigActivityReward DB_ActivityReward = new ConfigActivityReward();
 }

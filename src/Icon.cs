@@ -23,4 +23,15 @@ public class Icon : MonoBehaviour
 			labels[i].text = data.contents != null && i < data.contents.Length ? data.contents[i] : string.Empty;
 		}
 	}
+
+	/// <summary>
+	/// Lets go of the image it shows.
+	/// </summary>
+	public void Dispose()
+	{
+		if (texture != null)
+		{
+			texture.mainTexture = null;
+		}
+	}
 }

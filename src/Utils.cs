@@ -270,4 +270,43 @@ public static class Utils
 	{
 		return I2.Loc.ScriptLocalization.Get(term, true);
 	}
+
+	/// <summary>
+	/// A Hashtable of the keys and values given in turn.
+	/// </summary>
+	public static Hashtable Hash(params object[] keysAndValues)
+	{
+		Hashtable hash = new Hashtable();
+		for (int i = 0; i + 1 < keysAndValues.Length; i += 2)
+		{
+			hash[keysAndValues[i]] = keysAndValues[i + 1];
+		}
+		return hash;
+	}
+
+	/// <summary>
+	/// A duration as "hh:mm", with ":ss" when showSeconds; with showDays a duration of a day or
+	/// more starts with its days ("1d 02:03:04"), else the hours run on ("26:03:04").
+	/// </summary>
+	public static string FormatTime(int seconds, bool showDays, bool showSeconds)
+	{
+		seconds = System.Math.Max(seconds, 0);
+		int hours = seconds / 3600;
+		string days = string.Empty;
+		if (showDays && hours >= 24)
+		{
+			days = hours / 24 + "d ";
+			hours %= 24;
+		}
+		string text = days + hours.ToString("00") + ":" + (seconds / 60 % 60).ToString("00");
+		return showSeconds ? text + ":" + (seconds % 60).ToString("00") : text;
+	}
+
+	/// <summary>
+	/// The progress of the achievement, read when it is refreshed.
+	/// </summary>
+	public static BasePresent GetBasePresentByID(int achievementId)
+	{
+		return new BasePresent(achievementId);
+	}
 }
