@@ -59,6 +59,11 @@ public class ConfigManager
 		Load("EquipmentProperty", DB_EquipmentProperty.BuildDB);
 		Load("DragonKnightEquipmentProperty", DB_DragonKnightEquipmentProperty.BuildDB);
 		Load("Hero_Point", DB_Hero_Point.BuildDB);
+		Load("Achievement", DB_Achievement.BuildDB);
+		Load("AchievementMain", DB_AchievementMain.BuildDB);
+		Load("ActivityMain", DB_ActivityMain.BuildDB);
+		Load("ActivityMainSub", DB_ActivityMainSub.BuildDB);
+		Load("ActivityReward", DB_ActivityReward.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -96,6 +101,11 @@ public class ConfigManager
 		DB_EquipmentProperty.Clear();
 		DB_DragonKnightEquipmentProperty.Clear();
 		DB_Hero_Point.Clear();
+		DB_Achievement.Clear();
+		DB_AchievementMain.Clear();
+		DB_ActivityMain.Clear();
+		DB_ActivityMainSub.Clear();
+		DB_ActivityReward.Clear();
 		_allDatas.Clear();
 	}
 
@@ -177,4 +187,9 @@ public class ConfigManager
 		return bagType == BagType.DragonKnight ? DB_DragonKnightEquipmentProperty : DB_EquipmentProperty;
 	}
 	public ConfigHero_Point DB_Hero_Point = new ConfigHero_Point();
+	public ConfigTable<AchievementInfo> DB_Achievement = new ConfigTable<AchievementInfo>();
+	public ConfigTable<AchievementMainInfo> DB_AchievementMain = new ConfigTable<AchievementMainInfo>();
+	public ConfigTable<ActivityMainInfo> DB_ActivityMain = new ConfigTable<ActivityMainInfo>();
+	public ConfigTable<ActivityMainSubInfo> DB_ActivityMainSub = new ConfigTable<ActivityMainSubInfo>();
+	public ConfigActivityReward DB_ActivityReward = new ConfigActivityReward();
 }

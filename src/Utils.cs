@@ -332,4 +332,12 @@ public static class Utils
 		string time = string.Format("{0:00}:{1:00}", seconds / 60 % 60, seconds % 60);
 		return days + (showHours || seconds >= 3600 ? string.Format("{0:00}:", hours) : string.Empty) + time;
 	}
+
+	/// <summary>
+	/// The progress of the achievement, read when it is refreshed.
+	/// </summary>
+	public static BasePresent GetBasePresentByID(int achievementId)
+	{
+		return new BasePresent(achievementId);
+	}
 }
