@@ -66,4 +66,9 @@ public class AssetManager
 	{
 		m_Loaded.Clear();
 	}
+
+	public Object Load(string path)
+	{
+		return HandyLoad(path, null);
+	}
 }

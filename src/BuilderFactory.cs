@@ -35,4 +35,15 @@ public class BuilderFactory
 			onBuilt(texture != null);
 		}
 	}
+
+	/// <summary>
+	/// Takes the texture off the target.
+	/// </summary>
+	public void Release(UITexture target)
+	{
+		if (target != null)
+		{
+			target.mainTexture = null;
+		}
+	}
 }

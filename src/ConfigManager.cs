@@ -52,6 +52,12 @@ public class ConfigManager
 		Load("WorldBoss", DB_WorldBoss.BuildDB);
 		Load("WorldEncount", DB_WorldEncount.BuildDB);
 		Load("FestivalVisit", DB_FestivalVisit.BuildDB);
+		Load("DragonKnightTalent", DB_DragonKnightTalent.BuildDB);
+		Load("DragonKnightLevel", DB_DragonKnightLevel.BuildDB);
+		Load("DungeonMain", DB_DungeonMain.BuildDB);
+		Load("DungeonMonsterGroup", DungeonMonsterGroup.BuildDB);
+		Load("DungeonMonsterMain", DungeonMonsterMain.BuildDB);
+		Load("VIP_Level", DB_VIP_Level.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -82,6 +88,12 @@ public class ConfigManager
 		DB_WorldBoss.Clear();
 		DB_WorldEncount.Clear();
 		DB_FestivalVisit.Clear();
+		DB_DragonKnightTalent.Clear();
+		DB_DragonKnightLevel.Clear();
+		DB_DungeonMain.Clear();
+		DungeonMonsterGroup.Clear();
+		DungeonMonsterMain.Clear();
+		DB_VIP_Level.Clear();
 		_allDatas.Clear();
 	}
 
@@ -146,4 +158,10 @@ public class ConfigManager
 	public ConfigWorldBoss DB_WorldBoss = new ConfigWorldBoss();
 	public ConfigWorldEncount DB_WorldEncount = new ConfigWorldEncount();
 	public ConfigFestivalVisit DB_FestivalVisit = new ConfigFestivalVisit();
+	public ConfigDragonKnightTalent DB_DragonKnightTalent = new ConfigDragonKnightTalent();
+	public ConfigDragonKnightLevel DB_DragonKnightLevel = new ConfigDragonKnightLevel();
+	public ConfigDungeonMain DB_DungeonMain = new ConfigDungeonMain();
+	public ConfigTable<DungeonMonsterGroupStaticInfo> DungeonMonsterGroup = new ConfigTable<DungeonMonsterGroupStaticInfo>();
+	public ConfigTable<DungeonMonsterMainStaticInfo> DungeonMonsterMain = new ConfigTable<DungeonMonsterMainStaticInfo>();
+	public ConfigVIPLevel DB_VIP_Level = new ConfigVIPLevel();
 }

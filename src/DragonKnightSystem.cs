@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The dragon-knight dungeon mode. Setup makes the dungeon's scene object, Show puts it on screen
-/// and tells GameEngine the mode is ready; Hide takes it off screen and Shutdown removes it.
+/// The dragon-knight dungeon mode. Setup makes the dungeon's scene object with its controller,
+/// Show puts it on screen and tells GameEngine the mode is ready; Hide takes it off screen and
+/// Shutdown removes it. The room manager knows the room the knight is in.
 /// </summary>
 public class DragonKnightSystem
 {
@@ -27,12 +28,20 @@ public class DragonKnightSystem
 	/// </summary>
 	public bool IsReady { get; private set; }
 
+	/// <summary>
+	/// The dungeon's controller; null before Setup and after Shutdown.
+	/// </summary>
+	public DragonKnightController Controller { get; private set; }
+
+	public RoomManager RoomManager = new RoomManager();
+
 	public void Setup()
 	{
 		if (_root == null)
 		{
 			_root = new GameObject("DragonKnightSystem");
 			_root.SetActive(false);
+			Controller = _root.AddComponent<DragonKnightController>();
 		}
 	}
 
@@ -63,6 +72,7 @@ public class DragonKnightSystem
 		{
 			Object.Destroy(_root);
 			_root = null;
+			Controller = null;
 		}
 	}
 }

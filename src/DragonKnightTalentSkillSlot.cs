@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using KingdomUtils;
+using UI;
 using UnityEngine;
 
 /// <summary>

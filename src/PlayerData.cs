@@ -92,4 +92,6 @@ public class PlayerData
 	{
 		get { return allianceId == 0 ? null : DBManager.inst.DB_Alliance.Get(allianceId); }
 	}
+
+	public HostPlayer hostPlayer = new HostPlayer();
 }

@@ -249,9 +249,9 @@ public static class Utils
 	/// <summary>
 	/// Runs the action after that many seconds of game time (on the frame loop).
 	/// </summary>
-	public static void ExecuteInSecs(float seconds, System.Action action)
+	public static Coroutine ExecuteInSecs(float seconds, System.Action action)
 	{
-		Oscillator.Instance.StartCoroutine(ExecuteAfter(seconds, action));
+		return Oscillator.Instance.StartCoroutine(ExecuteAfter(seconds, action));
 	}
 
 	static IEnumerator ExecuteAfter(float seconds, System.Action action)
@@ -269,5 +269,13 @@ public static class Utils
 	public static string XLAT(string term)
 	{
 		return I2.Loc.ScriptLocalization.Get(term, true);
+	}
+
+	/// <summary>
+	/// Stops a run that ExecuteInSecs started.
+	/// </summary>
+	public static void StopCoroutine(Coroutine coroutine)
+	{
+		Oscillator.Instance.StopCoroutine(coroutine);
 	}
 }

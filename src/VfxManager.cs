@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Plays visual effects: an effect is its prefab instantiated under a parent, known by the guid
-/// CreateAndPlay returns until it is deleted.
+/// CreateAndPlay returns until it is deleted. Create makes an effect for its caller to play.
 /// </summary>
 public class VfxManager
 {
@@ -108,5 +108,22 @@ public class VfxManager
 	public IVfx Get(long guid)
 	{
 		return GetVfxByGuid(guid);
+	}
+
+	/// <summary>
+	/// A new inactive copy of the effect at the path: its SimpleVfx when it has one, else its
+	/// object; null when the effect cannot be loaded.
+	/// </summary>
+	public IVfx Create(string path)
+	{
+		GameObject prefab = AssetManager.Instance.HandyLoad(path, typeof(GameObject)) as GameObject;
+		if (prefab == null)
+		{
+			return null;
+		}
+		GameObject go = Object.Instantiate(prefab) as GameObject;
+		go.SetActive(false);
+		SimpleVfx simple = go.GetComponent<SimpleVfx>();
+		return simple != null ? (IVfx)simple : new Vfx(go);
 	}
 }

@@ -43,7 +43,8 @@ namespace DB
 					foreach (IDBTable table in new IDBTable[] { DB_User, DB_City, DB_Local_Benefit, DB_UserBenefitParam, DB_DragonKnight, DB_Dragon, DB_KingdomBuff,
 						DB_hero, DB_HeroInventory, DB_DragonKnightInventory, DB_AllianceMagic, DB_Activity,
 						DB_Map, DB_Alliance, DB_March, DB_ZoneBorder, DB_AllianceFortress, DB_AllianceHospital, DB_AllianceBoss, DB_AllianceTemple,
-						DB_AlliancePortal, DB_AllianceSuperMine, DB_AllianceWarehouse, DB_WorldBossDB, DB_Wonder, DB_WonderTower, DB_Item, DB_Kingdom })
+						DB_AlliancePortal, DB_AllianceSuperMine, DB_AllianceWarehouse, DB_WorldBossDB, DB_Wonder, DB_WonderTower, DB_Item, DB_Kingdom,
+						DB_DragonKnightDungeon })
 					{
 						_tables.Add(table.TableName, table);
 					}
@@ -133,5 +134,6 @@ namespace DB
 		public WonderTowerDB DB_WonderTower = new WonderTowerDB();
 		public ItemDB DB_Item = new ItemDB();
 		public KingdomDB DB_Kingdom = new KingdomDB();
+		public DragonKnightDungeonDB DB_DragonKnightDungeon = new DragonKnightDungeonDB();
 	}
 }

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 namespace DB
 {
 	/// <summary>
-	/// A player's dragon knight: its own benefit totals, by property id.
+	/// A player's dragon knight: its level, name, look, dungeon stamina (spirit), attributes and its
+	/// own benefit totals, by property id.
 	/// </summary>
 	public class DragonKnightData
 	{
@@ -26,6 +27,22 @@ namespace DB
 				}
 			}
 			equipments.Decode(record["equipments"] as Hashtable);
+			DatabaseTools.UpdateData(record, "level", ref Level);
+			DatabaseTools.UpdateData(record, "spirit", ref Spirit);
+			DatabaseTools.UpdateData(record, "name", ref Name);
+			int gender = (int)Gender;
+			DatabaseTools.UpdateData(record, "gender", ref gender);
+			Gender = (DragonKnightGender)gender;
+			Hashtable attributes = record["attributes"] as Hashtable;
+			if (attributes != null)
+			{
+				foreach (DictionaryEntry entry in attributes)
+				{
+					int value = 0;
+					DatabaseTools.UpdateData(attributes, entry.Key.ToString(), ref value);
+					m_Attributes[entry.Key.ToString()] = value;
+				}
+			}
 		}
 
 		public float GetBenefitValue(string propertyId)
@@ -35,5 +52,41 @@ namespace DB
 		}
 
 		public EquipmentSlots equipments = new EquipmentSlots();
+
+		public int Level;
+		public int Spirit;
+		public string Name;
+		public DragonKnightGender Gender;
+
+		Dictionary<string, int> m_Attributes = new Dictionary<string, int>();
+
+		public long UserId
+		{
+			get { return uid; }
+		}
+
+		public Dictionary<string, float> Benefits
+		{
+			get { return benefits; }
+		}
+
+		/// <summary>
+		/// The attribute's value as the record gives it (its "attributes" by type name); 0 when not
+		/// given.
+		/// </summary>
+		public int GetAttibute(DragonKnightAttibute.Type type)
+		{
+			int value;
+			return m_Attributes.TryGetValue(type.ToString(), out value) ? value : 0;
+		}
+
+		/// <summary>
+		/// The base value plus the knight's benefit of the property, run through the calc formula with
+		/// the knight's benefits.
+		/// </summary>
+		public int GetFinalData(string propertyId, int baseValue, string calcId)
+		{
+			return (int)AttributeCalcHelper.Instance.GetFinalData(baseValue + (int)GetBenefitValue(propertyId), calcId, benefits);
+		}
 	}
 }

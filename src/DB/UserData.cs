@@ -25,6 +25,8 @@ namespace DB
 			DatabaseTools.UpdateData(record, "current_world_id", ref current_world_id);
 			DatabaseTools.UpdateData(record, "is_king", ref IsKing);
 			DatabaseTools.UpdateData(record, "alliance_id", ref allianceId);
+			DatabaseTools.UpdateData(record, "vip_level", ref vipLevel);
+			DatabaseTools.UpdateData(record, "vip_end_time", ref vipEndTime);
 			if (current_world_id == 0)
 			{
 				current_world_id = world_id;
@@ -56,5 +58,12 @@ namespace DB
 		public bool IsKing;
 
 		public long allianceId;
+
+		public int vipLevel;
+
+		/// <summary>
+		/// When the player's VIP time ends (server seconds).
+		/// </summary>
+		public long vipEndTime;
 	}
 }

@@ -11,6 +11,26 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
         public int sortingOrder;
         public int sortingLayerID;
+        public Material material = new Material();
+    }
+
+    /// <summary>
+    /// A material: it keeps the shader values set on it.
+    /// </summary>
+    public class Material : Object
+    {
+        readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+
+        public void SetFloat(string name, float value)
+        {
+            m_Floats[name] = value;
+        }
+
+        public float GetFloat(string name)
+        {
+            float v;
+            return m_Floats.TryGetValue(name, out v) ? v : 0f;
+        }
     }
 
     public class MeshRenderer : Renderer

@@ -68,7 +68,7 @@ namespace UnityEngine
         static readonly string[] s_Names =
         {
             "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
-            "Futile1", "NGUI", "Overlay", "UI3D", "Actor", "Tile", "PVPUI", "Tutorial", "BuildingMove"
+            "Futile1", "NGUI", "Overlay", "UI3D", "Actor", "Tile", "PVPUI", "Tutorial", "BuildingMove", "DragonBattle"
         };
 
         int m_Mask;
@@ -124,16 +124,30 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The legacy animation component: it keeps whether it plays.
+    /// The legacy animation component: it keeps whether it plays, and which clip; a clip plays
+    /// until Stop.
     /// </summary>
     public class Animation : Behaviour
     {
+        string m_Clip;
+
         public bool isPlaying { get; private set; }
 
         public bool Play()
         {
             isPlaying = true;
             return true;
+        }
+
+        public void CrossFade(string animation)
+        {
+            m_Clip = animation;
+            isPlaying = true;
+        }
+
+        public bool IsPlaying(string name)
+        {
+            return isPlaying && m_Clip == name;
         }
 
         public void Stop()

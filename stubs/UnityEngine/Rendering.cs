@@ -58,6 +58,24 @@ namespace UnityEngine
             float depth = Mathf.Abs(z) < 1e-6f ? 1e-6f : z;
             return new Vector3(0.5f + 0.5f * x / (depth * tanY * aspect), 0.5f + 0.5f * y / (depth * tanY), z);
         }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 v = WorldToViewportPoint(position);
+            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
+        }
+
+        /// <summary>
+        /// The world point seen at the screen point, position.z in front of the camera.
+        /// </summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float nx = 2f * position.x / Mathf.Max(1, Screen.width) - 1f;
+            float ny = 2f * position.y / Mathf.Max(1, Screen.height) - 1f;
+            float halfHeight = orthographic ? orthographicSize : position.z * (float)System.Math.Tan(0.5f * fieldOfView * Mathf.Deg2Rad);
+            Transform t = transform;
+            return t.position + t.forward * position.z + t.right * (nx * halfHeight * aspect) + t.up * (ny * halfHeight);
+        }
     }
 
     public class Texture : Object

@@ -1,6 +1,6 @@
 // Stand-in for Unity's 3D scene types that the game's scripts name: rays and planes (real math),
-// physics raycasts (no collider is hit), colliders, sorting layers and text meshes, which keep what
-// is set.
+// physics raycasts (they hit box colliders, as boxes along the world axes), colliders, sorting
+// layers and text meshes, which keep what is set.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -88,14 +88,61 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Nothing collides in the stand-in: a raycast hits nothing.
+    /// A box collider: a box of that size around its object's position plus center, scaled as its
+    /// object, along the world axes.
     /// </summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center = Vector3.zero;
+        public Vector3 size = Vector3.one;
+    }
+
     public static class Physics
     {
+        /// <summary>
+        /// The nearest active box collider on a layer of the mask that the ray meets within the
+        /// distance.
+        /// </summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
-            return false;
+            float nearest = maxDistance;
+            foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                float distance;
+                if (box.enabled && (layerMask & (1 << box.gameObject.layer)) != 0 && Meets(ray, box, out distance) && distance <= nearest)
+                {
+                    nearest = distance;
+                    hitInfo = new RaycastHit { collider = box, point = ray.GetPoint(distance), distance = distance };
+                }
+            }
+            return hitInfo.collider != null;
+        }
+
+        static bool Meets(Ray ray, BoxCollider box, out float distance)
+        {
+            Vector3 half = Vector3.Scale(box.size, box.transform.lossyScale) * 0.5f;
+            Vector3 middle = box.transform.position + box.center;
+            float near = 0f, far = float.PositiveInfinity;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                float origin = ray.origin[axis], direction = ray.direction[axis];
+                float min = middle[axis] - Mathf.Abs(half[axis]), max = middle[axis] + Mathf.Abs(half[axis]);
+                if (Mathf.Abs(direction) < 1e-6f)
+                {
+                    if (origin < min || origin > max)
+                    {
+                        distance = 0f;
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (min - origin) / direction, t2 = (max - origin) / direction;
+                near = Mathf.Max(near, Mathf.Min(t1, t2));
+                far = Mathf.Min(far, Mathf.Max(t1, t2));
+            }
+            distance = near;
+            return near <= far;
         }
     }
 

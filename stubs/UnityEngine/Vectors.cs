@@ -132,6 +132,11 @@ namespace UnityEngine
             }
         }
 
+        public void Normalize()
+        {
+            this = normalized;
+        }
+
         public void Set(float newX, float newY, float newZ)
         {
             x = newX;
@@ -288,6 +293,26 @@ namespace UnityEngine
                 return identity;
             }
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
+        }
+
+        /// <summary>
+        /// The shortest rotation that turns the direction from into the direction to.
+        /// </summary>
+        public static Quaternion FromToRotation(Vector3 from, Vector3 to)
+        {
+            Vector3 f = from.normalized;
+            Vector3 t = to.normalized;
+            float dot = Mathf.Clamp(Vector3.Dot(f, t), -1f, 1f);
+            Vector3 axis = Vector3.Cross(f, t);
+            if (axis.magnitude < 1e-6f)
+            {
+                if (dot > 0f)
+                {
+                    return identity;
+                }
+                axis = Vector3.Cross(f, Mathf.Abs(f.x) < 0.9f ? Vector3.right : Vector3.up);
+            }
+            return AngleAxis((float)(Math.Acos(dot) * 180.0 / Math.PI), axis);
         }
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)

@@ -1,0 +1,28 @@
+using System.Collections;
+
+namespace DB
+{
+	/// <summary>
+	/// A player's dungeon run: the dungeon (LevelId), the floor reached, the knight's health and
+	/// mana left, and the skills in its battle slots.
+	/// </summary>
+	public class DragonKnightDungeonData
+	{
+		public long UserId;
+		public int LevelId;
+		public int CurrentLevel;
+		public int Health;
+		public int Mana;
+		public AssignedSkill AssignedSkill = new AssignedSkill();
+
+		public void Decode(Hashtable record)
+		{
+			DatabaseTools.UpdateData(record, "uid", ref UserId);
+			DatabaseTools.UpdateData(record, "level_id", ref LevelId);
+			DatabaseTools.UpdateData(record, "current_level", ref CurrentLevel);
+			DatabaseTools.UpdateData(record, "health", ref Health);
+			DatabaseTools.UpdateData(record, "mana", ref Mana);
+			AssignedSkill.Decode(record["skills"] as Hashtable);
+		}
+	}
+}

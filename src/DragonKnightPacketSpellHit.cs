@@ -1,0 +1,9 @@
+/// <summary>
+/// The fighter's skill lands.
+/// </summary>
+public class DragonKnightPacketSpellHit : DragonKnightPacket
+{
+	public DragonKnightPacketSpellHit(long playerId) : base(playerId)
+	{
+	}
+}

@@ -1,0 +1,31 @@
+/// <summary>
+/// A dragon-knight talent skill: its script name (ID), icon, cooldown in turns, mana cost, whom it
+/// is cast on ("self" or the enemy) and its power.
+/// </summary>
+public class DragonKnightTalentInfo
+{
+	public int internalId;
+
+	[Config(Name = "id")]
+	public string ID;
+
+	[Config(Name = "image_path")]
+	public string imagePath;
+
+	[Config(Name = "cd_time")]
+	public int cdTime;
+
+	[Config(Name = "mana_cost")]
+	public int manaCost;
+
+	[Config(Name = "target")]
+	public string target;
+
+	[Config(Name = "value")]
+	public int value;
+
+	public bool IsMyself()
+	{
+		return target == "self";
+	}
+}

@@ -1,0 +1,28 @@
+namespace KingdomUtils
+{
+	/// <summary>
+	/// A room of the dungeon and who is in it: a group of monsters (DungeonMonsterGroup id, 0 for
+	/// none), which may be the boss, or a rival player.
+	/// </summary>
+	public class Room
+	{
+		public int MonsterGroupId;
+		public bool IsBoss;
+		public long RivalUid;
+
+		public bool ContainsBoss()
+		{
+			return MonsterGroupId > 0 && IsBoss;
+		}
+
+		public bool ContainsMonsters()
+		{
+			return MonsterGroupId > 0 && !IsBoss;
+		}
+
+		public bool ContainsPlayer()
+		{
+			return RivalUid > 0;
+		}
+	}
+}

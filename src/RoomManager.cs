@@ -1,0 +1,9 @@
+using KingdomUtils;
+
+/// <summary>
+/// Knows the room of the dungeon the knight is in; null outside the rooms.
+/// </summary>
+public class RoomManager
+{
+	public Room CurrentRoom;
+}

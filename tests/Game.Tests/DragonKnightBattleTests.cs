@@ -1,0 +1,237 @@
+using System.Collections;
+using System.Collections.Generic;
+using DB;
+using UnityEngine;
+using Xunit;
+
+public class DragonKnightBattleTests : SceneTest
+{
+	const string Objects = "Prefab/DragonKnight/Objects/";
+
+	public DragonKnightBattleTests()
+	{
+		ConfigManager.inst.ClearData();
+		ConfigManager.inst.Init();
+		AssetManager.Instance.ClearTempData();
+		BattleManager.Instance.Setup(new List<RoundPlayer>());
+		PlayerData.inst.uid = 10001;
+		DBManager.inst.UpdateDatas(new Hashtable
+		{
+			{ "dragon_knight", new ArrayList { Knight(10001, 0, 50), Knight(10002, 1, 80) } },
+			{ "dragon_knight_dungeon", new ArrayList { new Hashtable { { "uid", 10001 }, { "level_id", 5001 }, { "current_level", 3 },
+				{ "health", 700 }, { "mana", 40 }, { "skills", new Hashtable { { "1", 4001 }, { "2", 4002 } } } } } },
+		}, null);
+	}
+
+	static Hashtable Knight(long uid, int gender, int speed)
+	{
+		return new Hashtable { { "uid", uid }, { "level", 2 }, { "spirit", 7 }, { "gender", gender },
+			{ "attributes", new Hashtable { { "Health", 1000 }, { "MP", 100 }, { "Damge", 60 }, { "Defense", 20 }, { "Speed", speed } } } };
+	}
+
+	protected static List<long> Ids(List<RoundPlayer> players)
+	{
+		return players.ConvertAll(p => p.PlayerId);
+	}
+
+	/// <summary>
+	/// A monster with its model: the animation, the event receiver and the "Action" attach point.
+	/// </summary>
+	protected static RoundPlayerEvil Monster(long id, int health)
+	{
+		RoundPlayerEvil monster = new RoundPlayerEvil { PlayerId = id, Model = "goblin", Health = health, Damge = 20, Defense = 5, Mana = 100 };
+		monster.Init();
+		GameObject model = new GameObject("goblin");
+		new GameObject("Action").transform.SetParent(model.transform, false);
+		monster.Animation = model.AddComponent<Animation>();
+		monster.Receiver = model.AddComponent<GuardEventReceiver>();
+		monster.Receiver.Player = monster;
+		return monster;
+	}
+
+	protected static RoundPlayerMoral Me()
+	{
+		RoundPlayerMoral me = new RoundPlayerMoral { PlayerId = 1, Health = 500, Damge = 50, Mana = 100 };
+		me.Init();
+		return me;
+	}
+
+	protected static DragonKnightController Dungeon()
+	{
+		DragonKnightSystem.Instance.Setup();
+		DragonKnightSystem.Instance.Show();
+		DragonKnightController controller = DragonKnightSystem.Instance.Controller;
+		controller.RoomHud = controller.gameObject.AddComponent<RoomHud>();
+		controller.RoomHud.RoomCamera = new GameObject("RoomCamera").AddComponent<Camera>();
+		controller.BattleAudio = controller.gameObject.AddComponent<BattleAudio>();
+		controller.BattleScene = new GameObject("BattleScene").transform;
+		return controller;
+	}
+
+	static string Key(RoundPlayer player)
+	{
+		return player.StateMacine.CurrentState.Key;
+	}
+
+	[Fact]
+	public void DungeonPvpAndPracticeLineUpsComeInTurnOrder()
+	{
+		// Floor 3 of a floor-1 dungeon scales the monsters by 1.25^2: the orc's speed 60 gives 94,
+		// the goblin's 30 gives 47, around the knight's 50.
+		List<RoundPlayer> dungeon = new RoundPlayerCreater().CreateData(6001);
+		Assert.Equal(new long[] { 3, 1, 2 }, Ids(dungeon));
+		RoundPlayer me = dungeon[1];
+		Assert.IsType<RoundPlayerMoral>(me);
+		Assert.Equal("male", me.Model);
+		Assert.Equal(new[] { 700, 1000, 40, 100 }, new[] { me.Health, me.HealthMax, me.Mana, me.ManaMax });
+		Assert.Equal("goblin", dungeon[2].Model);
+		Assert.Equal(new[] { 157, 157, 32 }, new[] { dungeon[2].Health, dungeon[2].HealthMax, dungeon[2].Damge });
+
+		// PVP: the faster rival first; the knight starts full; the rival casts what its mana pays.
+		List<RoundPlayer> pvp = new RoundPlayerCreater().CreateData(new List<long> { 10002 }, new List<List<int>> { new List<int> { 4001 } });
+		Assert.Equal(new long[] { 2, 1 }, Ids(pvp));
+		Assert.Equal("female", pvp[0].Model);
+		Assert.Equal(1000, pvp[1].Health);
+		Assert.Equal(4001, pvp[0].ChooseSkill());
+		pvp[0].Mana = 10;
+		Assert.Equal(0, pvp[0].ChooseSkill());
+
+		List<RoundPlayer> practice = new RoundPlayerCreater().CreateFakeData();
+		Assert.Equal(new long[] { 0, 2, 3, 4 }, Ids(practice));
+		Assert.All(practice.GetRange(1, 3), p => Assert.Contains(p.Health, new[] { 200, 400 }));
+	}
+
+	[Fact]
+	public void SmallRoundGivesHitsWithReboundOrOneSkillCast()
+	{
+		RoundPlayer me = Me();
+		me.MagicDamge = 10;
+		RoundPlayer enemy = new RoundPlayerEvil { Health = 200, Defense = 10, Rebund = 3 };
+		enemy.Init();
+		List<RoundResult> results = new SmallRoundResultCreater().CreateSmallRoundResults(me, new List<RoundPlayer> { enemy });
+		Assert.Equal(2, results.Count);
+		Assert.Equal(RoundResult.ResultType.NormalDamage, results[0].Type);
+		Assert.Equal(-40, results[0].Value);
+		Assert.Same(me, results[1].Target);
+		Assert.Equal(RoundResult.ResultType.Rebound, results[1].Type);
+		Assert.Equal(new[] { 160, 497 }, new[] { enemy.Health, me.Health });
+
+		// Fireball: 40 and the magic damage, for 30 mana, without rebound.
+		me.SkillId = 4001;
+		RoundResult spell = Assert.Single(new SmallRoundResultCreater().CreateSmallRoundResults(me, new List<RoundPlayer> { enemy }));
+		Assert.Equal(RoundResult.ResultType.SpellDamage, spell.Type);
+		Assert.Equal(new[] { -50, 110, 70, 497 }, new[] { spell.Value, enemy.Health, me.Mana, me.Health });
+
+		// A heal on oneself stops at the maximum; a weak hit still takes 1.
+		me.SkillId = 4002;
+		Assert.Equal(RoundResult.ResultType.Enhance, Assert.Single(new SmallRoundResultCreater().CreateSmallRoundResults(me, new List<RoundPlayer> { me })).Type);
+		Assert.Equal(500, me.Health);
+		enemy.Damge = 1;
+		me.Defense = 5;
+		Assert.Equal(-1, new SmallRoundResultCreater().CreateSmallRoundResults(enemy, new List<RoundPlayer> { me })[0].Value);
+	}
+
+	[Fact]
+	public void SkillScriptsBecomeStagesAndActionsThatTheReceiverRuns()
+	{
+		GameObject model = Monster(2, 100).Animation.gameObject;
+		GameObject action = model.transform.Find("Action").gameObject;
+		GuardSkill skill = GuardSkillParser.Parse(model, Resources.Load<TextAsset>(Objects + "NPCSKills/dk_skill_fireball"));
+		Assert.Equal("Spell", skill.Take);
+		Assert.Equal(new[] { GuardEventType.Start, GuardEventType.Hit, GuardEventType.End }, skill.EventDataList.ConvertAll(e => e.EventType));
+		GuardActionVFX vfx = (GuardActionVFX)skill.EventDataList[0].Actions["VFX"];
+		Assert.Same(action, vfx.AttachPoint);
+		Assert.Equal(new Vector3(0, 1, 0), vfx.Position);
+		Assert.IsType<GuardActionSpellEnd>(skill.EventDataList[2].Actions["SpellEnd"]);
+		Dictionary<string, GuardAction> actions = GuardEventDataParser.ParseActions(model, Resources.Load<TextAsset>(Objects + "Skills/dk_skill_fireball"));
+		Assert.Equal(new[] { "VFX", "SFX" }, actions.Keys);
+
+		// The receiver runs the actions of the event the clip reports.
+		Resources.RegisterPrefab(Objects + "VFX/fx_fireball", typeof(SimpleVfx));
+		GuardEventReceiver receiver = model.GetComponent<GuardEventReceiver>();
+		skill.EventDataList.ForEach(receiver.SetEventData);
+		model.SendMessage("OnAnimation", GuardEventType.Start);
+		Assert.Equal(new Vector3(0, 1, 0), action.GetComponentInChildren<SimpleVfx>().transform.localPosition);
+		model.SendMessage("OnAnimation", GuardEventType.Hit);
+		Assert.Equal(Objects + "SFX/dk_skill_fireball", AudioManager.Instance.LastSound);
+		model.SendMessage("OnAnimation", GuardEventType.Unknown);
+		Resources.Unregister(Objects + "VFX/fx_fireball");
+
+		// What is no script: no asset, no take, no stages; an unknown event; no action list.
+		Assert.Null(GuardSkillParser.Parse(model, null));
+		Assert.Null(GuardSkillParser.Parse(model, new TextAsset("{\"Stages\": []}")));
+		Assert.Null(GuardSkillParser.Parse(model, new TextAsset("{\"Take\": \"Spell\"}")));
+		GuardSkill odd = GuardSkillParser.Parse(model, new TextAsset("{\"Take\": \"Spell\", \"Stages\": [1, {\"Event\": \"Jump\"}]}"));
+		Assert.Equal(GuardEventType.Unknown, Assert.Single(odd.EventDataList).EventType);
+		Assert.Null(GuardEventDataParser.ParseActions(model, "[]"));
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
+	public void FightersGoFromStateToStateAsTheBattleRuns()
+	{
+		Resources.RegisterPrefab(Objects + "VFX/fx_blade_trail", typeof(SimpleVfx));
+		Dungeon();
+		RoundPlayerMoral me = Me();
+		RoundPlayerEvil goblin = Monster(2, 60);
+		BattleManager.Instance.Setup(new List<RoundPlayer> { me, goblin });
+		Assert.True(goblin.Animation.IsPlaying("Idle"));
+		BattleManager.Instance.Start();
+		Assert.Same(me, BattleManager.Instance.Trigger);
+
+		// The knight's attack lands at once: 50 less 5 defense.
+		BattleManager.Instance.AutoAttack();
+		Assert.Equal(Objects + "SFX/dragon_knight_standard_atk_1", AudioManager.Instance.LastSound);
+		Assert.NotNull(goblin.Animation.transform.Find("Action").GetComponentInChildren<SimpleVfx>());
+		Assert.Equal("guard_idle", Key(me));
+		Assert.Equal("guard_under_attack", Key(goblin));
+		Assert.True(goblin.Animation.IsPlaying("UnderAttack"));
+		Assert.Equal(15, goblin.Health);
+		Frames(2);
+		Assert.Equal("guard_under_attack", Key(goblin));
+		goblin.Animation.Stop();
+		Frames(2);
+
+		// Its turn: the attack clip of its script, whose hit event hurts the knight.
+		Assert.Same(goblin, BattleManager.Instance.Trigger);
+		Assert.Equal("guard_attack", Key(goblin));
+		Assert.True(goblin.Animation.IsPlaying("Attack"));
+		goblin.Animation.gameObject.SendMessage("OnAnimation", GuardEventType.Hit);
+		Assert.Equal("guard_under_attack", Key(me));
+		Assert.Equal(480, me.Health);
+		goblin.Animation.Stop();
+		Frames(2);
+		Assert.Equal("guard_idle", Key(goblin));
+		Assert.Same(goblin, BattleManager.Instance.Trigger);
+		Frames(31);
+		Assert.Equal("guard_idle", Key(me));
+		Assert.Same(me, BattleManager.Instance.Trigger);
+
+		// The second hit kills it: death clip, then death end, and the battle is over.
+		BattleManager.Instance.AutoAttack();
+		Assert.Equal("guard_death", Key(goblin));
+		Assert.True(goblin.Animation.IsPlaying("Death"));
+		goblin.Animation.Stop();
+		Frames(2);
+		Assert.Equal("guard_death_end", Key(goblin));
+		Assert.Null(BattleManager.Instance.Trigger);
+
+		// A spell clip and an enhance end in idle; a knight out of health dies.
+		goblin.Health = 10;
+		goblin.SkillId = 4001;
+		goblin.StateMacine.SetState("guard_spell");
+		Assert.True(goblin.Animation.IsPlaying("Spell"));
+		goblin.Animation.Stop();
+		goblin.StateMacine.Process();
+		Assert.Equal("guard_idle", Key(goblin));
+		goblin.Animation.Stop();
+		goblin.StateMacine.SetState("guard_enhance");
+		goblin.StateMacine.Process();
+		Assert.Equal("guard_idle", Key(goblin));
+		me.Health = 0;
+		me.StateMacine.SetState("guard_under_attack");
+		Frames(31);
+		Assert.Equal("guard_death", Key(me));
+		Resources.Unregister(Objects + "VFX/fx_blade_trail");
+	}
+}
