@@ -11,7 +11,16 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
         public int sortingOrder;
         public int sortingLayerID;
-        public Material material = new Material();
+        Material m_Material;
+
+        /// <summary>
+        /// The renderer's own material, made on first use.
+        /// </summary>
+        public Material material
+        {
+            get { return m_Material ?? (m_Material = new Material()); }
+            set { m_Material = value; }
+        }
     }
 
     /// <summary>

@@ -68,6 +68,35 @@ public class DragonKnightBattleTests : SceneTest
 		return controller;
 	}
 
+	/// <summary>
+	/// The battle HUD as its prefab is: three skill slots, the kill-stack item, the label's
+	/// animation-end receiver and the buttons' handlers.
+	/// </summary>
+	protected static DragonKnightBattleHud Hud()
+	{
+		DragonKnightBattleHud hud = Make<DragonKnightBattleHud>();
+		hud.TalentSlots = new[] { Slot(), Slot(), Slot() };
+		hud.KillStackItemPrefab = (GameObject)Resources.Load("Test/KillStackItem");
+		hud.SpiritValue.gameObject.AddComponent<AnimationEventReceiver>();
+		hud.BagButton.onClick.Add(new EventDelegate(hud.OnInventoryBtnClick));
+		hud.ItemButotn.onClick.Add(new EventDelegate(hud.OnTemporaryItemClicked));
+		hud.QuickBattleButton.onClick.Add(new EventDelegate(hud.OnSkip));
+		DragonKnightSystem.Instance.Controller.BattleHud = hud;
+		return hud;
+	}
+
+	static DragonKnightTalentSkillSlot Slot()
+	{
+		DragonKnightTalentSkillSlot slot = Make<DragonKnightTalentSkillSlot>();
+		slot.m_Toggle.onChange.Add(new EventDelegate(slot.OnValueChanged));
+		return slot;
+	}
+
+	protected static T Make<T>() where T : Component
+	{
+		return ((GameObject)Object.Instantiate(Resources.Load("Test/" + typeof(T).Name))).GetComponent<T>();
+	}
+
 	static string Key(RoundPlayer player)
 	{
 		return player.StateMacine.CurrentState.Key;
@@ -233,5 +262,136 @@ public class DragonKnightBattleTests : SceneTest
 		Frames(31);
 		Assert.Equal("guard_death", Key(me));
 		Resources.Unregister(Objects + "VFX/fx_blade_trail");
+	}
+
+	[Fact]
+	public void KnightSkillsLandWhenTheirKillStackItemLeaves()
+	{
+		Dungeon();
+		DragonKnightBattleHud hud = Hud();
+		DragonKnightSystem.Instance.RoomManager.CurrentRoom = new KingdomUtils.Room { MonsterGroupId = 6001 };
+		RoundPlayerMoral me = Me();
+		RoundPlayerEvil goblin = Monster(2, 100);
+		BattleManager.Instance.Setup(new List<RoundPlayer> { me, goblin });
+		BattleManager.Instance.Start();
+		Frames(1);
+		BattleManager.Instance.UserSkill(4001);
+		BattleManager.Instance.AutoAttack();
+		Assert.Equal(Objects + "SFX/dragon_knight_activate_skill", AudioManager.Instance.LastSound);
+		Assert.Equal("guard_spell", Key(me));
+		Assert.Equal("guard_idle", Key(goblin));
+		Frames(16);
+		Assert.Empty(hud.KillStackGrid.GetComponentsInChildren<KillStackItem>());
+		Assert.Equal(Objects + "SFX/dk_skill_fireball", AudioManager.Instance.LastSound);
+		Assert.Equal("guard_idle", Key(me));
+		Assert.Equal("guard_under_attack", Key(goblin));
+		Assert.Equal(60, goblin.Health);
+		goblin.Animation.Stop();
+		Frames(2);
+		goblin.Animation.gameObject.SendMessage("OnAnimation", GuardEventType.Hit);
+		goblin.Animation.Stop();
+		Frames(32);
+		Assert.Same(me, BattleManager.Instance.Trigger);
+
+		// A heal: the knight enhances for a second, then the goblin's turn comes.
+		BattleManager.Instance.UserSkill(4002);
+		BattleManager.Instance.AutoAttack();
+		Frames(16);
+		Assert.Equal(new[] { 500, 50 }, new[] { me.Health, me.Mana });
+		Assert.Equal(Objects + "SFX/dk_skill_heal", AudioManager.Instance.LastSound);
+		Assert.Same(me, BattleManager.Instance.Trigger);
+		Frames(31);
+		Assert.Same(goblin, BattleManager.Instance.Trigger);
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
+	public void BattleHudShowsSpiritSkillsCooldownsAndRunsItsButtonsAndTaps()
+	{
+		DBManager.inst.UpdateDatas(new Hashtable { { "user", new ArrayList { new Hashtable { { "uid", 10001 }, { "vip_level", 1 }, { "vip_end_time", 2000000000 } } } } }, null);
+		Dungeon();
+		DragonKnightBattleHud hud = Hud();
+		RoundPlayerMoral me = Me();
+		RoundPlayerEvil first = Monster(2, 100);
+		RoundPlayerEvil second = Monster(3, 100);
+		BattleManager.Instance.Setup(new List<RoundPlayer> { me, first, second });
+		BattleManager.Instance.Start();
+		Frames(1);
+
+		// Spirit against the level's cap, which the knight's benefits raise.
+		Assert.Equal("7/12", hud.SpiritValue.text);
+		DBManager.inst.UpdateDatas(new Hashtable { { "dragon_knight", new ArrayList { new Hashtable { { "uid", 10001 }, { "spirit", 3 },
+			{ "benefits", new Hashtable { { "prop_dragon_knight_dungeon_stamina_percent", 0.5 } } } } } } }, null);
+		Assert.Equal("3/18", hud.SpiritValue.text);
+		hud.PlayerNoSpiritVFX();
+		Assert.Equal(Color.red, hud.SpiritValue.color);
+		hud.SpiritValue.gameObject.SendMessage("OnAnimationEnd");
+		Assert.Equal(Color.white, hud.SpiritValue.color);
+
+		// Two open slots hold the run's skills; the third is locked.
+		DragonKnightTalentSkillSlot[] slots = hud.TalentSlots;
+		Assert.Equal(new[] { 4001, 4002 }, new[] { slots[0].TalentInfo.internalId, slots[1].TalentInfo.internalId });
+		Assert.True(slots[2].IsEmpty);
+		Assert.Equal(new[] { false, false, true }, System.Array.ConvertAll(slots, s => s.m_Lock.gameObject.activeSelf));
+
+		// A tapped skill is cast on the knight's turn and cools down for its two turns.
+		UICamera.Notify(slots[0].m_Toggle.gameObject, "OnClick", null);
+		Frames(1);
+		hud.QuickBattleButton.Click();
+		Assert.Equal("guard_spell", Key(me));
+		Assert.Single(hud.KillStackGrid.GetComponentsInChildren<KillStackItem>());
+		Frames(1);
+		Assert.Equal("2", slots[0].m_CoolDown.text);
+		Assert.Equal(1f, slots[0].m_Mask.material.GetFloat("_Percentage"));
+		Assert.False(slots[0].m_Toggle.enabled);
+		hud.DecreaseCDTime();
+		Frames(1);
+		Assert.Equal(0.5f, slots[0].m_Mask.material.GetFloat("_Percentage"));
+		hud.DecreaseCDTime();
+		Frames(1);
+		Assert.Equal("", slots[0].m_CoolDown.text);
+		Assert.True(slots[0].m_Toggle.enabled);
+		Assert.NotNull(slots[0].m_ItemIcon.transform.Find("fx_cool_down(Clone)"));
+
+		// A new run's skills rebuild the bar and the knight's health.
+		DBManager.inst.UpdateDatas(new Hashtable { { "dragon_knight_dungeon", new ArrayList { new Hashtable { { "uid", 10001 }, { "health", 300 },
+			{ "skills", new Hashtable { { "1", 4002 } } } } } } }, null);
+		Assert.Equal(4002, slots[0].TalentInfo.internalId);
+		Assert.True(slots[1].IsEmpty);
+		Assert.Equal(300, me.Health);
+
+		// A tap on an enemy's body makes it the target.
+		foreach (RoundPlayer enemy in new[] { first, second })
+		{
+			enemy.Animation.gameObject.layer = LayerMask.NameToLayer("DragonBattle");
+			enemy.Animation.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+		}
+		first.Animation.transform.position = new Vector3(-5, 0, 10);
+		second.Animation.transform.position = new Vector3(0, 0, 10);
+		hud.gameObject.SendMessage("OnTap", new TapGesture { Position = new Vector2(Screen.width / 2, Screen.height / 2) });
+		Assert.Equal(3, BattleManager.Instance.TargetId);
+
+		// Speed and quick battle follow the VIP privileges while VIP runs; bag, items and the
+		// settings open their popups; a slot shows its skill's details out of battle only.
+		hud.ShowSpeedAndQuickBattle();
+		Assert.Equal(new[] { true, false }, new[] { hud.SpeedButton.gameObject.activeSelf, hud.QuickBattleButton.gameObject.activeSelf });
+		DBManager.inst.UpdateDatas(new Hashtable { { "user", new ArrayList { new Hashtable { { "uid", 10001 }, { "vip_level", 2 } } } } }, null);
+		hud.ShowSpeedAndQuickBattle();
+		Assert.True(hud.QuickBattleButton.gameObject.activeSelf);
+		DBManager.inst.UpdateDatas(new Hashtable { { "user", new ArrayList { new Hashtable { { "uid", 10001 }, { "vip_end_time", 1 } } } } }, null);
+		hud.ShowSpeedAndQuickBattle();
+		Assert.False(hud.SpeedButton.gameObject.activeSelf);
+		hud.HideBagAndItems();
+		Assert.False(hud.BagButton.gameObject.activeSelf);
+		hud.ShowBagAndItems();
+		hud.BagButton.Click();
+		hud.ItemButotn.Click();
+		hud.OnQuitBattle();
+		DragonKnightSystem.Instance.RoomManager.CurrentRoom = new KingdomUtils.Room();
+		UICamera.Notify(slots[0].gameObject, "OnClick", null);
+		DragonKnightSystem.Instance.RoomManager.CurrentRoom.MonsterGroupId = 6001;
+		UICamera.Notify(slots[0].gameObject, "OnClick", null);
+		Assert.Equal(new[] { "DragonKnightDungeonInventoryPopup", "DungeonTemporaryItemsPopup", "DragonKnightDungeonSettingPopup", "DragonKnightTalentSkillDetailPopup" },
+			UI.UIManager.inst.OpenPopups.ConvertAll(p => p.name));
 	}
 }
