@@ -394,4 +394,58 @@ public class DragonKnightBattleTests : SceneTest
 		Assert.Equal(new[] { "DragonKnightDungeonInventoryPopup", "DungeonTemporaryItemsPopup", "DragonKnightDungeonSettingPopup", "DragonKnightTalentSkillDetailPopup" },
 			UI.UIManager.inst.OpenPopups.ConvertAll(p => p.name));
 	}
+
+	static DragonKnightDragDropItem Item(Transform parent)
+	{
+		DragonKnightDragDropItem item = new GameObject("Item").AddComponent<DragonKnightDragDropItem>();
+		item.transform.SetParent(parent, false);
+		item.m_Texture = new GameObject("Icon").AddComponent<UITexture>();
+		item.m_Texture.transform.SetParent(item.transform, false);
+		return item;
+	}
+
+	static Dictionary<string, int> Drop(DragonKnightDragDropItem item, Transform slot)
+	{
+		int sent = GameServer.Instance.Received.Count;
+		item.StartDragging();
+		item.StopDragging(slot.Find("Surface").gameObject);
+		Frames(1);
+		return GameServer.Instance.Received.Count == sent ? null : GameServer.Instance.Received[sent].Value["skills"].ToObject<Dictionary<string, int>>();
+	}
+
+	[Fact]
+	public void DraggingASkillOntoASlotMovesOrSwapsItAndSavesTheLayout()
+	{
+		Transform[] slots = new Transform[4];
+		for (int i = 0; i <= 3; i++)
+		{
+			slots[i] = new GameObject(i == 0 ? "Bag" : "AssignedSkill_" + i).transform;
+			new GameObject("Surface").transform.SetParent(slots[i], false);
+		}
+		DragonKnightDragDropItem first = Item(slots[1]);
+		DragonKnightDragDropItem second = Item(slots[2]);
+
+		// Slot 1's fireball onto the empty slot 3 moves it; the saved layout comes back to the run.
+		Assert.Equal(new Dictionary<string, int> { { "2", 4002 }, { "3", 4001 } }, Drop(first, slots[3]));
+		Assert.Same(slots[3].Find("Surface"), first.transform.parent);
+		Assert.Equal("sfx_city_dragon_skill_assign", AudioManager.Instance.LastSound);
+		Assert.Equal(4001, DBManager.inst.DB_DragonKnightDungeon.GetDragonKnightDungeonData().AssignedSkill.GetTalentSkill(3));
+		Assert.Equal(new Dictionary<string, int> { { "2", 4001 }, { "3", 4002 } }, Drop(second, slots[3]));
+
+		// From the skill list a copy is dragged; its skill leaves its old slot.
+		Transform list = new GameObject("Skill").AddComponent<DragonKnightSkillSettingItemRenderer>().transform;
+		list.GetComponent<DragonKnightSkillSettingItemRenderer>().TalentInfo = ConfigManager.inst.DB_DragonKnightTalent.GetDragonKnightTalentInfo(4001);
+		DragonKnightDragDropItem listed = Item(list);
+		listed.cloneOnDrag = true;
+		Assert.Equal(new Dictionary<string, int> { { "1", 4001 }, { "3", 4002 } }, Drop(listed, slots[1]));
+		Assert.Same(listed.transform.parent, list);
+		Assert.NotNull(slots[1].Find("Surface/Item(Clone)"));
+
+		// A drop off the slots sends nothing and puts the item back; a refused save hides the copy's image.
+		Assert.Null(Drop(second, slots[0]));
+		Assert.Same(slots[3].Find("Surface"), second.transform.parent);
+		GameServer.Instance.Table("dragon_knight_dungeon").Clear();
+		Assert.NotNull(Drop(listed, slots[2]));
+		Assert.False(slots[2].Find("Surface/Item(Clone)/Icon").gameObject.activeSelf);
+	}
 }
