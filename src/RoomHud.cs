@@ -1,9 +1,10 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The view of the room: its camera and ground. A shake moves the camera about its place for a
-/// moment, then puts it back.
+/// moment, then puts it back; its strength and time are the UI configuration's.
 /// </summary>
 public class RoomHud : MonoBehaviour
 {
@@ -15,26 +16,27 @@ public class RoomHud : MonoBehaviour
 
 	public void ShakeRoom()
 	{
-		Shake(0.3f, 0.4f);
+		Shake("shake_");
 	}
 
 	public void SamllShakeRoom()
 	{
-		Shake(0.1f, 0.2f);
+		Shake("small_shake_");
 	}
 
-	void Shake(float strength, float seconds)
+	void Shake(string kind)
 	{
 		if (RoomCamera == null)
 		{
 			return;
 		}
+		Dictionary<string, float> configuration = DragonKnightUIConfiguration.Instance.GetConfiguration();
 		StopAllCoroutines();
 		if (!m_Shaking)
 		{
 			m_CameraPlace = RoomCamera.transform.localPosition;
 		}
-		StartCoroutine(Shaking(strength, seconds));
+		StartCoroutine(Shaking(configuration[kind + "strength"], configuration[kind + "time"]));
 	}
 
 	IEnumerator Shaking(float strength, float seconds)

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using DB;
 using UnityEngine;
 using Xunit;
@@ -447,5 +448,34 @@ public class DragonKnightBattleTests : SceneTest
 		GameServer.Instance.Table("dragon_knight_dungeon").Clear();
 		Assert.NotNull(Drop(listed, slots[2]));
 		Assert.False(slots[2].Find("Surface/Item(Clone)/Icon").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ConfigurationsListBundlesAndUiNumbersAndBarsTweenToTheirProgress()
+	{
+		string cached = Path.Combine(BundleManager.Instance.CacheFolder, "dragon_knight_npc");
+		Directory.CreateDirectory(BundleManager.Instance.CacheFolder);
+		File.WriteAllText(cached, "");
+		Assert.Equal(new[] { "dragon_knight_room", "dragon_knight_npc", "dragon_knight_vfx" }, DragonKnightBundleConfiguration.Instance.GetBundleNames());
+		Assert.Equal(new[] { "dragon_knight_room", "dragon_knight_vfx" }, DragonKnightBundleConfiguration.Instance.GetNonCachedBundleNames());
+		File.Delete(cached);
+		Assert.Equal(0.3f, DragonKnightUIConfiguration.Instance.GetConfiguration()["shake_strength"]);
+
+		// The bar waits half a second, then reaches progress × 100 in a tenth; at 0 it fills simply.
+		DragonKnightScrollBar bar = Make<DragonKnightScrollBar>();
+		UISpriteMesh mesh = bar.GetComponentInChildren<UISpriteMesh>();
+		int finished = 0;
+		bar.OnTweenFinished = () => finished++;
+		bar.SetProgress(0.37f);
+		Frames(10);
+		Assert.Equal(100, mesh.width);
+		Frames(10);
+		Assert.Equal(new[] { 37, 1 }, new[] { mesh.width, finished });
+		bar.SetProgress(-1f);
+		Frames(20);
+		Assert.Equal(0, mesh.width);
+		Assert.Equal(UISpriteMesh.FillType.Simple, mesh.fillType);
+		bar.Reset();
+		Assert.Equal(new object[] { 100, UISpriteMesh.FillType.Sliced }, new object[] { mesh.width, mesh.fillType });
 	}
 }
