@@ -10,9 +10,9 @@ public class ConfigActivityReward : ConfigTable<ActivityRewardInfo>
 	public ActivityRewardInfo GetCurrentStepReward(int subId, int strongholdLevel)
 	{
 		ActivityRewardInfo found = null;
-		if (rows != null)
+		if (byInternalId != null)
 		{
-			foreach (ActivityRewardInfo row in rows.Values)
+			foreach (ActivityRewardInfo row in byInternalId.Values)
 			{
 				if (row.SubID == subId && row.MinLevel <= strongholdLevel && (found == null || row.MinLevel > found.MinLevel))
 				{

@@ -64,6 +64,12 @@ public class ConfigManager
 		Load("ActivityMain", DB_ActivityMain.BuildDB);
 		Load("ActivityMainSub", DB_ActivityMainSub.BuildDB);
 		Load("ActivityReward", DB_ActivityReward.BuildDB);
+		Load("DragonKnightTalent", DB_DragonKnightTalent.BuildDB);
+		Load("DragonKnightLevel", DB_DragonKnightLevel.BuildDB);
+		Load("DungeonMain", DB_DungeonMain.BuildDB);
+		Load("DungeonMonsterGroup", DungeonMonsterGroup.BuildDB);
+		Load("DungeonMonsterMain", DungeonMonsterMain.BuildDB);
+		Load("VIP_Level", DB_VIP_Level.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -106,6 +112,12 @@ public class ConfigManager
 		DB_ActivityMain.Clear();
 		DB_ActivityMainSub.Clear();
 		DB_ActivityReward.Clear();
+		DB_DragonKnightTalent.Clear();
+		DB_DragonKnightLevel.Clear();
+		DB_DungeonMain.Clear();
+		DungeonMonsterGroup.Clear();
+		DungeonMonsterMain.Clear();
+		DB_VIP_Level.Clear();
 		_allDatas.Clear();
 	}
 
@@ -192,4 +204,10 @@ public class ConfigManager
 	public ConfigTable<ActivityMainInfo> DB_ActivityMain = new ConfigTable<ActivityMainInfo>();
 	public ConfigTable<ActivityMainSubInfo> DB_ActivityMainSub = new ConfigTable<ActivityMainSubInfo>();
 	public ConfigActivityReward DB_ActivityReward = new ConfigActivityReward();
+	public ConfigDragonKnightTalent DB_DragonKnightTalent = new ConfigDragonKnightTalent();
+	public ConfigDragonKnightLevel DB_DragonKnightLevel = new ConfigDragonKnightLevel();
+	public ConfigDungeonMain DB_DungeonMain = new ConfigDungeonMain();
+	public ConfigTable<DungeonMonsterGroupStaticInfo> DungeonMonsterGroup = new ConfigTable<DungeonMonsterGroupStaticInfo>();
+	public ConfigTable<DungeonMonsterMainStaticInfo> DungeonMonsterMain = new ConfigTable<DungeonMonsterMainStaticInfo>();
+	public ConfigVIPLevel DB_VIP_Level = new ConfigVIPLevel();
 }

@@ -2,17 +2,17 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// A config table whose rows are looked up by internal id only.
+/// A config table whose rows are looked up by internal id.
 /// </summary>
-public class ConfigTable<T> where T : new()
+public class ConfigTable<T> where T : class, new()
 {
-	protected Dictionary<int, T> rows;
+	protected Dictionary<int, T> byInternalId = new Dictionary<int, T>();
 	ConfigParse parse = new ConfigParse();
 
 	public void BuildDB(object res)
 	{
 		Dictionary<int, T> byKey;
-		parse.Parse<T, int>(res as Hashtable, "internalId", out byKey, out rows);
+		parse.Parse<T, int>(res as Hashtable, "internalId", out byKey, out byInternalId);
 	}
 
 	/// <summary>
@@ -20,12 +20,12 @@ public class ConfigTable<T> where T : new()
 	/// </summary>
 	public T GetData(int internalId)
 	{
-		T row;
-		return rows != null && rows.TryGetValue(internalId, out row) ? row : default(T);
+		T info;
+		return byInternalId.TryGetValue(internalId, out info) ? info : null;
 	}
 
 	public void Clear()
 	{
-		rows = null;
+		byInternalId.Clear();
 	}
 }

@@ -27,6 +27,8 @@ namespace DB
 			DatabaseTools.UpdateData(record, "alliance_id", ref allianceId);
 			DatabaseTools.UpdateData(record, "gold", ref currency.gold);
 			DatabaseTools.UpdateData(record, "troops_killed", ref troopsKilled);
+			DatabaseTools.UpdateData(record, "vip_level", ref vipLevel);
+			DatabaseTools.UpdateData(record, "vip_end_time", ref vipEndTime);
 			if (current_world_id == 0)
 			{
 				current_world_id = world_id;
@@ -65,5 +67,12 @@ namespace DB
 			return "Texture/Hero/player_portrait_" + portrait;
 		}
 		public long troopsKilled;
+
+		public int vipLevel;
+
+		/// <summary>
+		/// When the player's VIP time ends (server seconds).
+		/// </summary>
+		public long vipEndTime;
 	}
 }

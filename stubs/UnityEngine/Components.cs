@@ -11,6 +11,35 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
         public int sortingOrder;
         public int sortingLayerID;
+        Material m_Material;
+
+        /// <summary>
+        /// The renderer's own material, made on first use.
+        /// </summary>
+        public Material material
+        {
+            get { return m_Material ?? (m_Material = new Material()); }
+            set { m_Material = value; }
+        }
+    }
+
+    /// <summary>
+    /// A material: it keeps the shader values set on it.
+    /// </summary>
+    public class Material : Object
+    {
+        readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
+
+        public void SetFloat(string name, float value)
+        {
+            m_Floats[name] = value;
+        }
+
+        public float GetFloat(string name)
+        {
+            float v;
+            return m_Floats.TryGetValue(name, out v) ? v : 0f;
+        }
     }
 
     public class MeshRenderer : Renderer
