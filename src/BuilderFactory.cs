@@ -35,4 +35,20 @@ public class BuilderFactory
 			onBuilt(texture != null);
 		}
 	}
+
+	/// <summary>
+	/// HandyBuild with the caching and resizing flags, which change nothing where nothing is drawn.
+	/// </summary>
+	public void HandyBuild(UITexture target, string path, Action<bool> onBuilt, bool useCache, bool makePixelPerfect)
+	{
+		HandyBuild(target, path, onBuilt);
+	}
+
+	/// <summary>
+	/// As HandyBuild; the flags change nothing here either.
+	/// </summary>
+	public void Build(UITexture target, string path, Action<bool> onBuilt, bool useCache, bool makePixelPerfect, bool keepSize)
+	{
+		HandyBuild(target, path, onBuilt);
+	}
 }

@@ -52,6 +52,8 @@ public class ConfigManager
 		Load("WorldBoss", DB_WorldBoss.BuildDB);
 		Load("WorldEncount", DB_WorldEncount.BuildDB);
 		Load("FestivalVisit", DB_FestivalVisit.BuildDB);
+		Load("Items", DB_Items.BuildDB);
+		Load("MagicSelter", DB_MagicSelter.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -82,6 +84,8 @@ public class ConfigManager
 		DB_WorldBoss.Clear();
 		DB_WorldEncount.Clear();
 		DB_FestivalVisit.Clear();
+		DB_Items.Clear();
+		DB_MagicSelter.Clear();
 		_allDatas.Clear();
 	}
 
@@ -146,4 +150,6 @@ public class ConfigManager
 	public ConfigWorldBoss DB_WorldBoss = new ConfigWorldBoss();
 	public ConfigWorldEncount DB_WorldEncount = new ConfigWorldEncount();
 	public ConfigFestivalVisit DB_FestivalVisit = new ConfigFestivalVisit();
+	public ConfigItems DB_Items = new ConfigItems();
+	public ConfigMagicSelter DB_MagicSelter = new ConfigMagicSelter();
 }

@@ -55,6 +55,7 @@ public class FurnaceItem : MonoBehaviour
     /// </summary>
     public bool Clear()
     {
+        _useCount = 0;
         int item_count = ItemBag.Instance.GetItemCount(_itemId);
         if (item_count <= 0)
         {

@@ -55,4 +55,25 @@ public class ItemBag
 		request["count"] = count;
 		MessageHub.inst.GetPortByAction(USE_ITEM_ACTION).SendRequest(request, callback, true);
 	}
+
+	/// <summary>
+	/// The kinds of item; item is any other.
+	/// </summary>
+	public enum ItemType
+	{
+		item,
+		equipment,
+		equipment_scroll,
+		dk_equipment,
+		dk_equipment_scroll
+	}
+
+	/// <summary>
+	/// How many the player holds of the item of that internal id.
+	/// </summary>
+	public int GetItemCount(int itemId)
+	{
+		ItemStaticInfo info = ConfigManager.inst.DB_Items.GetItem(itemId);
+		return info == null ? 0 : GetItemCount(info.ID);
+	}
 }

@@ -270,4 +270,21 @@ public static class Utils
 	{
 		return I2.Loc.ScriptLocalization.Get(term, true);
 	}
+
+	/// <summary>
+	/// A whole number with thousands separators: "1234567" gives "1,234,567"; other text stays.
+	/// </summary>
+	public static string FormatThousands(string number)
+	{
+		long value;
+		return long.TryParse(number, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value.ToString("N0", CultureInfo.InvariantCulture) : number;
+	}
+
+	/// <summary>
+	/// The frame texture of an item of that quality.
+	/// </summary>
+	public static string GetQualityImagePath(int quality)
+	{
+		return "Texture/Equipment/frame_equipment_" + quality;
+	}
 }

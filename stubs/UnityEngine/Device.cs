@@ -1,7 +1,7 @@
 // Stand-in for Unity's device and app members: the screen, the keyboard (a host or test presses a
-// key with Input.PressKey), the device's identity, layers by name, the legacy Animation component,
-// full-screen movies and WWW. There is no device and no network: each keeps what is set and
-// answers plainly (a movie plays at once, a WWW request fails at once).
+// key with Input.PressKey), the device's identity, layers by name, the legacy Animation component
+// and its clip, full-screen movies and WWW. There is no device and no network: each keeps what is
+// set and answers plainly (a movie plays at once, a WWW request fails at once).
 using System;
 using System.Collections.Generic;
 
@@ -51,6 +51,14 @@ namespace UnityEngine
         {
             int frame;
             return s_KeyDownFrames.TryGetValue(key, out frame) && frame == Time.frameCount;
+        }
+
+        /// <summary>
+        /// Drops the presses not yet seen, as the frame count starts again.
+        /// </summary>
+        internal static void Reset()
+        {
+            s_KeyDownFrames.Clear();
         }
     }
 
@@ -124,10 +132,14 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The legacy animation component: it keeps whether it plays.
+    /// The legacy animation component: it keeps whether it plays. Its one clip (clip) has a state
+    /// under the clip's name; Play(name) plays only a clip it has.
     /// </summary>
     public class Animation : Behaviour
     {
+        [SerializeField] AnimationClip m_Clip;
+        AnimationState m_State;
+
         public bool isPlaying { get; private set; }
 
         public bool Play()
@@ -140,6 +152,50 @@ namespace UnityEngine
         {
             isPlaying = false;
         }
+
+        public AnimationClip clip
+        {
+            get { return m_Clip; }
+            set { m_Clip = value; }
+        }
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (m_Clip == null || m_Clip.name != name)
+                {
+                    return null;
+                }
+                if (m_State == null || m_State.clip != m_Clip)
+                {
+                    m_State = new AnimationState() { clip = m_Clip };
+                }
+                return m_State;
+            }
+        }
+
+        public bool Play(string animation)
+        {
+            return this[animation] != null && Play();
+        }
+    }
+
+    /// <summary>
+    /// An animation: its name and length in seconds (set by whoever makes it).
+    /// </summary>
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    /// <summary>
+    /// How far a clip of an Animation has played.
+    /// </summary>
+    public class AnimationState
+    {
+        public AnimationClip clip;
+        public float time;
     }
 
     public enum FullScreenMovieControlMode

@@ -63,6 +63,7 @@ namespace UnityEngine
             s_PendingScene = null;
             CurrentScene = null;
             Time.Reset();
+            Input.Reset();
             Application.ResetQuit();
         }
 
