@@ -54,4 +54,12 @@ public class BuilderFactory
 			target.mainTexture = null;
 		}
 	}
+
+	/// <summary>
+	/// As HandyBuild; the flags change nothing here either.
+	/// </summary>
+	public void Build(UITexture target, string path, Action<bool> onBuilt, bool useCache, bool makePixelPerfect, bool keepSize)
+	{
+		HandyBuild(target, path, onBuilt);
+	}
 }

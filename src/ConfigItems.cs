@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// The items, by internal id (the item id the server uses).
+/// The item configs, by internal id and by id.
 /// </summary>
 public class ConfigItems
 {
@@ -15,10 +15,22 @@ public class ConfigItems
 		parse.Parse<ItemStaticInfo, string>(res as Hashtable, "ID", out byId, out dicByUniqueId);
 	}
 
+	/// <summary>
+	/// The row of that internal id; null when there is none.
+	/// </summary>
 	public ItemStaticInfo GetItem(int internalId)
 	{
 		ItemStaticInfo info;
 		return dicByUniqueId != null && dicByUniqueId.TryGetValue(internalId, out info) ? info : null;
+	}
+
+	/// <summary>
+	/// The row of that id; null when there is none.
+	/// </summary>
+	public ItemStaticInfo GetItem(string id)
+	{
+		ItemStaticInfo info;
+		return byId != null && id != null && byId.TryGetValue(id, out info) ? info : null;
 	}
 
 	public void Clear()

@@ -39,4 +39,16 @@ public class GameObjectPool
 		go.transform.SetParent(_root.transform, false);
 		_free.Add(go);
 	}
+
+	public void Clear()
+	{
+		foreach (GameObject go in _free)
+		{
+			if (go != null)
+			{
+				Object.Destroy(go);
+			}
+		}
+		_free.Clear();
+	}
 }

@@ -62,9 +62,19 @@ public class ItemBag
 	public enum ItemType
 	{
 		props,
+		item,
 		equipment,
 		equipment_scroll,
 		dk_equipment,
 		dk_equipment_scroll
+	}
+
+	/// <summary>
+	/// How many the player holds of the item of that internal id.
+	/// </summary>
+	public int GetItemCount(int itemId)
+	{
+		ItemStaticInfo info = ConfigManager.inst.DB_Items.GetItem(itemId);
+		return info == null ? 0 : GetItemCount(info.ID);
 	}
 }

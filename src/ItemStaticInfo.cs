@@ -1,5 +1,5 @@
 /// <summary>
-/// An item row of the Items table: its kind, quality, icon and name.
+/// An item config row: its id, icon, type, name and description terms, and quality.
 /// </summary>
 public class ItemStaticInfo
 {
@@ -8,17 +8,20 @@ public class ItemStaticInfo
 	[Config(Name = "id")]
 	public string ID;
 
-	[Config(Name = "type")]
-	public ItemBag.ItemType Type;
-
-	[Config(Name = "quality")]
-	public int Quality;
-
 	[Config(Name = "image")]
 	public string Image;
 
-	[Config(Name = "loc_name")]
+	[Config(Name = "type")]
+	public ItemBag.ItemType Type;
+
+	[Config(Name = "loc_name_id")]
 	public string Loc_Name_Id;
+
+	[Config(Name = "loc_description_id")]
+	public string Loc_Description_Id;
+
+	[Config(Name = "quality")]
+	public int Quality;
 
 	public string ImagePath
 	{
@@ -28,5 +31,10 @@ public class ItemStaticInfo
 	public string LocName
 	{
 		get { return Utils.XLAT(Loc_Name_Id); }
+	}
+
+	public string LocDescription
+	{
+		get { return Utils.XLAT(Loc_Description_Id); }
 	}
 }

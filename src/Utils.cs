@@ -348,4 +348,12 @@ public static class Utils
 	{
 		Oscillator.Instance.StopCoroutine(coroutine);
 	}
+
+	/// <summary>
+	/// The frame texture of an item of that quality.
+	/// </summary>
+	public static string GetQualityImagePath(int quality)
+	{
+		return "Texture/Equipment/frame_equipment_" + quality;
+	}
 }
