@@ -55,6 +55,14 @@ public class AssetManager
 	}
 
 	/// <summary>
+	/// The asset at the path, of the type when one is given, not kept.
+	/// </summary>
+	public Object Load(string path, Type type)
+	{
+		return type == null ? Resources.Load(path) : Resources.Load(path, type);
+	}
+
+	/// <summary>
 	/// Logs the assets held.
 	/// </summary>
 	public void PrintContent()

@@ -53,4 +53,15 @@ public class MarchAllocDlg : Dialog
 		/// </summary>
 		public int energyCost;
 	}
+
+	/// <summary>
+	/// The march being set up: its target and type.
+	/// </summary>
+	public Parameter param;
+
+	public override void OnOpen(UIParameter param = null)
+	{
+		base.OnOpen(param);
+		this.param = param as Parameter;
+	}
 }

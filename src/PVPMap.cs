@@ -2778,8 +2778,8 @@ public class PVPMap : MonoBehaviour
 	public void Setup()
 	{
 		SetupData();
-        SetupCamera();
         transform.localScale = new Vector3(GameEngine.Instance.tileMapScale, GameEngine.Instance.tileMapScale, GameEngine.Instance.tileMapScale);
+        SetupCamera();
         RegisterListeners();
 	}
 

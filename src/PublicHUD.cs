@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The HUD over the city and the world map (UIManager.inst.publicHUD). Its kingdom part, shown on
 /// the world map, holds the coordinate of the map's centre, the loading spin and the marker that
-/// points to the player's city; it steps aside while a spell target is being chosen.
+/// points to the player's city, and the button that opens the mini map; it steps aside while a
+/// spell target is being chosen.
 /// </summary>
 public class PublicHUD : MonoBehaviour
 {
@@ -11,6 +12,7 @@ public class PublicHUD : MonoBehaviour
 	public UILabel kingdomCoordinate;
 	public GameObject KingdomSpin;
 	public CityLocationMarker CityLocationMarker;
+	public UIButton miniMapButton;
 
 	GAME_LOCATION m_Location;
 	bool m_SelectingTarget;
@@ -19,6 +21,17 @@ public class PublicHUD : MonoBehaviour
 	{
 		KingdomSpin.SetActive(false);
 		kingdomPart.SetActive(false);
+		miniMapButton.onClick.Add(new EventDelegate(OpenMiniMap));
+	}
+
+	/// <summary>
+	/// Leaves the world map for the mini map, opened on the map's current tile.
+	/// </summary>
+	void OpenMiniMap()
+	{
+		PVPSystem.inst.Hide();
+		MiniMapSystem.Init();
+		MiniMapSystem.Instance.Open();
 	}
 
 	public GAME_LOCATION Location

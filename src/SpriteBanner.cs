@@ -8,6 +8,22 @@ public class SpriteBanner : MonoBehaviour
 {
 	[SerializeField]
 	protected TextMesh m_NameLabel;
+	[SerializeField]
+	protected Renderer m_NameRenderer;
+
+	/// <summary>
+	/// The name shown.
+	/// </summary>
+	public string Name
+	{
+		set
+		{
+			if (m_NameLabel != null)
+			{
+				m_NameLabel.text = value;
+			}
+		}
+	}
 
 	/// <summary>
 	/// Whether tiles of the type carry a banner.
@@ -43,9 +59,9 @@ public class SpriteBanner : MonoBehaviour
 
 	public virtual void UpdateUI(TileData tileData)
 	{
-		if (m_NameLabel != null && tileData != null)
+		if (tileData != null)
 		{
-			m_NameLabel.text = GetBannerName(tileData);
+			Name = GetBannerName(tileData);
 		}
 	}
 

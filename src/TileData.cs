@@ -35,6 +35,7 @@ public class TileData
 	private long m_CityID;
 	private int m_ResourceId;
 	private long m_MarchID;
+	private PVPFortressBorder m_FortressBorder;
 
 	public TileData(BlockData container, Coordinate location)
 	{
@@ -150,11 +151,6 @@ public class TileData
 	/// effect has played and the flag is cleared.
 	/// </summary>
 	public bool WasCity { get; set; }
-
-	/// <summary>
-	/// The last zone border built for the tile's fortress.
-	/// </summary>
-	public DB.ZoneBorderData ZoneBorder { get; private set; }
 
 	/// <summary>
 	/// Empty terrain: nothing stands on it and it belongs to no larger object.
@@ -274,6 +270,14 @@ public class TileData
 		get { return DB.DBManager.inst.DB_WonderTower.Get(m_Location.K, m_ResourceId); }
 	}
 
+	/// <summary>
+	/// The record of the player holding the tile; null when nobody does.
+	/// </summary>
+	public DB.UserData UserData
+	{
+		get { return m_OwnerID != 0 ? DB.DBManager.inst.DB_User.Get(m_OwnerID) : null; }
+	}
+
 	public DB.WorldBossData WorldBossData
 	{
 		get { return DB.DBManager.inst.DB_WorldBossDB.Get(m_ResourceId); }
@@ -347,11 +351,12 @@ public class TileData
 	}
 
 	/// <summary>
-	/// Draws the tile (its view spawns what is missing); a tile marked WasCity stays hidden.
+	/// Draws the tile (its view spawns what is missing); a tile marked WasCity, or a city playing
+	/// its teleport, stays hidden.
 	/// </summary>
 	public void Show()
 	{
-		if (WasCity)
+		if (WasCity || Teleporting)
 		{
 			Hide();
 			return;
@@ -379,11 +384,16 @@ public class TileData
 	public void Dispose()
 	{
 		Hide();
+		DisposeBorder();
 		m_TileView = null;
 	}
 
 	public void UpdateUI()
 	{
+		if (m_FortressBorder != null)
+		{
+			m_FortressBorder.UpdateZoneBorderColor();
+		}
 		if (m_TileView != null)
 		{
 			m_TileView.UpdateUI();
@@ -399,11 +409,15 @@ public class TileData
 	}
 
 	/// <summary>
-	/// Keeps the zone border of the fortress on this tile and redraws the tile.
+	/// Draws the zone border of the fortress on this tile and redraws the tile.
 	/// </summary>
 	public void BuildZoneBorderMesh(DB.ZoneBorderData borderData)
 	{
-		ZoneBorder = borderData;
+		if (m_FortressBorder == null)
+		{
+			m_FortressBorder = new PVPFortressBorder();
+		}
+		m_FortressBorder.BuildZoneBorderMesh(borderData);
 		UpdateUI();
 	}
 
@@ -412,10 +426,19 @@ public class TileData
 	/// </summary>
 	public void OnDestroyFortress()
 	{
-		ZoneBorder = null;
+		DisposeBorder();
 		if (m_TileType == TileType.AllianceFortress)
 		{
 			ResetToTerrain(false);
+		}
+	}
+
+	private void DisposeBorder()
+	{
+		if (m_FortressBorder != null)
+		{
+			m_FortressBorder.Dispose();
+			m_FortressBorder = null;
 		}
 	}
 
@@ -433,7 +456,7 @@ public class TileData
 		m_TileView.Hide();
 		if (shown)
 		{
-			m_TileView.Show();
+			Show();
 		}
 	}
 }

@@ -270,4 +270,23 @@ public static class Utils
 	{
 		return I2.Loc.ScriptLocalization.Get(term, true);
 	}
+
+	/// <summary>
+	/// A duration as hh:mm:ss.
+	/// </summary>
+	public static string FormatTime(int seconds)
+	{
+		seconds = Mathf.Max(0, seconds);
+		return string.Format("{0:00}:{1:00}:{2:00}", seconds / 3600, seconds / 60 % 60, seconds % 60);
+	}
+
+	/// <summary>
+	/// A copy of the prefab, active, under the parent.
+	/// </summary>
+	public static GameObject DuplicateGOB(GameObject prefab, Transform parent)
+	{
+		GameObject go = Object.Instantiate(prefab, parent, false) as GameObject;
+		go.SetActive(true);
+		return go;
+	}
 }

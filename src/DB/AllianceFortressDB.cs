@@ -85,5 +85,22 @@ namespace DB
 			}
 			return null;
 		}
+
+		/// <summary>
+		/// The main fortress (a building of type FORTRESS) of the player's alliance; null when it has
+		/// none.
+		/// </summary>
+		public AllianceFortressData GetMyMainFortress()
+		{
+			foreach (AllianceFortressData data in datas.Values)
+			{
+				AllianceBuildingStaticInfo info = ConfigManager.inst.DB_AllianceBuildings.Get(data.ConfigId);
+				if (PlayerData.inst.allianceId != 0 && data.AllianceId == PlayerData.inst.allianceId && info != null && info.type == (int)AllianceBuildingType.FORTRESS)
+				{
+					return data;
+				}
+			}
+			return null;
+		}
 	}
 }

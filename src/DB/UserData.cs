@@ -56,5 +56,13 @@ namespace DB
 		public bool IsKing;
 
 		public long allianceId;
+
+		/// <summary>
+		/// Whether the player is away from the home kingdom.
+		/// </summary>
+		public bool IsForeigner
+		{
+			get { return world_id != current_world_id; }
+		}
 	}
 }

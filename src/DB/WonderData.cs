@@ -20,6 +20,12 @@ namespace DB
 		public long MyTroopId;
 
 		/// <summary>
+		/// The kingdom's name and flag sprite, as the mini map shows them.
+		/// </summary>
+		public string LabelName = string.Empty;
+		public string FlagIconPath = string.Empty;
+
+		/// <summary>
 		/// The troops stationed: owner uid to troop (march) id.
 		/// </summary>
 		public Dictionary<long, long> Troops = new Dictionary<long, long>();
@@ -35,6 +41,8 @@ namespace DB
 			DatabaseTools.UpdateData(record, "max_troops", ref MaxTroopsCount);
 			DatabaseTools.UpdateData(record, "troops_count", ref CurrentTroopsCount);
 			DatabaseTools.UpdateData(record, "my_troop_id", ref MyTroopId);
+			DatabaseTools.UpdateData(record, "name", ref LabelName);
+			DatabaseTools.UpdateData(record, "flag", ref FlagIconPath);
 			DecodeTroops(record["troops"] as Hashtable, Troops);
 		}
 

@@ -1,4 +1,5 @@
-// Stand-in for the game's server: the world map's actions. The map's tiles are the state's "map"
+// Stand-in for the game's server: the world map's actions. Entering blocks gives their tiles and
+// the fortress zone borders ("zone_border" records) lying in them. The map's tiles are the state's "map"
 // records (world_id, map_x, map_y and what stands on the tile: tile_type, tile_id, uid,
 // alliance_id, city_id, resource_id, march_id, X_REF/Y_REF for the parts of a larger object).
 using System.Collections.Generic;
@@ -21,6 +22,7 @@ public partial class GameServer
         On("Map:enterKingdomBlock", args =>
         {
             JArray tiles = new JArray();
+            JArray borders = new JArray();
             foreach (JToken block in (args["enter"] as JArray) ?? new JArray())
             {
                 int kingdom = (int)block[0];
@@ -29,9 +31,17 @@ public partial class GameServer
                 {
                     tiles.Add(AsText(tile));
                 }
+                foreach (JObject border in Table("zone_border"))
+                {
+                    if (InBlock(border, kingdom, blockId))
+                    {
+                        borders.Add(border.DeepClone());
+                    }
+                }
             }
             JObject db = new JObject();
             db["map"] = tiles;
+            db["zone_border"] = borders;
             return Reply(new JObject(), db);
         });
 
@@ -101,19 +111,27 @@ public partial class GameServer
 
     IEnumerable<JObject> TilesInBlock(int kingdom, int blockId)
     {
-        int x0 = (blockId % BLOCKS_PER_ROW) * TILES_PER_BLOCK_X;
-        int y0 = (blockId / BLOCKS_PER_ROW) * TILES_PER_BLOCK_Y;
         JArray map = State["map"] as JArray ?? new JArray();
         foreach (JObject tile in map)
         {
-            int k = tile["world_id"] == null ? 1 : (int)tile["world_id"];
-            int x = (int)tile["map_x"];
-            int y = (int)tile["map_y"];
-            if (k == kingdom && x >= x0 && x < x0 + TILES_PER_BLOCK_X && y >= y0 && y < y0 + TILES_PER_BLOCK_Y)
+            if (InBlock(tile, kingdom, blockId))
             {
                 yield return tile;
             }
         }
+    }
+
+    /// <summary>
+    /// Whether the record's place (world_id, 1 when missing; map_x, map_y) lies in the block.
+    /// </summary>
+    static bool InBlock(JObject record, int kingdom, int blockId)
+    {
+        int x0 = (blockId % BLOCKS_PER_ROW) * TILES_PER_BLOCK_X;
+        int y0 = (blockId / BLOCKS_PER_ROW) * TILES_PER_BLOCK_Y;
+        int k = record["world_id"] == null ? 1 : (int)record["world_id"];
+        int x = (int)record["map_x"];
+        int y = (int)record["map_y"];
+        return k == kingdom && x >= x0 && x < x0 + TILES_PER_BLOCK_X && y >= y0 && y < y0 + TILES_PER_BLOCK_Y;
     }
 
     static JObject AsText(JObject tile)

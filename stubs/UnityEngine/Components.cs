@@ -11,6 +11,36 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
         public int sortingOrder;
         public int sortingLayerID;
+
+        /// <summary>
+        /// Nothing is drawn: the bounds are empty, at the object's position.
+        /// </summary>
+        public Bounds bounds
+        {
+            get { return new Bounds(transform.position, Vector3.zero); }
+        }
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 extents;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            this.center = center;
+            extents = size * 0.5f;
+        }
+
+        public Vector3 min
+        {
+            get { return center - extents; }
+        }
+
+        public Vector3 max
+        {
+            get { return center + extents; }
+        }
     }
 
     public class MeshRenderer : Renderer

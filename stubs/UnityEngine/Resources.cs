@@ -1,7 +1,8 @@
 // Stand-in for Unity's Resources: an asset registered under the path (by the host or a test),
 // else a file of the game's Resources folder (copied beside the build; text files load as
 // TextAsset), else a blank placeholder, as missing art is: a GameObject named after the asset. When
-// the last path segment names a component type, the placeholder carries that component, and its
+// the last path segment names a component type (or a folder of prefabs is registered with
+// components), the placeholder carries that component, and its
 // null serialized fields of a component or GameObject type get blank children carrying that type
 // (arrays and lists get empty ones, [Serializable] classes new instances filled the same way).
 using System;
@@ -59,6 +60,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> s_Registered = new Dictionary<string, Object>();
         static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+        static readonly Dictionary<string, Type[]> s_Folders = new Dictionary<string, Type[]>();
 
         /// <summary>
         /// The folder of the game's data files, as the build copies them.
@@ -89,6 +91,15 @@ namespace UnityEngine
             }
             Register(path, prefab);
             return prefab;
+        }
+
+        /// <summary>
+        /// The placeholders of the assets in the folder (a path prefix) whose name is no component's
+        /// carry these components: for a folder of prefabs that all have them.
+        /// </summary>
+        public static void RegisterFolder(string folder, params Type[] components)
+        {
+            s_Folders[folder] = components;
         }
 
         public static void Unregister(string path)
@@ -160,6 +171,13 @@ namespace UnityEngine
             if (component != null)
             {
                 AddBlank(go, component, 0);
+            }
+            else if (s_Folders.ContainsKey(path.Substring(0, path.Length - name.Length)))
+            {
+                foreach (Type t in s_Folders[path.Substring(0, path.Length - name.Length)])
+                {
+                    AddBlank(go, t, 0);
+                }
             }
             return go;
         }
