@@ -1,5 +1,6 @@
 /// <summary>
-/// A sprite widget drawn as a mesh: stretched whole (Simple) or with fixed borders (Sliced).
+/// A sprite widget drawn as a mesh: the sprite that spriteName names, stretched whole (Simple) or
+/// with fixed borders (Sliced).
 /// </summary>
 public class UISpriteMesh : UIWidget
 {
@@ -10,4 +11,6 @@ public class UISpriteMesh : UIWidget
 	}
 
 	public FillType fillType = FillType.Sliced;
+
+	public string spriteName;
 }

@@ -356,4 +356,14 @@ public static class Utils
 	{
 		return "Texture/Equipment/frame_equipment_" + quality;
 	}
+
+	/// <summary>
+	/// A copy of the prefab, active, under the parent.
+	/// </summary>
+	public static GameObject DuplicateGOB(GameObject prefab, Transform parent)
+	{
+		GameObject go = Object.Instantiate(prefab, parent, false) as GameObject;
+		go.SetActive(true);
+		return go;
+	}
 }

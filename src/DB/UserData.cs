@@ -74,5 +74,13 @@ namespace DB
 		/// When the player's VIP time ends (server seconds).
 		/// </summary>
 		public long vipEndTime;
+
+		/// <summary>
+		/// Whether the player is away from the home kingdom.
+		/// </summary>
+		public bool IsForeigner
+		{
+			get { return world_id != current_world_id; }
+		}
 	}
 }

@@ -21,6 +21,14 @@ namespace UnityEngine
             get { return m_Material ?? (m_Material = new Material()); }
             set { m_Material = value; }
         }
+
+        /// <summary>
+        /// Nothing is drawn: the bounds are empty, at the object's position.
+        /// </summary>
+        public Bounds bounds
+        {
+            get { return new Bounds(transform.position, Vector3.zero); }
+        }
     }
 
     /// <summary>
@@ -39,6 +47,28 @@ namespace UnityEngine
         {
             float v;
             return m_Floats.TryGetValue(name, out v) ? v : 0f;
+        }
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 extents;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            this.center = center;
+            extents = size * 0.5f;
+        }
+
+        public Vector3 min
+        {
+            get { return center - extents; }
+        }
+
+        public Vector3 max
+        {
+            get { return center + extents; }
         }
     }
 
