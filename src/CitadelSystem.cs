@@ -1,12 +1,15 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The city view. GameEngine preloads it (the city's scene object and its camera) the first time
 /// the game enters city mode, then shows it; Init marks the city ready and tells GameEngine so.
 /// Leaving city mode hides it. Dispose(true) unloads the city but keeps the system for the next
-/// visit (entering the dungeon); Dispose(false) removes the system too (restart).
+/// visit (entering the dungeon); Dispose(false) removes the system too (restart). The city's
+/// buildings have views that timer bars mount on; the bars start with the first Init and stop
+/// when the city is disposed.
 /// </summary>
 public class CitadelSystem : MonoBehaviour
 {
@@ -16,6 +19,8 @@ public class CitadelSystem : MonoBehaviour
 
 	GameObject _city;
 	Camera _camera;
+	bool _timerBarsStarted;
+	Dictionary<long, BuildingController> _buildings = new Dictionary<long, BuildingController>();
 
 	public static CitadelSystem inst
 	{
@@ -120,6 +125,11 @@ public class CitadelSystem : MonoBehaviour
 	public void Init()
 	{
 		IsReady = true;
+		if (!_timerBarsStarted)
+		{
+			TimerBarManager.Instance.Startup();
+			_timerBarsStarted = true;
+		}
 		Debug.Log("City ready");
 		if (GameEngine.IsAvailable)
 		{
@@ -144,6 +154,12 @@ public class CitadelSystem : MonoBehaviour
 	public void Dispose(bool keepSystem)
 	{
 		Hide();
+		if (_timerBarsStarted)
+		{
+			TimerBarManager.Instance.Terminate();
+			_timerBarsStarted = false;
+		}
+		_buildings.Clear();
 		if (_city != null)
 		{
 			Destroy(_city);
@@ -171,5 +187,67 @@ public class CitadelSystem : MonoBehaviour
 		{
 			_inst = null;
 		}
+	}
+
+	public BuildingController GetUniversity()
+	{
+		return GetFirstBuilding("university");
+	}
+
+	public BuildingController GetForge()
+	{
+		return GetFirstBuilding("forge");
+	}
+
+	public BuildingController GetDKForge()
+	{
+		return GetFirstBuilding("dk_forge");
+	}
+
+	public List<BuildingController> GetHospitals()
+	{
+		List<BuildingController> list = new List<BuildingController>();
+		foreach (DB.CityMapData data in DB.DBManager.inst.DB_CityMap.GetByType("hospital"))
+		{
+			BuildingController controller = GetBuildController(data.buildingId);
+			if (controller != null)
+			{
+				list.Add(controller);
+			}
+		}
+		return list;
+	}
+
+	public BuildingController GetBuildControllerFromBuildingItem(CityManager.BuildingItem item)
+	{
+		return item == null ? null : GetBuildController(item.mID);
+	}
+
+	BuildingController GetFirstBuilding(string type)
+	{
+		List<DB.CityMapData> list = DB.DBManager.inst.DB_CityMap.GetByType(type);
+		return list.Count == 0 ? null : GetBuildController(list[0].buildingId);
+	}
+
+	/// <summary>
+	/// The view of the city's building of that id, made in the city the first time it is asked
+	/// for; null before the city is loaded or when the city has no such building.
+	/// </summary>
+	BuildingController GetBuildController(long buildingId)
+	{
+		DB.CityMapData data = DB.DBManager.inst.DB_CityMap.Get(buildingId);
+		if (_city == null || data == null)
+		{
+			return null;
+		}
+		BuildingController controller;
+		if (!_buildings.TryGetValue(buildingId, out controller) || controller == null)
+		{
+			GameObject go = new GameObject(data.type + "_" + buildingId);
+			go.transform.SetParent(_city.transform, false);
+			controller = go.AddComponent<BuildingController>();
+			_buildings[buildingId] = controller;
+		}
+		return controller;
 	}
 }

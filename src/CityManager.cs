@@ -5,12 +5,13 @@
 public class CityManager
 {
 	/// <summary>
-	/// A building of the city: its type and level.
+	/// A building of the city: its type and level, and its id when it is one of the city's records.
 	/// </summary>
 	public class BuildingItem
 	{
 		public string mType;
 		public int mLevel;
+		public long mID;
 	}
 
 	public const string STRONGHOLD = "stronghold";
@@ -56,5 +57,27 @@ public class CityManager
 	{
 		DB.CityData city = PlayerData.inst.playerCityData;
 		return city == null ? 0 : city.buildings.GetLevel(buildingType);
+	}
+
+	/// <summary>
+	/// The city's building of that id (its city_map record), or null.
+	/// </summary>
+	public BuildingItem FindBuildingItem(long buildingId)
+	{
+		DB.CityMapData data = DB.DBManager.inst.DB_CityMap.Get(buildingId);
+		if (data == null)
+		{
+			return null;
+		}
+		BuildingItem item = new BuildingItem();
+		item.mType = data.type;
+		item.mLevel = data.level;
+		item.mID = data.buildingId;
+		return item;
+	}
+
+	public BuildingItem GetBuildingFromID(long buildingId)
+	{
+		return FindBuildingItem(buildingId);
 	}
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// An item row of the Items table: its kind, quality, icon and name.
+/// An item row of the Items table: its kind, quality, icon, name and description.
 /// </summary>
 public class ItemStaticInfo
 {
@@ -28,5 +28,13 @@ public class ItemStaticInfo
 	public string LocName
 	{
 		get { return Utils.XLAT(Loc_Name_Id); }
+	}
+
+	[Config(Name = "loc_description")]
+	public string Loc_Description_Id;
+
+	public string LocDescription
+	{
+		get { return Utils.XLAT(Loc_Description_Id); }
 	}
 }

@@ -239,4 +239,12 @@ public class PrefabManager : MonoBehaviour
 		}
 		return pool;
 	}
+
+	/// <summary>
+	/// Takes back a spawned object into its pool.
+	/// </summary>
+	public void Destroy(GameObject go)
+	{
+		Destroy(go, true);
+	}
 }

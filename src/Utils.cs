@@ -348,4 +348,15 @@ public static class Utils
 	{
 		Oscillator.Instance.StopCoroutine(coroutine);
 	}
+
+	public static void SetItemName(UILabel label, int itemId)
+	{
+		ItemStaticInfo info = ConfigManager.inst.DB_Items.GetItem(itemId);
+		label.text = info == null ? string.Empty : info.LocName;
+	}
+
+	public static void ShowItemTip(int itemId, Transform anchor)
+	{
+		ShowItemTip(itemId, anchor, 0L, 0L);
+	}
 }
