@@ -22,7 +22,7 @@ public class AttributeCalcHelper
 
 	/// <summary>
 	/// The base value through the formula of the calc row, its percent and flat parameters summed
-	/// from the benefits (by property id); an unknown calc id gives the base value.
+	/// from the benefits (by the properties' short keys); an unknown calc id gives the base value.
 	/// </summary>
 	public float GetFinalData(int baseValue, string calcId, Dictionary<string, float> benefits)
 	{
@@ -53,7 +53,8 @@ public class AttributeCalcHelper
 		{
 			foreach (string id in propertyIds)
 			{
-				if (benefits.TryGetValue(id, out value))
+				PropertyDefinition property = ConfigManager.inst.DB_Properties[id];
+				if (property != null && benefits.TryGetValue(property.ShortKey, out value))
 				{
 					sum += value;
 				}

@@ -70,6 +70,7 @@ public class ConfigManager
 		Load("DungeonMonsterGroup", DungeonMonsterGroup.BuildDB);
 		Load("DungeonMonsterMain", DungeonMonsterMain.BuildDB);
 		Load("VIP_Level", DB_VIP_Level.BuildDB);
+		Load("DragonKnightSkill", DB_DragonKnightSkill.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -118,6 +119,7 @@ public class ConfigManager
 		DungeonMonsterGroup.Clear();
 		DungeonMonsterMain.Clear();
 		DB_VIP_Level.Clear();
+		DB_DragonKnightSkill.Clear();
 		_allDatas.Clear();
 	}
 
@@ -210,4 +212,5 @@ public class ConfigManager
 	public ConfigTable<DungeonMonsterGroupStaticInfo> DungeonMonsterGroup = new ConfigTable<DungeonMonsterGroupStaticInfo>();
 	public ConfigTable<DungeonMonsterMainStaticInfo> DungeonMonsterMain = new ConfigTable<DungeonMonsterMainStaticInfo>();
 	public ConfigVIPLevel DB_VIP_Level = new ConfigVIPLevel();
+	public ConfigDragonKnightSkill DB_DragonKnightSkill = new ConfigDragonKnightSkill();
 }

@@ -1,6 +1,6 @@
 /// <summary>
 /// A dragon-knight talent skill: its script name (ID), icon, cooldown in turns, mana cost, whom it
-/// is cast on ("self" or the enemy) and its power.
+/// is cast on ("self" or the enemy), its power and its tree (1 warrior, 2 knight, 3 mage).
 /// </summary>
 public class DragonKnightTalentInfo
 {
@@ -23,6 +23,9 @@ public class DragonKnightTalentInfo
 
 	[Config(Name = "value")]
 	public int value;
+
+	[Config(Name = "tree")]
+	public int tree;
 
 	public bool IsMyself()
 	{

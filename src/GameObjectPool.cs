@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Reuses the copies of a template: AddChild gives the released copies again, first released
 /// first, so rows keep their order, else a new copy, under the parent; Release hides a copy and
-/// keeps it under the root.
+/// keeps it under the root; Clear destroys the kept copies.
 /// </summary>
 public class GameObjectPool
 {
@@ -38,5 +38,17 @@ public class GameObjectPool
 		go.SetActive(false);
 		go.transform.SetParent(_root.transform, false);
 		_free.Add(go);
+	}
+
+	/// <summary>
+	/// Destroys the released copies.
+	/// </summary>
+	public void Clear()
+	{
+		foreach (GameObject go in _free)
+		{
+			Object.Destroy(go);
+		}
+		_free.Clear();
 	}
 }

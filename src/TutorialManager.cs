@@ -1,5 +1,6 @@
 /// <summary>
-/// The tutorial: while it runs, the world map opens no first-visit popup.
+/// The tutorial: while it runs, the world map opens no first-visit popup; Finish ends it and tells
+/// the listeners.
 /// </summary>
 public class TutorialManager
 {
@@ -18,4 +19,15 @@ public class TutorialManager
 	}
 
 	public bool IsRunning;
+
+	public event System.Action onTutotialFinished;
+
+	public void Finish()
+	{
+		IsRunning = false;
+		if (onTutotialFinished != null)
+		{
+			onTutotialFinished();
+		}
+	}
 }

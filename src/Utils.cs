@@ -348,4 +348,14 @@ public static class Utils
 	{
 		Oscillator.Instance.StopCoroutine(coroutine);
 	}
+
+	/// <summary>
+	/// A benefit's value with its sign: a percent as "+12%" (0.12), else "+5".
+	/// </summary>
+	public static string GetBenefitValueString(PropertyDefinition.FormatType format, float value)
+	{
+		float shown = format == PropertyDefinition.FormatType.Percent ? value * 100f : value;
+		string text = (shown >= 0 ? "+" : string.Empty) + shown.ToString("0.##", CultureInfo.InvariantCulture);
+		return format == PropertyDefinition.FormatType.Percent ? text + "%" : text;
+	}
 }

@@ -44,7 +44,7 @@ namespace DB
 						DB_hero, DB_HeroInventory, DB_DragonKnightInventory, DB_AllianceMagic, DB_Activity,
 						DB_Map, DB_Alliance, DB_March, DB_ZoneBorder, DB_AllianceFortress, DB_AllianceHospital, DB_AllianceBoss, DB_AllianceTemple,
 						DB_AlliancePortal, DB_AllianceSuperMine, DB_AllianceWarehouse, DB_WorldBossDB, DB_Wonder, DB_WonderTower, DB_Item, DB_Kingdom, DB_Contacts, DB_Achievements, DB_Artifact, DB_TimeLimitActivity,
-						DB_DragonKnightDungeon })
+						DB_DragonKnightDungeon, DB_DragonKnightTalent })
 					{
 						_tables.Add(table.TableName, table);
 					}
@@ -139,5 +139,6 @@ namespace DB
 		public ArtifactDB DB_Artifact = new ArtifactDB();
 		public TimeLimitActivityDB DB_TimeLimitActivity = new TimeLimitActivityDB();
 		public DragonKnightDungeonDB DB_DragonKnightDungeon = new DragonKnightDungeonDB();
+		public DragonKnightTalentDB DB_DragonKnightTalent = new DragonKnightTalentDB();
 	}
 }

@@ -5,7 +5,7 @@ namespace DB
 {
 	/// <summary>
 	/// A player's dragon knight: its level, name, look, dungeon stamina (spirit), attributes and its
-	/// own benefit totals, by property id.
+	/// own benefit totals, by their properties' short keys.
 	/// </summary>
 	public class DragonKnightData
 	{
@@ -47,8 +47,9 @@ namespace DB
 
 		public float GetBenefitValue(string propertyId)
 		{
+			PropertyDefinition property = ConfigManager.inst.DB_Properties[propertyId];
 			float value;
-			return benefits.TryGetValue(propertyId, out value) ? value : 0f;
+			return property != null && benefits.TryGetValue(property.ShortKey, out value) ? value : 0f;
 		}
 
 		public EquipmentSlots equipments = new EquipmentSlots();

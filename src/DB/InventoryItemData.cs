@@ -19,6 +19,11 @@ namespace DB
 			get { return ConfigManager.inst.GetEquipmentMain(bagType).GetData(equipmentId); }
 		}
 
+		public bool isEquipped
+		{
+			get { return equipped; }
+		}
+
 		public void Decode(Hashtable record, BagType bag)
 		{
 			bagType = bag;

@@ -29,6 +29,7 @@ namespace DB
 			DatabaseTools.UpdateData(record, "troops_killed", ref troopsKilled);
 			DatabaseTools.UpdateData(record, "vip_level", ref vipLevel);
 			DatabaseTools.UpdateData(record, "vip_end_time", ref vipEndTime);
+			DatabaseTools.UpdateData(record, "icon", ref Icon);
 			if (current_world_id == 0)
 			{
 				current_world_id = world_id;
@@ -74,5 +75,27 @@ namespace DB
 		/// When the player's VIP time ends (server seconds).
 		/// </summary>
 		public long vipEndTime;
+
+		/// <summary>
+		/// The path of the player's uploaded portrait; empty for none.
+		/// </summary>
+		public string Icon;
+
+		public string PortraitIconPath
+		{
+			get { return GetPortraitIconPath(portrait); }
+		}
+
+		/// <summary>
+		/// "(TAG)name" when the player's alliance is known, else the name.
+		/// </summary>
+		public string userName_Alliance_Name
+		{
+			get
+			{
+				AllianceData alliance = allianceId != 0 ? DBManager.inst.DB_Alliance.Get(allianceId) : null;
+				return alliance != null && !string.IsNullOrEmpty(alliance.allianceAcronym) ? "(" + alliance.allianceAcronym + ")" + userName : userName;
+			}
+		}
 	}
 }

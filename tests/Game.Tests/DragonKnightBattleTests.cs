@@ -322,7 +322,7 @@ public class DragonKnightBattleTests : SceneTest
 		// Spirit against the level's cap, which the knight's benefits raise.
 		Assert.Equal("7/12", hud.SpiritValue.text);
 		DBManager.inst.UpdateDatas(new Hashtable { { "dragon_knight", new ArrayList { new Hashtable { { "uid", 10001 }, { "spirit", 3 },
-			{ "benefits", new Hashtable { { "prop_dragon_knight_dungeon_stamina_percent", 0.5 } } } } } } }, null);
+			{ "benefits", new Hashtable { { "dk85", 0.5 } } } } } } }, null);
 		Assert.Equal("3/18", hud.SpiritValue.text);
 		hud.PlayerNoSpiritVFX();
 		Assert.Equal(Color.red, hud.SpiritValue.color);

@@ -27,7 +27,7 @@ public class GameDataTests : SceneTest
 				new Hashtable { { "buff_id", 4001 }, { "benefit_value", 0.2 } },
 				new Hashtable { { "buff_id", 4002 }, { "benefit_value", 0.75 } }) },
 			{ "user_benefit_param", Records(new Hashtable { { "uid", 7 }, { "kingdom_train_left", 0 } }) },
-			{ "dragon_knight", Records(new Hashtable { { "uid", 7 }, { "benefits", new Hashtable { { "prop_infantry_attack_percent", 0.05 } } } }) },
+			{ "dragon_knight", Records(new Hashtable { { "uid", 7 }, { "benefits", new Hashtable { { "iap", 0.05 } } } }) },
 			{ "dragon", Records(new Hashtable { { "uid", 7 }, { "benefits", new Hashtable { { "attack", new Hashtable { { "1005", 0.1 } } }, { "gather", new Hashtable { { "1005", 0.3 } } } } } }) },
 		}, null);
 	}
