@@ -71,6 +71,7 @@ public class ConfigManager
 		Load("DungeonMonsterMain", DungeonMonsterMain.BuildDB);
 		Load("VIP_Level", DB_VIP_Level.BuildDB);
 		Load("MagicSelter", DB_MagicSelter.BuildDB);
+		Load("DragonKnightSkill", DB_DragonKnightSkill.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -120,6 +121,7 @@ public class ConfigManager
 		DungeonMonsterMain.Clear();
 		DB_VIP_Level.Clear();
 		DB_MagicSelter.Clear();
+		DB_DragonKnightSkill.Clear();
 		_allDatas.Clear();
 	}
 
@@ -213,4 +215,5 @@ public class ConfigManager
 	public ConfigTable<DungeonMonsterMainStaticInfo> DungeonMonsterMain = new ConfigTable<DungeonMonsterMainStaticInfo>();
 	public ConfigVIPLevel DB_VIP_Level = new ConfigVIPLevel();
 	public ConfigMagicSelter DB_MagicSelter = new ConfigMagicSelter();
+	public ConfigDragonKnightSkill DB_DragonKnightSkill = new ConfigDragonKnightSkill();
 }
