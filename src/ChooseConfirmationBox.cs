@@ -76,13 +76,4 @@ public class ChooseConfirmationBox : Popup
 	{
 		CloseAndRun(m_Param.onClose);
 	}
-
-	void CloseAndRun(Action callback)
-	{
-		UIManager.inst.ClosePopup(ID, null);
-		if (callback != null)
-		{
-			callback();
-		}
-	}
 }

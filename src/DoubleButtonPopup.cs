@@ -61,13 +61,4 @@ public class DoubleButtonPopup : Popup
 	{
 		CloseAndRun(m_Param.rightButtonClickEvent);
 	}
-
-	void CloseAndRun(Action callback)
-	{
-		UIManager.inst.ClosePopup(ID, null);
-		if (callback != null)
-		{
-			callback();
-		}
-	}
 }

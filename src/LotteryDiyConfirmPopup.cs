@@ -39,13 +39,4 @@ public class LotteryDiyConfirmPopup : Popup
 		contentLabel.text = m_Param.content;
 		buttonLabel.text = m_Param.buttonText;
 	}
-
-	void CloseAndRun(Action callback)
-	{
-		UIManager.inst.ClosePopup(ID, null);
-		if (callback != null)
-		{
-			callback();
-		}
-	}
 }

@@ -50,11 +50,7 @@ public class LotteryDiyFreeRewardPopup : Popup
 			{
 				return;
 			}
-			UIManager.inst.ClosePopup(ID, null);
-			if (m_Param.freeClaimedHandler != null)
-			{
-				m_Param.freeClaimedHandler();
-			}
+			CloseAndRun(m_Param.freeClaimedHandler);
 		});
 	}
 }

@@ -11,5 +11,17 @@ namespace UI
 		}
 
 		public int ID { get; internal set; }
+
+		/// <summary>
+		/// Closes this popup, then runs the callback, if any (what a popup's buttons do).
+		/// </summary>
+		protected void CloseAndRun(System.Action callback)
+		{
+			UIManager.inst.ClosePopup(ID, null);
+			if (callback != null)
+			{
+				callback();
+			}
+		}
 	}
 }
