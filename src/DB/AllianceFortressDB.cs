@@ -7,7 +7,7 @@ namespace DB
 	/// <summary>
 	/// The alliance fortresses on the map, by id.
 	/// </summary>
-	public class AllianceFortressDB : DBTable<long, AllianceFortressData>
+	public class AllianceFortressDB : AllianceBuildingDB<AllianceFortressData>
 	{
 		public event Action<AllianceFortressData> onDataUpdate;
 		public event Action<AllianceFortressData> onDataRemoved;
@@ -15,18 +15,6 @@ namespace DB
 		public override string TableName
 		{
 			get { return "alliance_fortress"; }
-		}
-
-		protected override long GetKey(Hashtable record)
-		{
-			long key = 0;
-			DatabaseTools.UpdateData(record, "id", ref key);
-			return key;
-		}
-
-		protected override void Decode(AllianceFortressData data, Hashtable record)
-		{
-			data.Decode(record);
 		}
 
 		protected override void OnCreated(long key, AllianceFortressData data)
@@ -48,21 +36,6 @@ namespace DB
 			{
 				onDataRemoved(data);
 			}
-		}
-
-		/// <summary>
-		/// The record of the building standing at that place; null when none does.
-		/// </summary>
-		public AllianceFortressData GetDataByCoordinate(Coordinate location)
-		{
-			foreach (AllianceFortressData data in datas.Values)
-			{
-				if (data.Location.K == location.K && data.Location.X == location.X && data.Location.Y == location.Y)
-				{
-					return data;
-				}
-			}
-			return null;
 		}
 
 		/// <summary>
