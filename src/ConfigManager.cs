@@ -171,21 +171,21 @@ public class ConfigManager
 
 	public ConfigPlayerProfile DB_PlayerProfile = new ConfigPlayerProfile();
 	public ConfigWonderTitle DB_WonderTitle = new ConfigWonderTitle();
-	public ConfigEquipmentMain DB_EquipmentMain = new ConfigEquipmentMain();
-	public ConfigEquipmentMain DB_DragonKnightEquipmentMain = new ConfigEquipmentMain();
+	public ConfigTable<ConfigEquipmentMainInfo> DB_EquipmentMain = new ConfigTable<ConfigEquipmentMainInfo>();
+	public ConfigTable<ConfigEquipmentMainInfo> DB_DragonKnightEquipmentMain = new ConfigTable<ConfigEquipmentMainInfo>();
 
 	/// <summary>
 	/// The equipment table of the bag.
 	/// </summary>
-	public ConfigEquipmentMain GetEquipmentMain(BagType bagType)
+	public ConfigTable<ConfigEquipmentMainInfo> GetEquipmentMain(BagType bagType)
 	{
 		return bagType == BagType.DragonKnight ? DB_DragonKnightEquipmentMain : DB_EquipmentMain;
 	}
 	public ConfigGameConfig DB_GameConfig = new ConfigGameConfig();
 	public ConfigAllianceBuildings DB_AllianceBuildings = new ConfigAllianceBuildings();
-	public ConfigWorldBoss DB_WorldBoss = new ConfigWorldBoss();
-	public ConfigWorldEncount DB_WorldEncount = new ConfigWorldEncount();
-	public ConfigFestivalVisit DB_FestivalVisit = new ConfigFestivalVisit();
+	public ConfigTable<WorldBossStaticInfo> DB_WorldBoss = new ConfigTable<WorldBossStaticInfo>();
+	public ConfigTable<WorldEncounterData> DB_WorldEncount = new ConfigTable<WorldEncounterData>();
+	public ConfigTable<FestivalVisitInfo> DB_FestivalVisit = new ConfigTable<FestivalVisitInfo>();
 	public ConfigItems DB_Items = new ConfigItems();
 	public ConfigArtifact DB_Artifact = new ConfigArtifact();
 	public ConfigEquipmentScroll DB_EquipmentScroll = new ConfigEquipmentScroll();
