@@ -8,7 +8,7 @@ using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
 
-public static class Program
+public static partial class Program
 {
 	public const string BootScene = "BootScene";
 
@@ -65,39 +65,6 @@ public static class Program
 		gameEngine.needDeactive = new GameObject[0];
 		engine.AddComponent<RequestManager>();
 		engine.SetActive(true);
-	}
-
-	/// <summary>
-	/// The project's prefabs whose name is not the name of their component: the world map's
-	/// placement markers, the profile's name/value row, tiles, monster stands, banners, zone borders,
-	/// mini map slices, the alliance badge effects and the scout confirmation.
-	/// </summary>
-	public static void RegisterPrefabs()
-	{
-		Resources.RegisterFolder("Prefab/Tiles/", typeof(PVETile));
-		Resources.RegisterFolder("Prefab/Default/", typeof(PVETile));
-		Resources.RegisterPrefab("Prefab/Kingdom/MONSTER_TEST_0", typeof(PVETile), typeof(PVEMonsterTile));
-		Resources.RegisterPrefab("Prefab/Kingdom/WORLD_BOSS", typeof(PVETile), typeof(PVEMonsterTile));
-		foreach (string banner in new[] { "City", "Encounter", "Resource", "Fortress", "StoreHouse", "SuperMine", "Portal", "Camp", "Hospital", "Temple", "WorldBoss", "WonderTower", "Digsite" })
-		{
-			Resources.RegisterPrefab("Prefab/Kingdom/PVP" + banner + "Banner", typeof(SpriteBanner));
-		}
-		Resources.RegisterPrefab("Prefab/Kingdom/PVPSpriteIndicator", typeof(ResSpriteIndicator));
-		Resources.RegisterPrefab("Prefab/Kingdom/FORTRESS_BORDER", typeof(ZoneBorderMesh));
-		Resources.RegisterPrefab("Prefab/Kingdom/FORTRESS_BORDER_DYNAMIC", typeof(ZoneBorderMesh));
-		Resources.RegisterPrefab("Prefab/Kingdom/MiniMap/MiniMapKingdom", typeof(MiniMapController));
-		Resources.RegisterPrefab("Prefab/UI/Dialogs/scoutConfirmDlg", typeof(ScoutConfirmDlg));
-		foreach (string pattern in PVPAllianceSymbol.PATTERN_SPRITES)
-		{
-			Resources.RegisterPrefab("Prefab/VFX/fx_" + pattern, typeof(ParticleScaler));
-		}
-		Resources.RegisterPrefab("Prefab/Kingdom/TELEPORT_HIGHLIGHT", typeof(TeleportHighlight));
-		Resources.RegisterPrefab("Prefab/Kingdom/ALLIANCE_TURRET", typeof(AllianceTurretHighlight));
-		Resources.RegisterPrefab("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(SingleCastSpellDialog));
-		Resources.RegisterPrefab("Prefab/Kingdom/SPELL_RANGE", typeof(SpellRangeHighlight));
-		Resources.RegisterPrefab("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", typeof(SingleCastSpellSelection));
-		Resources.RegisterPrefab("Prefab/UI/Dialogs/PlayerProfile/LabelPair", typeof(PlayerProfileLabelPair));
-		Resources.RegisterPrefab(UI.UIManager.POPUP_ROOT + "Activity/ActivityRankPopup", typeof(TimeLimitActivityRankPopup));
 	}
 
 	static void PrintLog(string message, string stackTrace, LogType type)

@@ -107,22 +107,13 @@ namespace UI
 		}
 
 		/// <summary>
-		/// Closes every view (their OnHide and OnClose run) and drops the kept dialogs; the restart
-		/// destroys the root after this.
+		/// Closes every view (their OnHide and OnClose run); the restart destroys the root after this.
 		/// </summary>
 		public void Dispose()
 		{
 			priorityPopupQueue.Clear();
 			CloseAllPopup(null);
 			CloseDlg(null);
-			foreach (Dialog dlg in _dialogs.Values)
-			{
-				if (dlg != null)
-				{
-					Destroy(dlg.gameObject);
-				}
-			}
-			_dialogs.Clear();
 			CloseKingdomTouchCircle();
 		}
 
@@ -171,11 +162,11 @@ namespace UI
 		}
 
 		/// <summary>
-		/// Opens the dialog at DIALOG_ROOT + path on top of the stack: OnCreate the first time its
-		/// instance is made, then OnOpen(param) and OnShow(param). hidePreDlg hides the dialog under it
+		/// Opens a new instance of the dialog at DIALOG_ROOT + path on top of the stack: OnCreate,
+		/// then OnOpen(param) and OnShow(param); a closed dialog is destroyed. hidePreDlg hides the dialog under it
 		/// (OnHide) until it is shown again by BackToPreDlg; keepPreDlg false closes that dialog
 		/// instead of keeping it on the stack; closePopups closes the open popups first. A dialog that
-		/// is already on the stack leaves its place (it is closed) and opens again on top.
+		/// is already on the stack is closed first, and opens again on top.
 		/// </summary>
 		public Dialog OpenDlg(string path, UIControler.UIParameter param = null, bool hidePreDlg = true, bool keepPreDlg = true, bool closePopups = true)
 		{
@@ -183,11 +174,12 @@ namespace UI
 			{
 				CloseAllPopup(null);
 			}
-			Dialog dlg = GetDialog(path, param);
-			if (_dialogStack.Contains(dlg))
+			Dialog open;
+			if (_dialogs.TryGetValue(path, out open))
 			{
-				RemoveDialog(dlg, null);
+				RemoveDialog(open, null);
 			}
+			Dialog dlg = GetDialog(path, param);
 			Dialog current = CurrentDialog;
 			if (current != null)
 			{
@@ -209,13 +201,8 @@ namespace UI
 
 		Dialog GetDialog(string path, UIControler.UIParameter param)
 		{
-			Dialog dlg;
-			if (_dialogs.TryGetValue(path, out dlg) && dlg != null)
-			{
-				return dlg;
-			}
 			GameObject go = Load(DIALOG_ROOT + path);
-			dlg = go.GetComponent<Dialog>();
+			Dialog dlg = go.GetComponent<Dialog>();
 			if (dlg == null)
 			{
 				dlg = go.AddComponent<Dialog>();
@@ -249,6 +236,15 @@ namespace UI
 			_hiddenDialogs.Remove(dlg);
 			_dialogStack.Remove(dlg);
 			dlg.OnClose(param);
+			foreach (KeyValuePair<string, Dialog> pair in _dialogs)
+			{
+				if (pair.Value == (object)dlg)
+				{
+					_dialogs.Remove(pair.Key);
+					break;
+				}
+			}
+			Destroy(dlg.gameObject);
 		}
 
 		/// <summary>

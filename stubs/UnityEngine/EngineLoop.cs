@@ -114,6 +114,8 @@ namespace UnityEngine
                 string scene = s_PendingScene;
                 s_PendingScene = null;
                 LoadNow(scene);
+                // What the scene's objects destroyed while waking goes before it starts.
+                RunDestroyQueue();
             }
         }
 

@@ -85,12 +85,33 @@ namespace UnityEngine
         public static GameObject RegisterPrefab(string path, params Type[] components)
         {
             GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1), true);
-            foreach (Type component in components)
-            {
-                AddBlank(prefab, component, 0);
-            }
+            AddToPrefab(prefab, components);
             Register(path, prefab);
             return prefab;
+        }
+
+        /// <summary>
+        /// Adds a part to a prefab: a child object outside the scene carrying these components,
+        /// filled as a blank placeholder is.
+        /// </summary>
+        public static GameObject AddPart(GameObject prefab, string name, params Type[] components)
+        {
+            GameObject part = new GameObject(name, true);
+            part.transform.AttachTo(prefab.transform);
+            AddToPrefab(part, components);
+            return part;
+        }
+
+        /// <summary>
+        /// Adds these components to an object of a prefab (outside the scene: nothing wakes), filled
+        /// as a blank placeholder is.
+        /// </summary>
+        public static void AddToPrefab(GameObject prefabObject, params Type[] components)
+        {
+            foreach (Type component in components)
+            {
+                AddBlank(prefabObject, component, 0);
+            }
         }
 
         /// <summary>

@@ -112,7 +112,7 @@ public class DragonKnightScreenTests : SceneTest
 		// Shown again, it has the same rows, not more.
 		UIManager.inst.OpenDlg("DragonKnight/DragonKnightSkillDlg");
 		Frames(1);
-		Assert.Equal(2, dlg.grid.GetComponentsInChildren<DragonKnightSkillStageRenderer>().Length);
+		Assert.Equal(2, ((DragonKnightSkillDlg)UIManager.inst.CurrentDialog).grid.GetComponentsInChildren<DragonKnightSkillStageRenderer>().Length);
 		Assert.Empty(Errors);
 	}
 

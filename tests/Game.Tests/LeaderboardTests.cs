@@ -94,7 +94,7 @@ public class LeaderboardTests : SceneTest
 		Click(Options()[OptionItem.CATEGORY_PLAYER_POWER]);
 		Frames(3);
 		Assert.Equal(3, Rows().Length);
-		Click(board.closeBt);
+		Click(((LeaderBoardDetailDlg)UIManager.inst.CurrentDialog).closeBt);
 		Assert.Equal(0, UIManager.inst.dialogStackCount);
 	}
 

@@ -91,8 +91,9 @@ public class LotteryDiyTests : GameTest
 			card.Value["picked"] = false;
 		}
 		done.okayButton.Click();
+		RunUntil(() => UIManager.inst.CurrentDialog != m_Dlg);
+		m_Dlg = (LotteryDiyPlayDlg)UIManager.inst.CurrentDialog;
 		RunUntil(() => !Card(2).pickedMark.activeSelf);
-		Assert.Same(m_Dlg, UIManager.inst.CurrentDialog);
 		Assert.Empty(UIManager.inst.OpenPopups);
 		Assert.Empty(Errors);
 	}

@@ -56,9 +56,13 @@ public class StartTests : GameTest
 		first.MarkRestartGame();
 		Frames(1);
 		Assert.False(first);
-		GameEngine second = Boot();
+		// The restart loads the boot scene itself.
+		RunUntil(() => GameEngine.IsReady());
+		GameEngine second = GameEngine.Instance;
 		Assert.NotSame(first, second);
 		Assert.Equal(GameEngine.GameMode.CityMode, second.CurrentGameMode);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<GameEngine>());
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -83,6 +87,7 @@ public class StartTests : GameTest
 		// The engine hands on one queued log message a frame.
 		RunUntil(() => LogPipeline.logs.Exists(item => item.type == LogType.Exception && item.logString.Contains("boom")));
 		RunUntil(() => !first);
-		Assert.True(Boot());
+		RunUntil(() => GameEngine.IsReady());
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<GameEngine>());
 	}
 }

@@ -21,10 +21,15 @@ public class TimerChestTests : GameTest
 		Assert.Equal("Speeds up a timer by 5 minutes.", popup.LB_Discription.text);
 		Assert.Equal("X 3", popup.LB_Count.text);
 		Assert.Equal("item_speedup_5m", popup.TT_Item.mainTexture.name);
-		popup.OnButtonClick();
+		Tap(popup);
 		Assert.Empty(UIManager.inst.OpenPopups);
 		Assert.Equal("x3", FlyingReward().count.text);
 		Assert.Equal("sfx_harvest_timed_chest", AudioManager.Instance.LastSound);
+	}
+
+	static void Tap(Popup popup)
+	{
+		popup.transform.Find("Button").GetComponent<UIButton>().Click();
 	}
 
 	static BigTimerChestCollectPopup OpenBigChest()
@@ -49,7 +54,7 @@ public class TimerChestTests : GameTest
 		Assert.Equal("Disappears in 09:59", popup.LB_Discription.text);
 		Assert.Equal(Color.red, popup.LB_Discription.color);
 
-		popup.OnButtonClick();
+		Tap(popup);
 		Frames(2);
 		Assert.Contains("gift:openBigTimerChest", GameServer.Instance.Received.Select(r => r.Key));
 		Assert.True(opened);
@@ -69,7 +74,7 @@ public class TimerChestTests : GameTest
 		BigTimerChestCollectPopup popup = OpenBigChest();
 		bool opened = false;
 		popup.onChestOpen = () => opened = true;
-		popup.OnButtonClick();
+		Tap(popup);
 		Frames(2);
 		Assert.False(opened);
 		Assert.Same(popup, UIManager.inst.OpenPopups.Single());

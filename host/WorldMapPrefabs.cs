@@ -1,0 +1,32 @@
+// The world map's prefabs: tiles, monster stands, banners, zone borders, mini map slices, the
+// alliance badge effects, the placement markers and the scout confirmation.
+using UnityEngine;
+
+public static partial class Program
+{
+	static void RegisterWorldMapPrefabs()
+	{
+		Resources.RegisterFolder("Prefab/Tiles/", typeof(PVETile));
+		Resources.RegisterFolder("Prefab/Default/", typeof(PVETile));
+		Resources.RegisterPrefab("Prefab/Kingdom/MONSTER_TEST_0", typeof(PVETile), typeof(PVEMonsterTile));
+		Resources.RegisterPrefab("Prefab/Kingdom/WORLD_BOSS", typeof(PVETile), typeof(PVEMonsterTile));
+		foreach (string banner in new[] { "City", "Encounter", "Resource", "Fortress", "StoreHouse", "SuperMine", "Portal", "Camp", "Hospital", "Temple", "WorldBoss", "WonderTower", "Digsite" })
+		{
+			Resources.RegisterPrefab("Prefab/Kingdom/PVP" + banner + "Banner", typeof(SpriteBanner));
+		}
+		Resources.RegisterPrefab("Prefab/Kingdom/PVPSpriteIndicator", typeof(ResSpriteIndicator));
+		Resources.RegisterPrefab("Prefab/Kingdom/FORTRESS_BORDER", typeof(ZoneBorderMesh));
+		Resources.RegisterPrefab("Prefab/Kingdom/FORTRESS_BORDER_DYNAMIC", typeof(ZoneBorderMesh));
+		Resources.RegisterPrefab("Prefab/Kingdom/MiniMap/MiniMapKingdom", typeof(MiniMapController));
+		Resources.RegisterPrefab("Prefab/UI/Dialogs/scoutConfirmDlg", typeof(ScoutConfirmDlg));
+		foreach (string pattern in PVPAllianceSymbol.PATTERN_SPRITES)
+		{
+			Resources.RegisterPrefab("Prefab/VFX/fx_" + pattern, typeof(ParticleScaler));
+		}
+		Resources.RegisterPrefab("Prefab/Kingdom/TELEPORT_HIGHLIGHT", typeof(TeleportHighlight));
+		Resources.RegisterPrefab("Prefab/Kingdom/ALLIANCE_TURRET", typeof(AllianceTurretHighlight));
+		Resources.RegisterPrefab("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(SingleCastSpellDialog));
+		Resources.RegisterPrefab("Prefab/Kingdom/SPELL_RANGE", typeof(SpellRangeHighlight));
+		Resources.RegisterPrefab("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", typeof(SingleCastSpellSelection));
+	}
+}
