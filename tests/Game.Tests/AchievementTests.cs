@@ -14,25 +14,15 @@ public class AchievementTests : GameTest
 		records.Add(JObject.Parse("{'achievement_id': 101, 'value': 2, 'claimed': true}"));
 		records.Add(JObject.Parse("{'achievement_id': 102, 'value': 3}"));
 		records.Add(JObject.Parse("{'achievement_id': 201, 'value': 12}"));
-		// The dialog's row prefab, with the five stars its StarGroup needs.
-		AchievementItemRenderer row = Resources.RegisterPrefab("Test/AchievementItem", typeof(AchievementItemRenderer)).GetComponent<AchievementItemRenderer>();
-		row.stars.stars = Enumerable.Range(0, 5).Select(i => Resources.RegisterPrefab("Test/Star" + i)).ToArray();
-		foreach (GameObject star in row.stars.stars)
-		{
-			star.transform.SetParent(row.stars.noramls.transform);
-		}
-		Resources.RegisterPrefab(UIManager.DIALOG_ROOT + "Achievement/AchievementDlg", typeof(AchievementDlg)).GetComponent<AchievementDlg>().itemPrefab = row;
 	}
 
+	/// <summary>
+	/// Opens the list as the player's profile does.
+	/// </summary>
 	static AchievementItemRenderer[] OpenList()
 	{
 		AchievementDlg dlg = (AchievementDlg)UIManager.inst.OpenDlg("Achievement/AchievementDlg");
-		AchievementItemRenderer[] rows = dlg.container.GetComponentsInChildren<AchievementItemRenderer>();
-		foreach (AchievementItemRenderer row in rows)
-		{
-			row.claim.onClick.Add(new EventDelegate(row.OnClaimHandler));
-		}
-		return rows;
+		return dlg.container.GetComponentsInChildren<AchievementItemRenderer>();
 	}
 
 	[Fact]
@@ -63,6 +53,11 @@ public class AchievementTests : GameTest
 		DBManager.inst.DB_Achievements.Get(103).Value = 8;
 		Frames(31);
 		Assert.Equal("8/10", builder.progressContent.text);
+
+		// A reopened list shows each group once.
+		UIManager.inst.CloseDlg();
+		Frames(1);
+		Assert.Equal(2, OpenList().Length);
 		Assert.Empty(Errors);
 	}
 

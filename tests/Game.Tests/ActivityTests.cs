@@ -8,25 +8,6 @@ using Xunit;
 
 public class ActivityTests : GameTest
 {
-	public ActivityTests()
-	{
-		// The detail dialog's prefab: its six tab labels and the tabs of toggle group 5, the first on.
-		ActivityDetailDlg dlg = Resources.RegisterPrefab(UIManager.DIALOG_ROOT + "Activity/ActivityDetailDlg", typeof(ActivityDetailDlg)).GetComponent<ActivityDetailDlg>();
-		for (int i = 0; i < 6; i++)
-		{
-			GameObject label = Resources.RegisterPrefab("Test/TabLabel" + i, typeof(UILabel));
-			label.transform.SetParent(dlg.transform);
-			dlg.tabLabels.Add(label.GetComponent<UILabel>());
-		}
-		for (int i = 0; i < 3; i++)
-		{
-			GameObject tab = Resources.RegisterPrefab("Test/Tab_" + i, typeof(UIToggle), typeof(UIButton));
-			tab.transform.SetParent(dlg.transform);
-			tab.GetComponent<UIToggle>().group = 5;
-			tab.GetComponent<UIToggle>().value = i == 0;
-		}
-	}
-
 	/// <summary>
 	/// Boots, and the server tells of the timed event: round 2 of 5, ending in ten minutes, the whole
 	/// event in a day, an hour and five seconds.
@@ -48,30 +29,33 @@ public class ActivityTests : GameTest
 		DBManager.inst.UpdateDatas(new Hashtable { { "time_limit_activity", new ArrayList { record } } }, null);
 	}
 
+	/// <summary>
+	/// Opens the event's details as its banner does.
+	/// </summary>
 	static ActivityDetailDlg OpenDetail(RoundActivityData data)
 	{
-		ActivityDetailDlg dlg = (ActivityDetailDlg)UIManager.inst.OpenDlg("Activity/ActivityDetailDlg", new ActivityDetailDlg.Parameter { data = data });
-		foreach (UIToggle tab in dlg.GetComponentsInChildren<UIToggle>())
-		{
-			tab.onChange.Add(new EventDelegate(dlg.SwitchType));
-		}
-		return dlg;
+		new RoundActivityUIData(data).DisplayActivityDetail();
+		return (ActivityDetailDlg)UIManager.inst.CurrentDialog;
+	}
+
+	static void ShowTabAndItsRankHistory(ActivityDetailDlg dlg, string tab)
+	{
+		dlg.GetComponentsInChildren<UIToggle>().First(t => t.name == tab).value = true;
+		dlg.GetComponentsInChildren<UIButton>().First(b => b.name == "HistoryButton").Click();
 	}
 
 	[Fact]
 	public void BannerCountsDownEachSecondAndOpensTheDetails()
 	{
 		RoundActivityData data = BootWithEvent();
-		ActivityADItem banner = ((GameObject)Object.Instantiate(Resources.Load("ActivityADItem"))).GetComponent<ActivityADItem>();
+		ActivityADItem banner = ((GameObject)Object.Instantiate(Resources.Load("Prefab/UI/Activity/ActivityADItem"))).GetComponent<ActivityADItem>();
 		banner.SetData(new RoundActivityUIData(data));
 		Assert.Equal("event_might", banner.icon.texture.mainTexture.name);
 		Assert.Equal("Ends in 1d 01:00:05", banner.timeLabel.text);
 		RunUntil(() => banner.timeLabel.text != "Ends in 1d 01:00:05");
 		Assert.Equal("Ends in 1d 01:00:04", banner.timeLabel.text);
 
-		UIButton button = banner.gameObject.AddComponent<UIButton>();
-		button.onClick.Add(new EventDelegate(banner.OnClickHandler));
-		button.Click();
+		banner.GetComponent<UIButton>().Click();
 		Assert.IsType<ActivityDetailDlg>(UIManager.inst.CurrentDialog);
 		Assert.Empty(Errors);
 	}
@@ -90,13 +74,12 @@ public class ActivityTests : GameTest
 		Assert.Equal("450/600", dlg.stepReward.points.text);
 		Assert.Equal("Earn points by building and training troops.", dlg.stepRequire.desc.text);
 
-		dlg.GetComponentsInChildren<UIButton>().First(b => b.name == "Tab_2").Click();
-		Assert.False(dlg.tab1.activeSelf);
+		ShowTabAndItsRankHistory(dlg, "Tab_1");
+		Assert.True(dlg.tab2.activeSelf);
+		ShowTabAndItsRankHistory(dlg, "Tab_2");
+		Assert.False(dlg.tab2.activeSelf);
 		Assert.True(dlg.tab3.activeSelf);
 		Assert.Equal("~", dlg.totalRank.rank.text);
-
-		dlg.OnViewRankHistoryBtClick();
-		dlg.OnTotalRankHistoryBtClick();
 		Frames(2);
 		TimeLimitActivityRankPopup[] popups = UIManager.inst.OpenPopups.Cast<TimeLimitActivityRankPopup>().ToArray();
 		Assert.Equal("Stage Rank:", popups[0].title.text);

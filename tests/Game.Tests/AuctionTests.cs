@@ -8,60 +8,39 @@ using Xunit;
 
 public class AuctionTests : GameTest
 {
-	readonly List<AuctionItemRenderer> m_Rows = new List<AuctionItemRenderer>();
-
 	/// <summary>
-	/// Boots, loads the public hall, and makes a row of the lot with that id, its input and bid
-	/// button wired as the row's prefab wires them.
+	/// Boots and opens the public hall as the game does: its lots are loaded, then the hall opens.
 	/// </summary>
-	AuctionItemRenderer OpenHallRow(int lotId)
+	static AuctionHallDlg OpenHall()
 	{
 		Boot();
 		AuctionHelper.Instance.ShowAuctionScene(AuctionHelper.AuctionType.PUBLIC_AUCTION);
 		Frames(2);
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/UI/Auction/AuctionItemRenderer"));
-		AuctionItemRenderer row = go.GetComponent<AuctionItemRenderer>();
-		row.curBiddingInput.onChange.Add(new EventDelegate(row.OnBiddingAmountInputChange));
-		row.curBiddingButton.onClick.Add(new EventDelegate(row.OnBidButtonPressed));
-		row.SetData(AuctionHelper.AuctionType.PUBLIC_AUCTION, AuctionHelper.Instance.AuctionItemInfoList.Find(x => x.itemIndex == lotId));
-		m_Rows.Add(row);
-		return row;
+		return Assert.IsType<AuctionHallDlg>(UIManager.inst.CurrentDialog);
+	}
+
+	static AuctionItemRenderer[] Rows(AuctionHallDlg hall)
+	{
+		return hall.itemGrid.GetComponentsInChildren<AuctionItemRenderer>();
 	}
 
 	[Fact]
-	public void LoadingTheHallFillsTheCacheAndOpensTheDialogAndRecordsComeNewestFirst()
+	public void HallShowsARowPerLotTickingEachSecond()
 	{
-		Boot();
-		AuctionHelper.Instance.ShowAuctionScene(AuctionHelper.AuctionType.PUBLIC_AUCTION);
-		Frames(2);
-		Assert.IsType<AuctionHallDlg>(UIManager.inst.CurrentDialog);
+		AuctionHallDlg hall = OpenHall();
 		List<AuctionItemInfo> lots = AuctionHelper.Instance.GetAuctionItemInfoList();
-		Assert.Equal(new[] { 1, 2 }, lots.Select(x => x.itemIndex));
-		Assert.Equal(1050, lots[0].itemCurrentPrice + lots[0].itemMinAddAmount);
-		Assert.Equal(AuctionHelper.AuctionItemType.PROPS, AuctionHelper.Instance.GetAuctionItemType(lots[0]));
 		Assert.Equal(AuctionHelper.AuctionItemType.ARTIFACT, AuctionHelper.Instance.GetAuctionItemType(lots[1]));
 		// Only the second lot's top bid is the player's.
 		Assert.Equal(new[] { false, true }, lots.Select(x => x.isYourBiddingPrice));
-
-		List<AuctionRecordItemInfo> records = null;
-		AuctionHelper.Instance.ShowAuctionRecord(AuctionHelper.AuctionType.PUBLIC_AUCTION, (ok, list) => records = list);
-		Frames(2);
-		Assert.Equal(new[] { "Brenna", "Aldric" }, records.Select(r => r.winerName));
-		Assert.True(records[1].IsArtifact);
-		Assert.Empty(Errors);
-	}
-
-	[Fact]
-	public void RowShowsItemPriceAndTimeLeftTickingEachSecond()
-	{
-		AuctionItemRenderer row = OpenHallRow(1);
-		Assert.Equal("1-Hour Speedup [F0D484]x 5[-]", row.curItemTitle.text);
+		AuctionItemRenderer[] rows = Rows(hall);
+		Assert.Equal(new[] { "1-Hour Speedup [F0D484]x 5[-]", "Dragon Heart [F0D484]x 1[-]" }, rows.Select(r => r.curItemTitle.text));
+		AuctionItemRenderer row = rows[0];
 		Assert.Equal("speedup_1h", row.curItemTexture.mainTexture.name);
 		Assert.Equal("1,000", row.curPriceText.text);
 		Assert.Equal("50", row.curMinAddAmount.text);
 		Assert.Equal("1050", row.curBiddingInput.value);
 
-		int endTime = AuctionHelper.Instance.AuctionItemInfoList[0].itemRemainedTime;
+		int endTime = lots[0].itemRemainedTime;
 		List<KeyValuePair<int, string>> ticks = new List<KeyValuePair<int, string>>();
 		Oscillator.Instance.secondEvent += now => ticks.Add(new KeyValuePair<int, string>(now, row.curLeftTimeText.text));
 		Frames(65);
@@ -71,12 +50,13 @@ public class AuctionTests : GameTest
 			Assert.Equal(TimeSpan.FromSeconds(endTime - tick.Key).ToString(@"hh\:mm\:ss"), tick.Value);
 		}
 		Assert.NotEqual(ticks[0].Value, ticks[ticks.Count - 1].Value);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
 	public void TypedBidIsCheckedConfirmedSentAndShownAsTheNewPrice()
 	{
-		AuctionItemRenderer row = OpenHallRow(1);
+		AuctionItemRenderer row = Rows(OpenHall())[0];
 		row.curBiddingInput.value = "1000";
 		row.curBiddingButton.Click();
 		Assert.Equal("Your bid must be at least 1050.", UIManager.inst.toast.Text);
@@ -106,7 +86,7 @@ public class AuctionTests : GameTest
 	[Fact]
 	public void InputOfZeroOrTextBecomesTheMinimumAndTooBigANumberThePlayersGold()
 	{
-		AuctionItemRenderer row = OpenHallRow(1);
+		AuctionItemRenderer row = Rows(OpenHall())[0];
 		row.curBiddingInput.value = "0";
 		Assert.Equal("1050", row.curBiddingInput.value);
 		row.curBiddingInput.value = "lots";
@@ -118,38 +98,34 @@ public class AuctionTests : GameTest
 	[Fact]
 	public void BidOnALotThatIsGoneReloadsTheHall()
 	{
-		AuctionItemRenderer row = OpenHallRow(1);
+		AuctionHallDlg hall = OpenHall();
 		((JArray)GameServer.Instance.State["auctions"]["0"]["auction_item"]).RemoveAt(0);
-		row.curBiddingButton.Click();
+		Rows(hall)[0].curBiddingButton.Click();
 		((ChooseConfirmationBox)UIManager.inst.OpenPopups.Single()).okButton.Click();
 		Frames(3);
 		Assert.Equal(2, GameServer.Instance.Received.Count(r => r.Key == "auction:getAuction"));
-		Assert.Equal(new[] { 2 }, AuctionHelper.Instance.AuctionItemInfoList.Select(x => x.itemIndex));
+		Assert.Equal("Dragon Heart [F0D484]x 1[-]", Rows(hall).Single().curItemTitle.text);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
-	public void RecordRowShowsTimeSinceTheWinAndOpensItsDetails()
+	public void RecordsTabListsTodaysRecordsNewestFirstAndATapOpensTheRecord()
 	{
-		Boot();
-		List<AuctionRecordItemInfo> records = null;
-		AuctionHelper.Instance.ShowAuctionRecord(AuctionHelper.AuctionType.PUBLIC_AUCTION, (ok, list) => records = list);
+		AuctionHallDlg hall = OpenHall();
+		hall.bar.buttons[1].Click();
 		Frames(2);
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/UI/Auction/AuctionRecordItemRenderer"));
-		AuctionRecordItemRenderer row = go.GetComponent<AuctionRecordItemRenderer>();
-		row.SetData(records[1]);
+		Assert.False(hall.itemScrollView.gameObject.activeSelf);
+		AuctionRecordItemRenderer[] rows = hall.recordGrid.GetComponentsInChildren<AuctionRecordItemRenderer>();
+		Assert.Equal(new[] { "Winner: Brenna", "Winner: Aldric" }, rows.Select(r => r.winnerName.text));
 		// Won 93,780 seconds (and the few of the boot) ago.
-		Assert.Equal("1d 2h 3m ago", row.itemWinTime.text);
-		Assert.Equal("Winner: Aldric", row.winnerName.text);
-		Assert.Equal("artifact_dragon_heart", row.itemArtifactTexture.mainTexture.name);
-		Assert.False(row.itemRenderer.equipmentItemFrame.gameObject.activeSelf);
+		Assert.Equal("1d 2h 3m ago", rows[1].itemWinTime.text);
+		Assert.Equal("artifact_dragon_heart", rows[1].itemArtifactTexture.mainTexture.name);
+		Assert.False(rows[1].itemRenderer.equipmentItemFrame.gameObject.activeSelf);
 
-		row.OnRecordItemClicked();
-		Assert.IsType<AuctionHallRecordInfoPopup>(UIManager.inst.OpenPopups.Single());
-	}
-
-	public override void Dispose()
-	{
-		m_Rows.ForEach(row => row.ClearData());
-		base.Dispose();
+		rows[1].GetComponent<UIButton>().Click();
+		AuctionHallRecordInfoPopup popup = Assert.IsType<AuctionHallRecordInfoPopup>(UIManager.inst.OpenPopups.Single());
+		Assert.Equal(new[] { "Dragon Heart", "x1", "15,000", "Winner: Aldric", "2026-05-27 18:23" },
+			new[] { popup.itemName, popup.itemCount, popup.itemWinPrice, popup.winnerName, popup.itemWinTime }.Select(l => l.text));
+		Assert.Empty(Errors);
 	}
 }

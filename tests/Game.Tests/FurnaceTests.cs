@@ -10,27 +10,10 @@ public class FurnaceTests : GameTest
 {
 	FurnaceItemsDlg m_Dlg;
 
-	/// <summary>
-	/// Boots and opens the furnace. Its prefab has what a blank one lacks: the list's grid and
-	/// scroll view, two tabs, and the prefab of a reward slot.
-	/// </summary>
 	FurnaceItemsDlg Open()
 	{
 		Boot();
-		GameObject prefab = Resources.RegisterPrefab(UIManager.DIALOG_ROOT + "Furnace/FurnaceItemsDlg", typeof(FurnaceItemsDlg));
-		FurnaceItemsDlg dlg = prefab.GetComponent<FurnaceItemsDlg>();
-		dlg.contents = new[] { Part<UIGrid>(prefab) };
-		dlg.scrolls = new[] { Part<UIScrollView>(prefab) };
-		dlg.bar.buttons = new[] { Part<UIButton>(prefab), Part<UIButton>(prefab) };
-		dlg.rewards.rewardPrefab = Resources.RegisterPrefab("Prefab/UI/Furnace/FurnaceReward", typeof(FurnaceReward)).GetComponent<FurnaceReward>();
 		return m_Dlg = (FurnaceItemsDlg)UIManager.inst.OpenDlg("Furnace/FurnaceItemsDlg");
-	}
-
-	static T Part<T>(GameObject prefab) where T : Component
-	{
-		T part = Resources.RegisterPrefab("Test/" + typeof(T).Name, typeof(T)).GetComponent<T>();
-		part.transform.SetParent(prefab.transform, false);
-		return part;
 	}
 
 	string[] Counts()
@@ -48,7 +31,7 @@ public class FurnaceTests : GameTest
 	/// </summary>
 	static void Pick(FurnaceItem item, float share)
 	{
-		item.OnClickHandler();
+		item.GetComponent<UIButton>().Click();
 		ItemUseOrBuyPopup popup = (ItemUseOrBuyPopup)UIManager.inst.OpenPopups.Last();
 		popup.slider.value = share;
 		popup.confirmButton.Click();
@@ -91,7 +74,7 @@ public class FurnaceTests : GameTest
 		Pick(helmet, 2f / 3f);
 		Assert.True(helmet.selectedGo.activeSelf);
 		FurnaceReward steel = m_Dlg.rewards.grid.GetComponentInChildren<FurnaceReward>();
-		steel.OnClickHandler();
+		steel.GetComponent<UIButton>().Click();
 		Assert.False(steel.gameObject.activeSelf);
 		Assert.False(helmet.selectedGo.activeSelf);
 		Assert.False(m_Dlg.rewards.selterButton.isEnabled);

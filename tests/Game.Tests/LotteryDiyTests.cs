@@ -9,19 +9,11 @@ public class LotteryDiyTests : GameTest
 	LotteryDiyPlayDlg m_Dlg;
 
 	/// <summary>
-	/// Boots and opens the lucky draw from its entry. Its prefab has what a blank one lacks: the
-	/// card prefab, a frame of its own around the bonus count, and the bonus clip.
+	/// Boots and opens the lucky draw from its entry.
 	/// </summary>
 	LotteryDiyPlayDlg Open()
 	{
 		Boot();
-		GameObject prefab = Resources.RegisterPrefab(UIManager.DIALOG_ROOT + "LotteryDiy/LotteryDiyPlayDlg", typeof(LotteryDiyPlayDlg));
-		LotteryDiyPlayDlg dlg = prefab.GetComponent<LotteryDiyPlayDlg>();
-		dlg.itemPrefab = Resources.RegisterPrefab("Prefab/UI/LotteryDiy/LotteryDiyItemRendererEx", typeof(LotteryDiyItemRendererEx));
-		GameObject frame = Resources.RegisterPrefab("Test/BonusFrame");
-		frame.transform.SetParent(prefab.transform, false);
-		dlg.rewardPropsCountText.transform.SetParent(frame.transform, false);
-		dlg.specialPropsAnim.clip = new AnimationClip() { name = "fx_SurpriseItem_ain", length = 1f };
 		LotteryDiyPayload.Instance.ShowFirstLotteryScene();
 		RunUntil(() => UIManager.inst.CurrentDialog is LotteryDiyPlayDlg);
 		return m_Dlg = (LotteryDiyPlayDlg)UIManager.inst.CurrentDialog;
@@ -71,7 +63,7 @@ public class LotteryDiyTests : GameTest
 		Lottery["items"]["1"]["picked"] = true;
 		Lottery["items"]["2"]["picked"] = true;
 		Open();
-		m_Dlg.OnFreeRewardBtnPressed();
+		m_Dlg.freeBadgeNode.transform.parent.GetComponent<UIButton>().Click();
 		RunUntil(() => UIManager.inst.OpenPopups.Count > 0);
 		LotteryDiyFreeRewardPopup free = (LotteryDiyFreeRewardPopup)UIManager.inst.OpenPopups.Single();
 		free.claimButton.Click();
