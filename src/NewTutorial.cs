@@ -1,3 +1,4 @@
+using UI;
 using UnityEngine;
 
 /// <summary>
@@ -35,11 +36,13 @@ public class NewTutorial
 	}
 
 	/// <summary>
-	/// Runs the current tutorial on from the step of its record.
+	/// Runs the current tutorial on from the step of its record: it shows its step, and the player
+	/// going on from the last step finishes it.
 	/// </summary>
 	public void LoadTutorialData(string record)
 	{
 		TutorialManager.Instance.IsRunning = true;
+		UIManager.inst.OpenPopup("Tutorial/TutorialPopup", new TutorialPopup.Parameter { tutorial = m_Current });
 	}
 
 	/// <summary>

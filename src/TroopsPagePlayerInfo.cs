@@ -123,9 +123,10 @@ public class TroopsPagePlayerInfo : MonoBehaviour
 
         // Only the nested "attacker" or "defender" table is read. If that key is missing or is not
         // a Hashtable, SetPlayerData receives null.
-        SetPlayerData(!isAttacker ? ht["defender"] as Hashtable : ht["attacker"] as Hashtable);
-        // The coordinates are fixed values and do not come from the hashtable.
-        Coordinate coord = isAttacker ? new Coordinate(1, 100, 100) : new Coordinate(1, 101, 100);
+        Hashtable side = !isAttacker ? ht["defender"] as Hashtable : ht["attacker"] as Hashtable;
+        SetPlayerData(side);
+        // The side's own kingdom and tile, as the report gives them.
+        Coordinate coord = new Coordinate(int.Parse(side["k"].ToString()), int.Parse(side["x"].ToString()), int.Parse(side["y"].ToString()));
         labelK.text = coord.K.ToString();
         labelX.text = coord.X.ToString();
         labelY.text = coord.Y.ToString();

@@ -57,8 +57,7 @@ public class WarOverview : MonoBehaviour
             dsc.gameObject.SetActive(false);
             nodragonlbl.gameObject.SetActive(true);
         }
-        // The no-legend label is always hidden here, whether or not any legends exist.
-        nolegendlbl.gameObject.SetActive(false);
+        nolegendlbl.gameObject.SetActive(d.mylegend == null || d.mylegend.Count == 0);
         trooplost.text = d.trooplost.ToString();
     }
 

@@ -5,14 +5,15 @@ using Pathfinding.Serialization.JsonFx;
 using UnityEngine;
 using Xunit;
 
-public class WarReportTests : SceneTest
+public class WarReportTests : GameTest
 {
 	const string Report = @"{
 		""k"": ""1"", ""x"": ""640"", ""y"": ""1280"", ""disastrous"": false, ""is_attacker"": true, ""winner_uid"": ""7"",
 		""resources"": { ""food"": ""12345"", ""ore"": ""800"" },
-		""attacker"": { ""uid"": ""7"", ""name"": ""Aldric"", ""boosts_detail"": { ""tsp"": ""0.25"", ""iap"": ""0.1"", ""zzz"": ""1"" } },
-		""defender"": { ""uid"": ""9"", ""name"": ""monster"" },
-		""legend"": [ { ""uid"": ""7"", ""legend_id"": ""3"", ""level"": ""4"" }, { ""uid"": ""9"", ""legend_id"": ""5"" } ],
+		""attacker"": { ""uid"": ""7"", ""name"": ""Aldric"", ""portrait"": ""2"", ""k"": ""2"", ""x"": ""311"", ""y"": ""74"", ""dragon"": { ""level"": ""3"" },
+			""end_power"": ""900"", ""boosts_detail"": { ""tsp"": ""0.25"", ""iap"": ""0.1"", ""zzz"": ""1"" } },
+		""defender"": { ""uid"": ""9"", ""name"": ""monster"", ""portrait"": ""0"", ""k"": ""1"", ""x"": ""640"", ""y"": ""1280"" },
+		""legend"": [ { ""uid"": ""7"", ""legend_id"": ""3"", ""level"": ""4"" }, { ""uid"": ""8"", ""legend_id"": ""5"" } ],
 		""attacker_troop_detail"": [
 			{ ""uid"": ""7"", ""name"": ""Aldric"", ""lord_level"": 12,
 			  ""start_troops"": { ""infantry_t1"": ""100"", ""infantry_t2"": ""50"", ""cavalry_t1"": ""10"" },
@@ -74,34 +75,62 @@ public class WarReportTests : SceneTest
 		Assert.True(boosts[0].ispercent);
 	}
 
-	[Fact]
-	public void OverviewAndTroopsPageShowOneSide()
+	static T Open<T>(string prefab) where T : Component
 	{
-		WarOverview overview = ((GameObject)Object.Instantiate(Resources.Load("Prefab/UI/Mail/WarOverview"))).GetComponent<WarOverview>();
-		overview.SeedData(new WarOverview.Data { name = "Aldric", icon = "Texture/Portrait/portrait_1", x = "640", y = "1280", powerlost = 110, trooplost = 20, dsht = new Hashtable { { "level", 3 } } });
-		Assert.Equal(" X: 640 Y: 1280", overview.position.text);
-		Assert.Equal("-110", overview.powerlost.text);
-		Assert.Equal("3", overview.dsc.labelLevel.text);
-		Assert.False(overview.nodragonlbl.gameObject.activeSelf);
-		overview.CreateParliament(new List<Hashtable> { new Hashtable { { "legend_id", 3 } }, new Hashtable { { "legend_id", 5 } } });
-		Assert.Equal(130f, overview.parliaContainer.transform.GetChild(1).localPosition.x);
+		return ((GameObject)Object.Instantiate(Resources.Load(prefab))).GetComponent<T>();
+	}
 
-		TroopsPagePlayerInfo page = ((GameObject)Object.Instantiate(Resources.Load("Prefab/UI/Mail/TroopsPagePlayerInfo"))).GetComponent<TroopsPagePlayerInfo>();
+	WarOverview Overview(TroopLeader side)
+	{
+		side.SetLegend(report.legend);
+		WarOverview overview = Open<WarOverview>("Prefab/UI/Mail/WarOverview");
+		overview.SeedData(new WarOverview.Data { name = side.name, icon = DB.UserData.GetPortraitIconPath(int.Parse(side.portrait)), setIcon = side.icon, x = side.x, y = side.y, dsht = side.dragon, mylegend = side.legends });
+		return overview;
+	}
+
+	static string[] Cells(Transform row)
+	{
+		return row.GetComponent<HorizontalTroopList>().grid.GetComponentsInChildren<TroopItemRenderer>().Select(c => c.startCount.text + "/" + c.survivedCount.text).ToArray();
+	}
+
+	[Fact]
+	public void TroopsPageShowsEachSidesCoordinatesACellPerTroopAndTheNoLegendLabelOfASideWithout()
+	{
+		Hashtable json = (Hashtable)Utils.Json2Object(Report, true);
+		TroopsPagePlayerInfo mine = Open<TroopsPagePlayerInfo>("Prefab/UI/Mail/TroopsPagePlayerInfo");
+		TroopsPagePlayerInfo theirs = Open<TroopsPagePlayerInfo>("Prefab/UI/Mail/TroopsPagePlayerInfo");
 		Frames(1);
-		TroopInfo infantry = new TroopInfo { m_Name = "infantry" };
-		TroopInfo cavalry = new TroopInfo { m_Name = "cavalry" };
-		page.SetTroopData(new Dictionary<TroopInfo, KeyValuePair<int, int>>
+		mine.SetPlayerInfo(json, true);
+		theirs.SetPlayerInfo(json, false);
+		Assert.Equal(new[] { "900", "2", "311", "74", "1", "640", "1280" },
+			new[] { mine.currentPower, mine.labelK, mine.labelX, mine.labelY, theirs.labelK, theirs.labelX, theirs.labelY }.Select(l => l.text));
+
+		// A heading and a row for each kind of troop, a cell for each of its troops.
+		TroopDetail aldric = report.attacker_troop_detail[0];
+		Dictionary<TroopInfo, KeyValuePair<int, int>> troops = new Dictionary<TroopInfo, KeyValuePair<int, int>>();
+		foreach (KeyValuePair<string, string> start in aldric.start_troops)
 		{
-			{ infantry, new KeyValuePair<int, int>(100, 60) },
-			{ new TroopInfo { m_Name = "infantry" }, new KeyValuePair<int, int>(50, 50) },
-			{ cavalry, new KeyValuePair<int, int>(10, 0) },
-		});
-		Assert.Equal(new[] { "a", "b", "c", "d" }, new[] { 0, 1, 2, 3 }.Select(i => page.troopTable.transform.GetChild(i).name));
-		Assert.Equal(110f / 160f, page.troopProgress.value, 4);
-		page.SetPlayerInfo(new Hashtable { { "attacker", new Hashtable { { "end_power", "900" } } } }, true);
-		Assert.Equal("Monster", page.labelName.text);
-		Assert.Equal("900", page.currentPower.text);
-		Assert.Equal("100", page.labelX.text);
+			string end;
+			aldric.end_troops.TryGetValue(start.Key, out end);
+			troops.Add(new TroopInfo { m_Name = start.Key.Split('_')[0] }, new KeyValuePair<int, int>(int.Parse(start.Value), int.Parse(end ?? "0")));
+		}
+		mine.SetTroopData(troops);
+		Transform table = mine.troopTable.transform;
+		Assert.Equal(new[] { "a", "b", "c", "d" }, Enumerable.Range(0, table.childCount).Select(i => table.GetChild(i).name));
+		Assert.Equal(new[] { "100/60", "50/50" }, Cells(table.Find("b")));
+		Assert.Equal(new[] { "10/0" }, Cells(table.Find("d")));
+		Assert.Equal(110f / 160f, mine.troopProgress.value, 4);
+
+		// The monster's side has neither dragon nor legends.
+		WarOverview attacker = Overview(report.attacker);
+		Assert.Equal(" X: 311 Y: 74", attacker.position.text);
+		Assert.Equal("3", attacker.dsc.labelLevel.text);
+		Assert.False(attacker.nolegendlbl.gameObject.activeSelf);
+		attacker.CreateParliament(report.legend);
+		Assert.Equal(130f, attacker.parliaContainer.transform.GetChild(1).localPosition.x);
+		WarOverview defender = Overview(report.defender);
+		Assert.True(defender.nodragonlbl.gameObject.activeSelf);
+		Assert.True(defender.nolegendlbl.gameObject.activeSelf);
 	}
 }
 
