@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Reuses the copies of a template: AddChild gives the released copies again, first released
-/// first, so rows keep their order, else a new copy, under the parent; Release hides a copy and
-/// keeps it under the root; Clear destroys the kept copies.
+/// first, else a new copy, last under the parent (where a new copy goes, so rows keep their
+/// order); Release hides a copy and keeps it under the root; Clear destroys the kept copies.
 /// </summary>
 public class GameObjectPool
 {
@@ -27,6 +27,7 @@ public class GameObjectPool
 			if (go != null)
 			{
 				go.transform.SetParent(parent.transform, false);
+				go.transform.SetAsLastSibling();
 				return go;
 			}
 		}

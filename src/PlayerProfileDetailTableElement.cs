@@ -15,7 +15,7 @@ public class PlayerProfileDetailTableElement : MonoBehaviour {
     public void UpdateUI(string title, List<NameValuePair> pairs) {
         titleLabel.text = title;
 
-        PlayerProfileLabelPair[] labelPairList = GetComponentsInChildren<PlayerProfileLabelPair>();
+        PlayerProfileLabelPair[] labelPairList = GetComponentsInChildren<PlayerProfileLabelPair>(true);
         var labelPairPrefab = AssetManager.Instance.HandyLoad(LABEL_PAIR_PATH) as GameObject;
 
         // disable all label pairs first

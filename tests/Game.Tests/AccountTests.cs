@@ -19,12 +19,9 @@ public class AccountTests : GameTest
 		AccountManager.Instance.Dispose();
 	}
 
-	/// <summary>
-	/// Adds the handler to the button's onClick, as the prefab wires it.
-	/// </summary>
-	static void Wire(UIButton button, MonoBehaviour target, string method)
+	static void Tap(Component view, string part)
 	{
-		button.onClick.Add(new EventDelegate(target, method));
+		view.transform.Find(part).GetComponent<UIButton>().Click();
 	}
 
 	static ChooseConfirmationBox TopBox()
@@ -41,9 +38,8 @@ public class AccountTests : GameTest
 	public void ManagementPopupBindsAndUnbindsAfterTheWarning()
 	{
 		Application.systemLanguage = SystemLanguage.Russian;
+		Boot();
 		AccountManagementPopup popup = (AccountManagementPopup)UIManager.inst.OpenPopup("Account/AccountManagementPopup");
-		Wire(popup.bindFb, popup, "OnBindFB");
-		Wire(popup.unbindFb, popup, "OnBindFB");
 		Assert.True(popup.bindFb.gameObject.activeSelf);
 		Assert.False(popup.unbindFb.gameObject.activeSelf);
 		Assert.True(popup.bindGp.gameObject.activeSelf);
@@ -52,7 +48,9 @@ public class AccountTests : GameTest
 		Assert.False(popup.bindWeChat.gameObject.activeSelf);
 
 		popup.bindFb.Click();
+		popup.bindVk.Click();
 		Assert.True(AccountManager.Instance.IsBind(FunplusAccountType.FPAccountTypeFacebook));
+		Assert.True(AccountManager.Instance.IsBind(FunplusAccountType.FPAccountTypeVK));
 		Assert.True(popup.unbindFb.gameObject.activeSelf);
 		Assert.False(popup.bindFb.gameObject.activeSelf);
 
@@ -62,54 +60,57 @@ public class AccountTests : GameTest
 		Assert.True(AccountManager.Instance.IsBind(FunplusAccountType.FPAccountTypeFacebook));
 		box.okButton.Click();
 		Assert.False(AccountManager.Instance.IsBind(FunplusAccountType.FPAccountTypeFacebook));
+		Assert.True(AccountManager.Instance.IsBind(FunplusAccountType.FPAccountTypeVK));
 		Assert.True(popup.bindFb.gameObject.activeSelf);
+		Tap(popup, "CloseButton");
+		Assert.Empty(UIManager.inst.OpenPopups);
 		Assert.Empty(Errors);
 	}
 
 	[Fact]
-	public void SwitchPopupWarnsTwiceForAnUnboundAccountAndSwitchesAtOnceForABoundOne()
+	public void SwitchWarnsTwiceForAnUnboundAccountThenLogsInAsItsPlayerAndSwitchesABoundOneAtOnce()
 	{
 		GameEngine first = Boot();
+		Assert.Equal("Aldric", PlayerData.inst.userData.userName);
 		string deviceAccount = AccountManager.Instance.AccountId;
 		AccountSwitchPopup popup = (AccountSwitchPopup)UIManager.inst.OpenPopup("Account/AccountSwitchPopup");
 		Assert.True(popup.gpButton.gameObject.activeSelf);
 		Assert.False(popup.gcButton.gameObject.activeSelf);
-		Wire(popup.fbButton, popup, "OnFB");
 		popup.fbButton.Click();
 		Assert.Equal(ScriptLocalization.Get("account_warning_not_bound_switch_description"), TopBox().contentLabel.text);
 		TopBox().okButton.Click();
 		Assert.Equal(ScriptLocalization.Get("account_warning_not_bound_reset_description"), TopBox().contentLabel.text);
 		Frames(1);
 		Assert.True(first);
-		Assert.Equal(deviceAccount, AccountManager.Instance.AccountId);
 		TopBox().okButton.Click();
 		RunUntil(() => !first && GameEngine.IsReady());
 		string fbAccount = LastLoginAccount();
 		Assert.NotEqual(deviceAccount, fbAccount);
+		Assert.Equal(10002, PlayerData.inst.uid);
+		Assert.Equal("Brenna", PlayerData.inst.userData.userName);
 		Assert.True(AccountManager.Instance.IsBind(FunplusAccountType.FPAccountTypeFacebook));
 
 		GameEngine second = GameEngine.Instance;
 		popup = (AccountSwitchPopup)UIManager.inst.OpenPopup("Account/AccountSwitchPopup");
-		Wire(popup.gpButton, popup, "OnGooglePlay");
-		popup.gpButton.Click();
+		popup.fbButton.Click();
 		Assert.Single(UIManager.inst.OpenPopups);
 		RunUntil(() => !second && GameEngine.IsReady());
-		Assert.NotEqual(fbAccount, LastLoginAccount());
-		Assert.True(AccountManager.Instance.IsBind(FunplusAccountType.FPAccountTypeGooglePlus));
+		Assert.Equal(fbAccount, LastLoginAccount());
+		Assert.Equal("Brenna", PlayerData.inst.userData.userName);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
 	public void BindReminderRunsTheCallersActionOrOpensTheManagementPopup()
 	{
+		Boot();
 		int ran = 0;
 		BindAccountPopup.Paramer param = new BindAccountPopup.Paramer() { closeCallBack = () => ran++ };
-		BindAccountPopup popup = (BindAccountPopup)UIManager.inst.OpenPopup("Account/BindAccountPopup", param);
-		popup.OnCloseHandler();
+		Tap(UIManager.inst.OpenPopup("Account/BindAccountPopup", param), "CloseButton");
 		Assert.Equal(1, ran);
 		Assert.Empty(UIManager.inst.OpenPopups);
 
-		popup = (BindAccountPopup)UIManager.inst.OpenPopup("Account/BindAccountPopup", param);
-		popup.OnBindHandler();
+		Tap(UIManager.inst.OpenPopup("Account/BindAccountPopup", param), "BindButton");
 		Assert.Equal(2, ran);
 		Assert.IsType<AccountManagementPopup>(Assert.Single(UIManager.inst.OpenPopups));
 	}

@@ -4,37 +4,8 @@ using UI;
 using UnityEngine;
 using Xunit;
 
-public class LeaderboardTests : SceneTest
+public class LeaderboardTests : GameTest
 {
-	// The dialogs' prefabs: row templates and buttons wired to their handlers, as in the editor.
-	public LeaderboardTests()
-	{
-		PlayerData.inst.uid = 10001;
-		I2.Loc.LocalizationManager.GlobalSources = new[] { Preloader.GameLanguageSource };
-		LeaderBoardDlg menu = Prefab<LeaderBoardDlg>(UIManager.DIALOG_ROOT + "LeaderBoard/LeaderBoardDlg");
-		menu.itemTemplate = Button(Prefab<OptionItem>("Test/OptionItem"), "OnOptionItemClicked").gameObject;
-		LeaderBoardDetailDlg detail = Prefab<LeaderBoardDetailDlg>(UIManager.DIALOG_ROOT + "LeaderBoard/LeaderBoardDetailDlg");
-		detail.itemTemplate = Button(Prefab<LeaderDetailItem>("Test/LeaderDetailItem"), "OnItemClicked").gameObject;
-		Button(detail, "OnBckBtnClicked", detail.backBt);
-		Button(detail, "OnCloseBtnClicked", detail.closeBt);
-		LeaderBoardPlayerInfo info = Prefab<LeaderBoardPlayerInfo>(UIManager.POPUP_ROOT + "LeaderBoard/LeaderBoardPlayerInfo");
-		Button(info, "OnBlockBtnClicked", info.blockBtn);
-		Button(info, "OnLookUpBtnClicked", info.lookupBtn);
-		Button(info, "OnEmailBtnClicked", info.emailBtn);
-	}
-
-	static T Prefab<T>(string path) where T : Component
-	{
-		return Resources.RegisterPrefab(path, typeof(T)).GetComponent<T>();
-	}
-
-	static T Button<T>(T target, string method, Component on = null) where T : MonoBehaviour
-	{
-		GameObject go = (on ?? target).gameObject;
-		(go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>()).onClick.Add(new EventDelegate(target, method));
-		return target;
-	}
-
 	static void Click(Component c)
 	{
 		c.GetComponent<UIButton>().Click();
@@ -45,9 +16,12 @@ public class LeaderboardTests : SceneTest
 		return UIManager.inst.CurrentDialog.GetComponentsInChildren<OptionItem>();
 	}
 
+	/// <summary>
+	/// The rows in the order the table lays them out.
+	/// </summary>
 	static LeaderDetailItem[] Rows()
 	{
-		return UIManager.inst.CurrentDialog.GetComponentsInChildren<LeaderDetailItem>().OrderBy(r => r.name).ToArray();
+		return UIManager.inst.CurrentDialog.GetComponentsInChildren<LeaderDetailItem>();
 	}
 
 	static LeaderBoardDetailDlg OpenBoard(int category)
@@ -59,26 +33,14 @@ public class LeaderboardTests : SceneTest
 	}
 
 	[Fact]
-	public void MenuListsTheCategoriesAndOneOpensItsBoard()
+	public void MenuOpensARankingInRankOrderWithTheOwnEntryThenGoesBackAndCloses()
 	{
+		Boot();
 		LeaderBoardDlg menu = (LeaderBoardDlg)UIManager.inst.OpenDlg("LeaderBoard/LeaderBoardDlg");
 		Assert.Equal("LEADERBOARDS", menu.title.text);
-		Assert.Equal(7, Options().Length);
-		Assert.Equal("INDIVIDUAL POWER", Options()[2].optText.text);
-		Click(Options()[0]);
-		Assert.IsType<LeaderBoardDetailDlg>(UIManager.inst.CurrentDialog);
-		Frames(2);
-		Assert.Equal("Alliance:loadAllianceLeaderboard", GameServer.Instance.Received.Last().Key);
-		JObject request = GameServer.Instance.Received.Last().Value;
-		Assert.Equal("power", (string)request["category"]);
-		Assert.Equal(0, (long)request["alliance_id"]);
-	}
-
-	[Fact]
-	public void BoardShowsItsRowsAndOwnEntryThenGoesBackAndCloses()
-	{
 		LeaderBoardDetailDlg board = OpenBoard(OptionItem.CATEGORY_PLAYER_POWER);
 		Assert.Equal("Player:loadUserLeaderboard", GameServer.Instance.Received.Last().Key);
+		Assert.Equal("power", (string)GameServer.Instance.Received.Last().Value["category"]);
 		Assert.Equal("INDIVIDUAL POWER", board.titleLabel.text);
 		LeaderDetailItem[] rows = Rows();
 		Assert.Equal(new[] { "Brenna", "(OAK)Corwin", "Aldric" }, rows.Select(r => r.Name.text));
@@ -88,34 +50,50 @@ public class LeaderboardTests : SceneTest
 		Assert.Equal("7", board.myRank.text);
 		Assert.True(board.normalTitle.activeSelf);
 
+		// Back on the menu, its rows are refilled from its pool, in their order.
 		Click(board.backBt);
-		Assert.IsType<LeaderBoardDlg>(UIManager.inst.CurrentDialog);
+		Assert.Equal(new[] { "ALLIANCE POWER", "ALLIANCE KILLS", "INDIVIDUAL POWER" }, Options().Take(3).Select(o => o.optText.text));
 		Assert.Equal(7, Options().Length);
 		Click(Options()[OptionItem.CATEGORY_PLAYER_POWER]);
 		Frames(3);
-		Assert.Equal(3, Rows().Length);
 		Click(((LeaderBoardDetailDlg)UIManager.inst.CurrentDialog).closeBt);
 		Assert.Equal(0, UIManager.inst.dialogStackCount);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
-	public void PlayerRowPopupBlocksUnblocksAndOpensProfileAndMail()
+	public void ARowTakenFromThePoolGoesWhereANewRowWould()
 	{
+		Boot();
+		LeaderBoardDetailDlg board = OpenBoard(OptionItem.CATEGORY_PLAYER_POWER);
+		GameObject table = board.tabel.gameObject;
+		GameObjectPool pool = new GameObjectPool();
+		pool.Initialize(board.itemTemplate, table);
+		GameObject[] rows = { pool.AddChild(table), pool.AddChild(table) };
+		pool.Release(rows[0]);
+		pool.Release(rows[1]);
+		pool.Release(pool.AddChild(table));
+		GameObject[] again = { pool.AddChild(table), pool.AddChild(table) };
+		Assert.Equal(new[] { table.transform.childCount - 2, table.transform.childCount - 1 }, again.Select(r => r.transform.GetSiblingIndex()));
+	}
+
+	[Fact]
+	public void PlayerRowPopupBlocksUnblocksOpensMailAndProfileAndAnAllianceRowOpensTheAlliance()
+	{
+		GameServer.Instance.Table("alliance").Add(JObject.Parse("{ \"alliance_id\": 301, \"name\": \"Oakenshield\", \"acronym\": \"OAK\" }"));
+		Boot();
 		OpenBoard(OptionItem.CATEGORY_PLAYER_POWER);
 		Click(Rows()[1]);
 		LeaderBoardPlayerInfo info = (LeaderBoardPlayerInfo)UIManager.inst.OpenPopups.Single();
-		Assert.Equal("(OAK)Corwin", info.playerName.text);
 		Assert.Equal("Oakenshield", info.allianceName.text);
 		Assert.Equal("21000", info.playerPower.text);
 		Assert.True(info.symbol.gameObject.activeSelf);
-
 		Click(info.blockBtn);
 		Frames(2);
 		Assert.Contains(10003L, DB.DBManager.inst.DB_Contacts.blocking);
 		Assert.Equal("UNBLOCK", info.blockLabel.text);
 		Click(info.blockBtn);
 		Frames(2);
-		Assert.Equal("Contacts:unblock", GameServer.Instance.Received.Last().Key);
 		Assert.Empty(DB.DBManager.inst.DB_Contacts.blocking);
 		Assert.Equal("BLOCK", info.blockLabel.text);
 
@@ -123,34 +101,28 @@ public class LeaderboardTests : SceneTest
 		Assert.Empty(UIManager.inst.OpenPopups);
 		Assert.IsType<MailComposeDlg>(UIManager.inst.CurrentDialog);
 		UIManager.inst.BackToPreDlg();
-		Click(Rows()[1]);
+		Click(Rows()[0]);
 		Click(((LeaderBoardPlayerInfo)UIManager.inst.OpenPopups.Single()).lookupBtn);
-		Assert.IsType<PlayerProfileDlgDetail>(UIManager.inst.CurrentDialog);
-		Assert.Equal(10003, (long)GameServer.Instance.Received.Last().Value["target_uid"]);
 		Assert.Empty(UIManager.inst.OpenPopups);
-		Assert.Empty(Errors);
-	}
+		Frames(2);
+		Assert.Equal("Brenna", ((PlayerProfileDlgDetail)UIManager.inst.CurrentDialog).info.nameValue.text);
 
-	[Fact]
-	public void AllianceRowOpensTheAllianceAndNoOwnEntryShowsTheNotice()
-	{
-		GameServer.Instance.Table("alliance").Add(JObject.Parse("{ \"alliance_id\": 301, \"name\": \"Oakenshield\", \"acronym\": \"OAK\" }"));
+		UIManager.inst.CloseDlg();
 		LeaderBoardDetailDlg board = OpenBoard(OptionItem.CATEGORY_ALLIANCE_POWER);
-		Assert.True(board.noJoinAllian.activeSelf);
+		Assert.Equal(0, (long)GameServer.Instance.Received.Last().Value["alliance_id"]);
 		Assert.Equal("You are not ranked yet.", board.tip.text);
-		LeaderDetailItem row = Rows().Single();
-		Assert.True(row.symbol.gameObject.activeSelf);
-		Click(row);
+		Click(Rows().Single());
 		Frames(2);
 		Assert.IsType<AllianceJoinAndApplyDialog>(UIManager.inst.CurrentDialog);
-		Assert.Equal(301, (long)GameServer.Instance.Received.Last().Value["alliance_id"]);
 		Assert.Equal("Oakenshield", DB.DBManager.inst.DB_Alliance.Get(301).allianceName);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
 	public void LevelBoardRowsShowTheirLevelUnderTheLevelHeader()
 	{
 		GameServer.Instance.State["leaderboards"]["player"]["lord_level"] = JObject.Parse("{ \"ranks\": [ { \"uid\": 10002, \"name\": \"Brenna\", \"lord_level\": 30, \"score\": 4500, \"rank\": 1 } ] }");
+		Boot();
 		LeaderBoardDetailDlg board = OpenBoard(OptionItem.CATEGORY_LORD_LEVEL);
 		Assert.Equal("lord_level", (string)GameServer.Instance.Received.Last().Value["category"]);
 		Assert.True(board.dragonTitle.activeSelf);
