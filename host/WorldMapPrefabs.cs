@@ -1,5 +1,6 @@
-// The world map's prefabs: tiles, monster stands, banners, zone borders, mini map slices, the
-// alliance badge effects, the placement markers and the scout confirmation.
+// The world map's prefabs: the map with its tile selector, tiles (the static tiles with their
+// effect), monster stands, banners, zone borders, mini map slices, the alliance badge effects, the
+// placement markers and the scout confirmation.
 using UnityEngine;
 
 public static partial class Program
@@ -8,6 +9,8 @@ public static partial class Program
 	{
 		Resources.RegisterFolder("Prefab/Tiles/", typeof(PVETile));
 		Resources.RegisterFolder("Prefab/Default/", typeof(PVETile));
+		Resources.AddToPrefab(Prefab<PVPSystem>("Prefab/Kingdom/PVPSystem").TileHight, typeof(PVPTileSelector));
+		Resources.AddPart(Resources.RegisterPrefab("Prefab/Tiles/tiles_static_1", typeof(PVETile)), "fx_static", typeof(ParticleSortingOrderModifier), typeof(StaticTileVFX));
 		Resources.RegisterPrefab("Prefab/Kingdom/MONSTER_TEST_0", typeof(PVETile), typeof(PVEMonsterTile));
 		Resources.RegisterPrefab("Prefab/Kingdom/WORLD_BOSS", typeof(PVETile), typeof(PVEMonsterTile));
 		foreach (string banner in new[] { "City", "Encounter", "Resource", "Fortress", "StoreHouse", "SuperMine", "Portal", "Camp", "Hospital", "Temple", "WorldBoss", "WonderTower", "Digsite" })

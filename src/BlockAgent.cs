@@ -202,8 +202,9 @@ public class BlockAgent
 	{
 		Coordinate KXY = PVPMapData.ConvertPixelPositionToTileKXY(pixelPosition);
 
-        // Kingdom numbers start at 1; a point outside any kingdom never needs a request.
-        if (KXY.K > 0)
+        // Only the points that SortOrRequest would request count: kingdoms 1 to KingdomCount that
+        // are active.
+        if (1 <= KXY.K && KXY.K <= PVPMapData.KingdomCount && PVPMapData.IsKingdomActive(KXY.K))
         {
             return !HitPoint(KXY);
         }

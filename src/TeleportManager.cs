@@ -310,6 +310,7 @@ public class TeleportManager
 	{
 		m_TeleportMode = teleportMode;
 		m_TeleportLocation = targetLocation;
+		m_IgnoreWonderArea = false;
 		
 		// cloud=false switches to the world map at once, without the cloud cover.
 		SwitchUI (cloud);
@@ -369,9 +370,7 @@ public class TeleportManager
 		// blocker that SwitchUI showed.
 		UIManager.inst.HideManualBlocker();
 		PVPMapData.Instance.onEnterKingdomBlock -= OnEnterKingdomBlock;
-		// m_IgnoreWonderArea keeps whatever the last alliance or fortress teleport set;
-		// OnKingdomTeleport does not reset it. If no empty tile is found, teleport mode is not
-		// entered.
+		// If no empty tile is found, teleport mode is not entered.
 		TileData tileData = PVPMapData.Instance.GetNearEmptyTileForCity(m_TeleportLocation, m_IgnoreWonderArea);
 		if (tileData != null)
 		{

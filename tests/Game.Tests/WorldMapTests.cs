@@ -283,7 +283,9 @@ public class WorldMapTests : GameTest
 		Frames(2);
 		TeleportManager.Instance.OnKingdomTeleport(TeleportMode.WORLD_TELEPORT, new Coordinate(1, 650, 1290), false);
 		RunUntil(() => Object.FindObjectOfType<TeleportHighlight>().GetTeleportMode() == TeleportMode.WORLD_TELEPORT);
-		AssertTeleportNear(map, TeleportMode.WORLD_TELEPORT, 650, 1290);
+		// Unlike the fortress teleport before it, a kingdom teleport keeps out of the wonder area.
+		Assert.False(PVPMap.InHeitudi(map.CurrentKXY));
+		Assert.True(PVPMapData.Instance.GetTileAt(map.CurrentKXY).IsEmpty);
 
 		// Without an alliance, the alliance teleport only warns.
 		GameServer.Instance.Push("user", null, JObject.Parse("{ 'user': [ { 'uid': 10001, 'alliance_id': 0 } ] }"));
@@ -293,12 +295,43 @@ public class WorldMapTests : GameTest
 		Assert.Empty(Errors);
 	}
 
+	[Fact]
+	public void KingdomTeleportNextToAnInactiveKingdomEntersTeleportMode()
+	{
+		PVPMap map = EnterWorldMap();
+		map.GotoLocation(new Coordinate(1, 4, 1280), false);
+		Frames(3);
+		TeleportManager.Instance.OnKingdomTeleport(TeleportMode.WORLD_TELEPORT, new Coordinate(1, 4, 1280), false);
+		RunUntil(() => !UIManager.inst.manualBlocker.activeSelf);
+		Assert.Equal(TeleportMode.WORLD_TELEPORT, Object.FindObjectOfType<TeleportHighlight>().GetTeleportMode());
+		Assert.Equal(new Coordinate(1, 4, 1280), map.CurrentKXY);
+	}
+
 	static void AssertTeleportNear(PVPMap map, TeleportMode mode, int x, int y)
 	{
 		Assert.Equal(mode, Object.FindObjectOfType<TeleportHighlight>().GetTeleportMode());
 		Coordinate target = map.CurrentKXY;
 		Assert.True(PVPMapData.Instance.GetTileAt(target).IsEmpty);
 		Assert.InRange(Mathf.Abs(target.X - x) + Mathf.Abs(target.Y - y), 1, 4);
+	}
+
+	[Fact]
+	public void TheTileSelectorFollowsTheHighlightAndAStaticTileRunsItsEffect()
+	{
+		PVPMap map = EnterWorldMap();
+		GameServer.Instance.Push("map", null, JObject.Parse("{ 'map': [ { 'world_id': '1', 'map_x': '636', 'map_y': '1284', 'tile_type': '3', 'tile_id': '4' } ] }"));
+		Frames(2);
+		TapTile(646, 1284);
+		PVPTileSelector selector = map.GetComponentInChildren<PVPTileSelector>();
+		Assert.True(selector.m_Animator.isPlayingBack);
+		UIManager.inst.CloseKingdomTouchCircle();
+		TileData tile = PVPMapData.Instance.GetTileAt(1, 636, 1284);
+		TapTile(636, 1284);
+		Assert.Equal(tile.Position, selector.transform.localPosition);
+
+		ParticleSortingOrderModifier effect = tile.TileView.TileAsset.GetComponentInChildren<StaticTileVFX>().GetComponent<ParticleSortingOrderModifier>();
+		Assert.Equal(tile.TileView.GetSortingLayerName(), effect.SortingLayerName);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
