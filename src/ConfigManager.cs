@@ -72,6 +72,10 @@ public class ConfigManager
 		Load("VIP_Level", DB_VIP_Level.BuildDB);
 		Load("MagicSelter", DB_MagicSelter.BuildDB);
 		Load("DragonKnightSkill", DB_DragonKnightSkill.BuildDB);
+		Load("BigTimerChest", DB_BigTimerChest.BuildDB);
+		Load("Boost", DB_Boost.BuildDB);
+		Load("BuildingIdle", DB_BuildingIdle.BuildDB);
+		Load("BuildingIdleCommon", DB_BuildingIdleCommon.BuildDB);
 	}
 
 	static void Load(string table, Action<object> buildDB)
@@ -122,6 +126,10 @@ public class ConfigManager
 		DB_VIP_Level.Clear();
 		DB_MagicSelter.Clear();
 		DB_DragonKnightSkill.Clear();
+		DB_BigTimerChest.Clear();
+		DB_Boost.Clear();
+		DB_BuildingIdle.Clear();
+		DB_BuildingIdleCommon.Clear();
 		_allDatas.Clear();
 	}
 
@@ -216,4 +224,8 @@ public class ConfigManager
 	public ConfigVIPLevel DB_VIP_Level = new ConfigVIPLevel();
 	public ConfigMagicSelter DB_MagicSelter = new ConfigMagicSelter();
 	public ConfigDragonKnightSkill DB_DragonKnightSkill = new ConfigDragonKnightSkill();
+	public ConfigBigTimerChest DB_BigTimerChest = new ConfigBigTimerChest();
+	public ConfigBoost DB_Boost = new ConfigBoost();
+	public ConfigBuildingIdle DB_BuildingIdle = new ConfigBuildingIdle();
+	public ConfigBuildingIdleCommon DB_BuildingIdleCommon = new ConfigBuildingIdleCommon();
 }

@@ -1,7 +1,7 @@
 using System.Collections;
 using Xunit;
 
-public class ConfigTableTests
+public class ConfigTableTests : GameTest
 {
 	static Hashtable Table(string[] headers, params object[][] rows)
 	{
@@ -54,5 +54,21 @@ public class ConfigTableTests
 		Assert.Equal("farm", idle.GetBuildingIdleInfo(1L).buildingtype);
 		idle.Clear();
 		Assert.NotNull(idle.GetBuildingIdleInfoByBuildingType("farm"));
+	}
+
+	[Fact]
+	public void TheBootedGameAnswersFromTheShippedChestBoostAndIdleTables()
+	{
+		Boot();
+		ConfigManager config = ConfigManager.inst;
+		Assert.Equal(30001, config.DB_BigTimerChest.GetData("big_timer_chest_1").reward_id);
+		Assert.Equal("big_timer_chest_2", config.DB_BigTimerChest.GetData(24002).id);
+		Assert.Equal(BoostType.attack, config.DB_Boost.GetBoostByItemInternalId(31001).Type);
+		Assert.Equal(31002, config.DB_Boost.GetBoost(25002).Item_InternalID);
+		Assert.Equal("farm", config.DB_BuildingIdle.GetBuildingIdleInfo("building_idle_farm").buildingtype);
+		Assert.Equal("building_idle_barracks", config.DB_BuildingIdle.GetBuildingIdleInfo(26002L).id);
+		Assert.Equal("building_idle_common_1_content", config.DB_BuildingIdleCommon.GetBuildingIdleCommonInfo("building_idle_common_1").content);
+		Assert.Equal("building_idle_common_2", config.DB_BuildingIdleCommon.GetBuildingIdleCommonInfo(27002L).id);
+		Assert.Empty(Errors);
 	}
 }
