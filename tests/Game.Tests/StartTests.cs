@@ -20,6 +20,19 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void BootReportsTheDeviceLanguageAndThenThePlayersToThePlatform()
+	{
+		GameServer.Instance.Record("user", "uid", 10001)["language"] = "de";
+		Application.systemLanguage = SystemLanguage.French;
+		Application.LoadLevel(Program.BootScene);
+		Frames(1);
+		Assert.Equal(Ixnelix.IxnelixLanguage.French, Ixnelix.IxnelixSdk.Instance.GameLanguage);
+		RunUntil(() => GameEngine.IsReady());
+		Application.systemLanguage = SystemLanguage.English;
+		Assert.Equal(Ixnelix.IxnelixLanguage.German, Ixnelix.IxnelixSdk.Instance.GameLanguage);
+	}
+
+	[Fact]
 	public void PendingWorldTeleportStartsOnTheWorldMap()
 	{
 		JObject city = GameServer.Instance.Record("city", "uid", 10001);
