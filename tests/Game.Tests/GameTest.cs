@@ -43,6 +43,7 @@ public abstract class GameTest : SceneTest
 			GameEngine.Instance.RestartGame();
 		}
 		Application.platform = RuntimePlatform.LinuxPlayer;
+		Application.systemLanguage = SystemLanguage.English;
 		base.Dispose();
 	}
 }

@@ -28,7 +28,6 @@ public class StartTests : GameTest
 		Frames(1);
 		Assert.Equal(Ixnelix.IxnelixLanguage.French, Ixnelix.IxnelixSdk.Instance.GameLanguage);
 		RunUntil(() => GameEngine.IsReady());
-		Application.systemLanguage = SystemLanguage.English;
 		Assert.Equal(Ixnelix.IxnelixLanguage.German, Ixnelix.IxnelixSdk.Instance.GameLanguage);
 	}
 
