@@ -1,9 +1,81 @@
 // The prefabs of the dragon-knight mode: its controller's parts, the fighters' models, the skill effects and the battle HUD.
 using UnityEngine;
+using UI.DragonKnight;
 
 public static partial class Program
 {
 	static void RegisterDragonKnightPrefabs()
 	{
+		Resources.RegisterFolder(DragonKnightUtils.VFX_PATH, typeof(SimpleVfx));
+		foreach (string model in new[] { "goblin", "orc", "male", "female" })
+		{
+			RegisterDragonKnightFighter(DragonKnightUtils.NPC_PATH + model);
+		}
+		RegisterDragonKnightBattleHud();
+
+		DragonKnightDungeonEntryPopup entry = Prefab<DragonKnightDungeonEntryPopup>(UI.UIManager.POPUP_ROOT + "DragonKnight/DragonKnightDungeonEntryPopup");
+		entry.m_RankItem.gameObject.SetActive(false);
+		OnClick(Part<Transform>(entry, "EnterButton"), entry, "OnEnterPressed");
+	}
+
+	/// <summary>
+	/// A fighter's model: its clips (the idle one loops; attack, spell and death carry the animation
+	/// events their skill scripts hang actions on), the event receiver, the "Action" attach point, and
+	/// a body that a tap finds on the battle layer.
+	/// </summary>
+	static void RegisterDragonKnightFighter(string path)
+	{
+		GameObject model = Resources.RegisterPrefab(path, typeof(Animation), typeof(GuardEventReceiver), typeof(BoxCollider));
+		model.layer = LayerMask.NameToLayer("DragonBattle");
+		model.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+		Resources.AddPart(model, "Action");
+		Animation animation = model.GetComponent<Animation>();
+		animation.AddClip(DragonKnightClip("Idle", 1f, WrapMode.Loop), "Idle");
+		animation.AddClip(DragonKnightClip("Attack", 1f, WrapMode.Once, 0.5f, GuardEventType.Hit), "Attack");
+		animation.AddClip(DragonKnightClip("Spell", 1f, WrapMode.Once, 0.1f, GuardEventType.Start, 0.5f, GuardEventType.Hit, 0.9f, GuardEventType.End), "Spell");
+		animation.AddClip(DragonKnightClip("UnderAttack", 0.5f, WrapMode.Once), "UnderAttack");
+		animation.AddClip(DragonKnightClip("Death", 1f, WrapMode.Once, 0f, GuardEventType.Start), "Death");
+	}
+
+	/// <summary>
+	/// A clip of that length whose events (pairs of time and event type) call OnAnimation.
+	/// </summary>
+	static AnimationClip DragonKnightClip(string name, float length, WrapMode wrapMode, params object[] events)
+	{
+		AnimationClip clip = new AnimationClip { name = name, length = length, wrapMode = wrapMode };
+		for (int i = 0; i < events.Length; i += 2)
+		{
+			clip.AddEvent(new AnimationEvent { time = (float)events[i], functionName = "OnAnimation", intParameter = (int)(GuardEventType)events[i + 1] });
+		}
+		return clip;
+	}
+
+	/// <summary>
+	/// The battle HUD: three skill slots whose toggles report a change, the kill-stack item, the
+	/// knight's health and mana bars, the spirit label whose blink ends in its animation-end event,
+	/// and the buttons' handlers.
+	/// </summary>
+	static void RegisterDragonKnightBattleHud()
+	{
+		DragonKnightBattleHud hud = Prefab<DragonKnightBattleHud>(DragonKnightUtils.SYSTEM_PATH + "DragonKnightBattleHud");
+		hud.TalentSlots = new DragonKnightTalentSkillSlot[3];
+		for (int i = 0; i < hud.TalentSlots.Length; i++)
+		{
+			DragonKnightTalentSkillSlot slot = Part<DragonKnightTalentSkillSlot>(hud.Table, "TalentSlot" + (i + 1));
+			slot.m_Toggle.onChange.Add(new EventDelegate(slot, "OnValueChanged"));
+			hud.TalentSlots[i] = slot;
+		}
+		hud.KillStackItemPrefab = Resources.RegisterPrefab(DragonKnightUtils.SYSTEM_PATH + "KillStackItem", typeof(KillStackItem));
+		Object.DestroyImmediate(hud.MyHUD.gameObject);
+		hud.MyHUD = Part<MyPlayerHUD>(hud, "MyHUD");
+		Object.DestroyImmediate(hud.SpiritAnimation.gameObject);
+		Resources.AddToPrefab(hud.SpiritValue.gameObject, typeof(Animation), typeof(AnimationEventReceiver));
+		hud.SpiritAnimation = hud.SpiritValue.GetComponent<Animation>();
+		AnimationClip blink = new AnimationClip { name = "SpiritBlink", length = 0.5f };
+		blink.AddEvent(new AnimationEvent { time = 0.5f, functionName = "OnAnimationEnd" });
+		hud.SpiritAnimation.clip = blink;
+		OnClick(hud.BagButton, hud, "OnInventoryBtnClick");
+		OnClick(hud.ItemButotn, hud, "OnTemporaryItemClicked");
+		OnClick(hud.QuickBattleButton, hud, "OnSkip");
 	}
 }

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using UI;
+using UnityEngine;
 
 /// <summary>
 /// The turn-based dragon-knight battle. The fighters take turns in their order: an enemy attacks
@@ -6,7 +9,8 @@ using System.Collections.Generic;
 /// attacks its target or casts the skill UserSkill chose. The small round's results are worked out
 /// then; when the hit lands (a Hit or SpellHit packet) the fighters it touches play them out, and
 /// once each has sent its Finish the next turn starts on the next Process. The battle is over when
-/// one side has no living fighter.
+/// one side has no living fighter: a fighter of the other side is the winner, and a battle against
+/// a rival player opens its result.
 /// </summary>
 public class BattleManager
 {
@@ -19,6 +23,14 @@ public class BattleManager
 	int m_UserSkill;
 	bool m_Landed;
 	bool m_NextTurn;
+	// Damage dealt and health healed by the knight's side [0] and by its enemies [1].
+	int[] m_Damage = new int[2];
+	int[] m_Heal = new int[2];
+
+	/// <summary>
+	/// Called with the fighter whose turn starts.
+	/// </summary>
+	public event Action<RoundPlayer> onTurnStarted;
 
 	public static BattleManager Instance
 	{
@@ -43,14 +55,29 @@ public class BattleManager
 	public long TargetId { get; private set; }
 
 	/// <summary>
-	/// Takes the fighters of the next battle in turn order (RoundPlayerCreater), their models set;
-	/// they stand idle, and the first enemy is the target.
+	/// A living fighter of the side that won; null until the battle is over.
+	/// </summary>
+	public RoundPlayer Winner { get; private set; }
+
+	/// <summary>
+	/// The rounds begun, a round being each living fighter's turn.
+	/// </summary>
+	public int Rounds { get; private set; }
+
+	/// <summary>
+	/// Takes the fighters of the next battle in turn order (RoundPlayerCreater); the enemies without
+	/// a model get theirs from its prefab in the room, those of the last battle are removed. They
+	/// stand idle, and the first enemy is the target.
 	/// </summary>
 	public void Setup(List<RoundPlayer> players)
 	{
 		foreach (RoundPlayer player in m_Players)
 		{
 			player.StateMacine.Dispose();
+			if (player.Animation && !players.Contains(player))
+			{
+				UnityEngine.Object.Destroy(player.Animation.gameObject);
+			}
 		}
 		m_Players = players;
 		m_Results = null;
@@ -60,14 +87,36 @@ public class BattleManager
 		m_NextTurn = false;
 		Trigger = null;
 		TargetId = 0;
+		Winner = null;
+		Rounds = 0;
+		m_Damage = new int[2];
+		m_Heal = new int[2];
 		foreach (RoundPlayer player in players)
 		{
+			if (player is RoundPlayerEvil && player.Animation == null)
+			{
+				CreateModel(player, players.IndexOf(player));
+			}
 			player.StateMacine.SetState("guard_idle");
 			if (TargetId == 0 && player is RoundPlayerEvil)
 			{
 				TargetId = player.PlayerId;
 			}
 		}
+	}
+
+	/// <summary>
+	/// The fighter's model (its Animation, GuardEventReceiver and "Action" attach point) from the
+	/// prefab its Model names, standing on the room's ground.
+	/// </summary>
+	void CreateModel(RoundPlayer player, int place)
+	{
+		GameObject prefab = (GameObject)AssetManager.Instance.HandyLoad(DragonKnightUtils.NPC_PATH + player.Model, typeof(GameObject));
+		GameObject model = (GameObject)UnityEngine.Object.Instantiate(prefab, DragonKnightSystem.Instance.Controller.RoomHud.RoomGroundTransform);
+		model.transform.localPosition = new Vector3(2 * place, 0, 0);
+		player.Animation = model.GetComponent<Animation>();
+		player.Receiver = model.GetComponent<GuardEventReceiver>();
+		player.Receiver.Player = player;
 	}
 
 	public void Start()
@@ -160,14 +209,23 @@ public class BattleManager
 		Trigger = null;
 		if (!m_Players.Exists(player => player.IsAlive && player is RoundPlayerMoral) || !m_Players.Exists(player => player.IsAlive && player is RoundPlayerEvil))
 		{
+			End();
 			return;
 		}
 		do
 		{
 			m_Turn = (m_Turn + 1) % m_Players.Count;
+			if (m_Turn == 0)
+			{
+				Rounds++;
+			}
 		}
 		while (!m_Players[m_Turn].IsAlive);
 		Trigger = m_Players[m_Turn];
+		if (onTurnStarted != null)
+		{
+			onTurnStarted(Trigger);
+		}
 		if (Trigger is RoundPlayerEvil)
 		{
 			Act(Trigger.ChooseSkill());
@@ -193,6 +251,44 @@ public class BattleManager
 			TargetId = target.PlayerId;
 		}
 		m_Results = new SmallRoundResultCreater().CreateSmallRoundResults(Trigger, new List<RoundPlayer> { target });
+		foreach (RoundResult result in m_Results)
+		{
+			if (result.Type == RoundResult.ResultType.Enhance)
+			{
+				m_Heal[Trigger is RoundPlayerMoral ? 0 : 1] += result.Value;
+			}
+			else
+			{
+				m_Damage[result.Target is RoundPlayerMoral ? 1 : 0] -= result.Value;
+			}
+		}
 		Trigger.StateMacine.SetState(skillId > 0 ? "guard_spell" : "guard_attack");
+	}
+
+	/// <summary>
+	/// The battle is over: a living fighter is the winner; against a rival player the result shows
+	/// both sides' damage and healing and the rounds.
+	/// </summary>
+	void End()
+	{
+		Winner = m_Players.Find(player => player.IsAlive);
+		RoundPlayer rival = m_Players.Find(player => player is RoundPlayerEvil && player.Uid > 0);
+		if (rival == null)
+		{
+			return;
+		}
+		UIManager.inst.OpenPopup("DragonKnight/DragonKnightPVPResultPopup", new DragonKnightPVPResultPopup.Parameter
+		{
+			source = PlayerData.inst.userData,
+			sourceDK = PlayerData.inst.dragonKnightData,
+			sourceDamage = m_Damage[0],
+			sourceHeal = m_Heal[0],
+			target = rival.UserData,
+			targetDK = DB.DBManager.inst.DB_DragonKnight.GetDragonKnightData(rival.Uid),
+			targetDamage = m_Damage[1],
+			targetHeal = m_Heal[1],
+			win = Winner is RoundPlayerMoral,
+			totalRounds = Rounds
+		});
 	}
 }

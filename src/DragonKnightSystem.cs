@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The dragon-knight dungeon mode. Setup makes the dungeon's scene object with its controller,
-/// Show puts it on screen and tells GameEngine the mode is ready; Hide takes it off screen and
-/// Shutdown removes it. The room manager knows the room the knight is in.
+/// The dragon-knight dungeon mode. Setup makes the dungeon's scene object with its controller and
+/// the controller's parts from their prefabs, Show puts it on screen, enters the run's room and
+/// tells GameEngine the mode is ready; Hide takes it off screen and Shutdown removes it. The room
+/// manager knows the room the knight is in.
 /// </summary>
 public class DragonKnightSystem
 {
@@ -42,7 +43,19 @@ public class DragonKnightSystem
 			_root = new GameObject("DragonKnightSystem");
 			_root.SetActive(false);
 			Controller = _root.AddComponent<DragonKnightController>();
+			Controller.RoomHud = CreatePart("RoomHud").GetComponent<RoomHud>();
+			Controller.BattleAudio = CreatePart("BattleAudio").GetComponent<BattleAudio>();
+			Controller.BattleHud = CreatePart("DragonKnightBattleHud").GetComponent<DragonKnightBattleHud>();
+			Controller.BattleScene = CreatePart("BattleScene").transform;
 		}
+	}
+
+	/// <summary>
+	/// A copy of the mode's prefab of that name under the dungeon's object.
+	/// </summary>
+	GameObject CreatePart(string name)
+	{
+		return (GameObject)Object.Instantiate(AssetManager.Instance.HandyLoad(DragonKnightUtils.SYSTEM_PATH + name, typeof(GameObject)), _root.transform);
 	}
 
 	public void Show()
@@ -50,6 +63,7 @@ public class DragonKnightSystem
 		Setup();
 		_root.SetActive(true);
 		IsReady = true;
+		RoomManager.EnterCurrentRoom();
 		if (GameEngine.IsAvailable)
 		{
 			GameEngine.Instance.GameModeReady();

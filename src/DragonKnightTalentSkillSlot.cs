@@ -144,7 +144,7 @@ public class DragonKnightTalentSkillSlot : MonoBehaviour
 
         // Details open only out of combat: with no room, or in a room with no boss, monster or
         // player, and with a talent set.
-        if (_room == null || !_room.ContainsBoss() && !_room.ContainsMonsters() && !_room.ContainsPlayer() && m_TalentInfo != null)
+        if ((_room == null || !_room.ContainsBoss() && !_room.ContainsMonsters() && !_room.ContainsPlayer()) && m_TalentInfo != null)
         {
             DragonKnightTalentSkillDetailPopup.Parameter parm = new DragonKnightTalentSkillDetailPopup.Parameter();
             parm.talentInfo = m_TalentInfo;

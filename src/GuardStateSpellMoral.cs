@@ -33,7 +33,7 @@ public class GuardStateSpellMoral : AbstractGuardState {
             // If there is no valid target, it returns without the spell-hit packet or the idle
             // switch.
             if (DragonKnightSystem.Instance.IsReady && 
-               (DragonKnightSystem.Instance.RoomManager.CurrentRoom.ContainsMonsters() || DragonKnightSystem.Instance.RoomManager.CurrentRoom.ContainsPlayer()))
+               (DragonKnightSystem.Instance.RoomManager.CurrentRoom.ContainsMonsters() || DragonKnightSystem.Instance.RoomManager.CurrentRoom.ContainsBoss() || DragonKnightSystem.Instance.RoomManager.CurrentRoom.ContainsPlayer()))
             {
                 var targetId = BattleManager.Instance.TargetId;
                 RoundPlayer enemy = BattleManager.Instance.GetPlayer(targetId);

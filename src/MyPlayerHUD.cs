@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The knight's health and mana bars in the battle HUD.
+/// The knight's health and mana bars in the battle HUD; during a battle they follow the knight.
 /// </summary>
 public class MyPlayerHUD : MonoBehaviour
 {
@@ -15,5 +15,15 @@ public class MyPlayerHUD : MonoBehaviour
 	{
 		HealthBar.Reset();
 		ManaBar.Reset();
+	}
+
+	void Update()
+	{
+		RoundPlayer me = BattleManager.Instance.GetMyPlayer();
+		if (me != null)
+		{
+			HealthBar.SetProgress((float)me.Health / Mathf.Max(1, me.HealthMax));
+			ManaBar.SetProgress((float)me.Mana / Mathf.Max(1, me.ManaMax));
+		}
 	}
 }

@@ -4,7 +4,7 @@ namespace DB
 {
 	/// <summary>
 	/// A player's dungeon run: the dungeon (LevelId), the floor reached, the knight's health and
-	/// mana left, and the skills in its battle slots.
+	/// mana left, the skills in its battle slots and the room the knight is in.
 	/// </summary>
 	public class DragonKnightDungeonData
 	{
@@ -14,6 +14,7 @@ namespace DB
 		public int Health;
 		public int Mana;
 		public AssignedSkill AssignedSkill = new AssignedSkill();
+		public KingdomUtils.Room Room = new KingdomUtils.Room();
 
 		public void Decode(Hashtable record)
 		{
@@ -23,6 +24,11 @@ namespace DB
 			DatabaseTools.UpdateData(record, "health", ref Health);
 			DatabaseTools.UpdateData(record, "mana", ref Mana);
 			AssignedSkill.Decode(record["skills"] as Hashtable);
+			if (record["room"] is Hashtable)
+			{
+				Room = new KingdomUtils.Room();
+				Room.Decode((Hashtable)record["room"]);
+			}
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections;
+
 namespace KingdomUtils
 {
 	/// <summary>
@@ -9,6 +11,16 @@ namespace KingdomUtils
 		public int MonsterGroupId;
 		public bool IsBoss;
 		public long RivalUid;
+
+		/// <summary>
+		/// Takes a run's room record: "monster_group_id", "boss", "rival_uid".
+		/// </summary>
+		public void Decode(Hashtable record)
+		{
+			DB.DatabaseTools.UpdateData(record, "monster_group_id", ref MonsterGroupId);
+			DB.DatabaseTools.UpdateData(record, "boss", ref IsBoss);
+			DB.DatabaseTools.UpdateData(record, "rival_uid", ref RivalUid);
+		}
 
 		public bool ContainsBoss()
 		{

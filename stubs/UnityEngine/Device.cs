@@ -132,37 +132,44 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The legacy animation component: it keeps whether it plays. Its one clip (clip) has a state
-    /// under the clip's name; Play(name) plays only a clip it has; CrossFade plays an animation by name.
+    /// The legacy animation component: its clips (clip, the default one, and those added by name)
+    /// each have a state under their name. Play and CrossFade play a clip it has; a clip plays for
+    /// its length (a looping one for ever), sending its events to the object's scripts when the
+    /// engine loop passes their time, and then stops.
     /// </summary>
     public class Animation : Behaviour
     {
-        [SerializeField] AnimationClip m_Clip;
-        AnimationState m_State;
-        string m_Playing;
+        static readonly List<Animation> s_Playing = new List<Animation>();
 
-        public bool isPlaying { get; private set; }
+        [SerializeField] AnimationClip m_Clip;
+        [SerializeField] AnimationClip[] m_Clips = new AnimationClip[0];
+        [SerializeField] string[] m_ClipNames = new string[0];
+        readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+        AnimationState m_Playing;
+
+        public bool isPlaying
+        {
+            get { return m_Playing != null; }
+        }
 
         public bool Play()
         {
-            isPlaying = true;
-            return true;
+            return m_Clip != null && Play(m_Clip.name);
         }
 
         public void CrossFade(string animation)
         {
-            m_Playing = animation;
-            isPlaying = true;
+            Play(animation);
         }
 
         public bool IsPlaying(string name)
         {
-            return isPlaying && m_Playing == name;
+            return m_Playing != null && m_Playing.name == name;
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            m_Playing = null;
         }
 
         public AnimationClip clip
@@ -171,39 +178,132 @@ namespace UnityEngine
             set { m_Clip = value; }
         }
 
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            m_Clips = new List<AnimationClip>(m_Clips) { clip }.ToArray();
+            m_ClipNames = new List<string>(m_ClipNames) { newName }.ToArray();
+        }
+
+        public AnimationClip GetClip(string name)
+        {
+            int i = Array.IndexOf(m_ClipNames, name);
+            return i >= 0 ? m_Clips[i] : m_Clip != null && m_Clip.name == name ? m_Clip : null;
+        }
+
         public AnimationState this[string name]
         {
             get
             {
-                if (m_Clip == null || m_Clip.name != name)
+                AnimationClip found = GetClip(name);
+                if (found == null)
                 {
                     return null;
                 }
-                if (m_State == null || m_State.clip != m_Clip)
+                AnimationState state;
+                if (!m_States.TryGetValue(name, out state) || state.clip != found)
                 {
-                    m_State = new AnimationState() { clip = m_Clip };
+                    m_States[name] = state = new AnimationState() { clip = found, name = name };
                 }
-                return m_State;
+                return state;
             }
         }
 
         public bool Play(string animation)
         {
-            if (this[animation] == null)
+            AnimationState state = this[animation];
+            if (state == null)
             {
                 return false;
             }
-            m_Playing = animation;
-            return Play();
+            state.time = 0;
+            m_Playing = state;
+            if (!s_Playing.Contains(this))
+            {
+                s_Playing.Add(this);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Moves the playing clips on by the frame's time: the events passed are sent, and a clip
+        /// that reaches its length stops (a looping one starts again).
+        /// </summary>
+        internal static void Advance(float deltaTime)
+        {
+            foreach (Animation animation in s_Playing.ToArray())
+            {
+                AnimationState state = animation.m_Playing;
+                if (state == null || animation.m_Destroyed)
+                {
+                    s_Playing.Remove(animation);
+                    continue;
+                }
+                if (!animation.m_Enabled || !animation.gameObject.activeInHierarchy)
+                {
+                    continue;
+                }
+                float from = state.time;
+                state.time += deltaTime;
+                bool ends = state.time >= state.clip.length;
+                foreach (AnimationEvent e in state.clip.events)
+                {
+                    if (animation.m_Playing == state && e.time >= from && (e.time < state.time || ends && e.time <= state.clip.length))
+                    {
+                        animation.gameObject.SendMessage(e.functionName, e.intParameter, SendMessageOptions.RequireReceiver);
+                    }
+                }
+                if (ends && animation.m_Playing == state)
+                {
+                    if (state.clip.wrapMode == WrapMode.Loop)
+                    {
+                        state.time = 0;
+                    }
+                    else
+                    {
+                        animation.m_Playing = null;
+                    }
+                }
+            }
+        }
+    }
+
+    public enum WrapMode
+    {
+        Default = 0,
+        Once = 1,
+        Loop = 2,
+    }
+
+    /// <summary>
+    /// An animation: its name, length in seconds, wrap mode and events (set by whoever makes it).
+    /// </summary>
+    public class AnimationClip : Object
+    {
+        List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
+        public float length { get; set; }
+
+        public WrapMode wrapMode { get; set; }
+
+        public AnimationEvent[] events
+        {
+            get { return m_Events.ToArray(); }
+        }
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            m_Events.Add(evt);
         }
     }
 
     /// <summary>
-    /// An animation: its name and length in seconds (set by whoever makes it).
+    /// A call of a script's method (with its int parameter) at a time of a clip.
     /// </summary>
-    public class AnimationClip : Object
+    public class AnimationEvent
     {
-        public float length { get; set; }
+        public float time;
+        public string functionName;
+        public int intParameter;
     }
 
     /// <summary>
@@ -212,6 +312,7 @@ namespace UnityEngine
     public class AnimationState
     {
         public AnimationClip clip;
+        public string name;
         public float time;
     }
 

@@ -96,6 +96,7 @@ namespace UnityEngine
             }
             CallAll(behaviours, "FixedUpdate");
             CallAll(behaviours, "Update");
+            Animation.Advance(Time.deltaTime);
             foreach (MonoBehaviour b in behaviours)
             {
                 Animator animator = b.gameObject.GetComponent<Animator>();
