@@ -12,6 +12,7 @@ public static partial class Program
 			RegisterDragonKnightFighter(DragonKnightUtils.NPC_PATH + model);
 		}
 		RegisterDragonKnightBattleHud();
+		RegisterDragonKnightSkillSetting();
 
 		DragonKnightDungeonEntryPopup entry = Prefab<DragonKnightDungeonEntryPopup>(UI.UIManager.POPUP_ROOT + "DragonKnight/DragonKnightDungeonEntryPopup");
 		entry.m_RankItem.gameObject.SetActive(false);
@@ -20,14 +21,11 @@ public static partial class Program
 
 	/// <summary>
 	/// A fighter's model: its clips (the idle one loops; attack, spell and death carry the animation
-	/// events their skill scripts hang actions on), the event receiver, the "Action" attach point, and
-	/// a body that a tap finds on the battle layer.
+	/// events their skill scripts hang actions on), the event receiver and the "Action" attach point.
 	/// </summary>
 	static void RegisterDragonKnightFighter(string path)
 	{
-		GameObject model = Resources.RegisterPrefab(path, typeof(Animation), typeof(GuardEventReceiver), typeof(BoxCollider));
-		model.layer = LayerMask.NameToLayer("DragonBattle");
-		model.GetComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+		GameObject model = Resources.RegisterPrefab(path, typeof(Animation), typeof(GuardEventReceiver));
 		Resources.AddPart(model, "Action");
 		Animation animation = model.GetComponent<Animation>();
 		animation.AddClip(DragonKnightClip("Idle", 1f, WrapMode.Loop), "Idle");
@@ -77,5 +75,22 @@ public static partial class Program
 		OnClick(hud.BagButton, hud, "OnInventoryBtnClick");
 		OnClick(hud.ItemButotn, hud, "OnTemporaryItemClicked");
 		OnClick(hud.QuickBattleButton, hud, "OnSkip");
+	}
+
+	/// <summary>
+	/// The skill slots' screen: the bag, the battle slots AssignedSkill_1 to 3 (each a drop surface
+	/// and its skill's drag item) and a row of the skill list whose copy is dragged.
+	/// </summary>
+	static void RegisterDragonKnightSkillSetting()
+	{
+		GameObject screen = Resources.RegisterPrefab(DragonKnightUtils.SYSTEM_PATH + "DragonKnightSkillSetting");
+		Resources.AddPart(Resources.AddPart(screen, "Bag"), "Surface");
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject slot = Resources.AddPart(screen, "AssignedSkill_" + i);
+			Resources.AddPart(slot, "Surface");
+			Resources.AddPart(slot, "Item", typeof(DragonKnightDragDropItem));
+		}
+		Resources.AddPart(Resources.AddPart(screen, "Skill", typeof(DragonKnightSkillSettingItemRenderer)), "Item", typeof(DragonKnightDragDropItem)).GetComponent<DragonKnightDragDropItem>().cloneOnDrag = true;
 	}
 }

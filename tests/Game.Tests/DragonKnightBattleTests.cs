@@ -107,15 +107,19 @@ public class DragonKnightBattleTests : GameTest
 		Hud.QuickBattleButton.Click();
 		Frames(1);
 		Assert.Equal("2", fireball.m_CoolDown.text);
+		Assert.Equal(1f, fireball.m_Mask.material.GetFloat("_Percentage"));
 		RunUntil(() => Trigger is RoundPlayerEvil);
 		Assert.Equal(260, orc.Health);
 		RunUntil(() => Trigger == me);
 		Frames(20);
 		Assert.Equal("1", fireball.m_CoolDown.text);
+		Assert.Equal(0.5f, fireball.m_Mask.material.GetFloat("_Percentage"));
 		Assert.Equal(70, Width(Hud.MyHUD.ManaBar));
 
-		// To the end: the goblin's turn comes after the knight's, and the knight wins.
+		// To the end: the goblin's turn comes after the knight's, the fireball is ready again on the
+		// next but one, and the knight wins.
 		Assert.Equal(new long[] { 1, 2, 3, 1, 2, 1 }, BattleToItsEnd());
+		Assert.NotNull(fireball.m_ItemIcon.transform.Find("fx_cool_down(Clone)"));
 		Assert.Same(me, BattleManager.Instance.Winner);
 		Assert.False(orc.IsAlive);
 		Assert.Equal(Objects + "SFX/goblin_death", AudioManager.Instance.LastSound);
@@ -137,5 +141,46 @@ public class DragonKnightBattleTests : GameTest
 		Assert.Equal(new[] { "Defeat", "Damage: 980", "Damage: 1120", "Rounds: 8" },
 			new[] { result.m_LeftPanel.m_Result, result.m_LeftPanel.m_Damage, result.m_RightPanel.m_Damage, result.m_TotalRound }.Select(l => l.text));
 		Assert.Empty(Errors);
+	}
+
+	[Fact]
+	public void DraggingASkillOntoASlotMovesOrSwapsItAndSavesTheLayout()
+	{
+		Boot();
+		Transform screen = ((GameObject)Object.Instantiate(Resources.Load(Objects + "System/DragonKnightSkillSetting"))).transform;
+		DragonKnightDragDropItem first = screen.Find("AssignedSkill_1/Item").GetComponent<DragonKnightDragDropItem>();
+		DragonKnightDragDropItem second = screen.Find("AssignedSkill_2/Item").GetComponent<DragonKnightDragDropItem>();
+		Transform third = screen.Find("AssignedSkill_3");
+
+		// Slot 1's fireball onto slot 3 moves it; the saved layout comes back to the run.
+		Assert.Equal(new Dictionary<string, int> { { "2", 4002 }, { "3", 4001 } }, Drop(first, third));
+		Assert.Same(third.Find("Surface"), first.transform.parent);
+		Assert.Equal("sfx_city_dragon_skill_assign", AudioManager.Instance.LastSound);
+		Assert.Equal(4001, DB.DBManager.inst.DB_DragonKnightDungeon.GetDragonKnightDungeonData().AssignedSkill.GetTalentSkill(3));
+		Assert.Equal(new Dictionary<string, int> { { "2", 4001 }, { "3", 4002 } }, Drop(second, third));
+
+		// From the skill list a copy is dragged; its skill leaves its old slot.
+		Transform list = screen.Find("Skill");
+		list.GetComponent<DragonKnightSkillSettingItemRenderer>().TalentInfo = ConfigManager.inst.DB_DragonKnightTalent.GetDragonKnightTalentInfo(4001);
+		DragonKnightDragDropItem listed = list.Find("Item").GetComponent<DragonKnightDragDropItem>();
+		Assert.Equal(new Dictionary<string, int> { { "1", 4001 }, { "3", 4002 } }, Drop(listed, screen.Find("AssignedSkill_1")));
+		Assert.Same(listed.transform.parent, list);
+		Assert.NotNull(screen.Find("AssignedSkill_1/Surface/Item(Clone)"));
+
+		// A drop off the slots sends nothing and puts the item back; a refused save hides the copy's image.
+		Assert.Null(Drop(second, screen.Find("Bag")));
+		Assert.Same(third.Find("Surface"), second.transform.parent);
+		GameServer.Instance.Table("dragon_knight_dungeon").Clear();
+		Assert.NotNull(Drop(listed, screen.Find("AssignedSkill_2")));
+		Assert.False(screen.Find("AssignedSkill_2/Surface/Item(Clone)/m_Texture").gameObject.activeSelf);
+	}
+
+	static Dictionary<string, int> Drop(DragonKnightDragDropItem item, Transform slot)
+	{
+		int sent = GameServer.Instance.Received.Count;
+		item.StartDragging();
+		item.StopDragging(slot.Find("Surface").gameObject);
+		Frames(1);
+		return GameServer.Instance.Received.Count == sent ? null : GameServer.Instance.Received[sent].Value["skills"].ToObject<Dictionary<string, int>>();
 	}
 }
