@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UI;
@@ -182,5 +183,196 @@ public class DragonKnightBattleTests : GameTest
 		item.StopDragging(slot.Find("Surface").gameObject);
 		Frames(1);
 		return GameServer.Instance.Received.Count == sent ? null : GameServer.Instance.Received[sent].Value["skills"].ToObject<Dictionary<string, int>>();
+	}
+
+	[Fact]
+	public void DungeonPvpAndPracticeLineUpsComeInTurnOrder()
+	{
+		// Floor 3 of a floor-1 dungeon scales the monsters by 1.25^2: the orc's speed 60 gives 94,
+		// the goblin's 30 gives 47, around the knight's 50.
+		Run["current_level"] = 3;
+		Run["health"] = 700;
+		Run["mana"] = 40;
+		Boot();
+		List<RoundPlayer> dungeon = new RoundPlayerCreater().CreateData(6001);
+		Assert.Equal(new long[] { 3, 1, 2 }, dungeon.Select(p => p.PlayerId));
+		RoundPlayer me = dungeon[1];
+		Assert.IsType<RoundPlayerMoral>(me);
+		Assert.Equal("male", me.Model);
+		Assert.Equal(new[] { 700, 1000, 40, 100 }, new[] { me.Health, me.HealthMax, me.Mana, me.ManaMax });
+		Assert.Equal("goblin", dungeon[2].Model);
+		Assert.Equal(new[] { 157, 157, 32 }, new[] { dungeon[2].Health, dungeon[2].HealthMax, dungeon[2].Damge });
+
+		// PVP: the faster rival first; the knight starts full; the rival casts what its mana pays.
+		List<RoundPlayer> pvp = new RoundPlayerCreater().CreateData(new List<long> { 10002 }, new List<List<int>> { new List<int> { 4001 } });
+		Assert.Equal(new long[] { 2, 1 }, pvp.Select(p => p.PlayerId));
+		Assert.Equal("female", pvp[0].Model);
+		Assert.Equal(1000, pvp[1].Health);
+		Assert.Equal(4001, pvp[0].ChooseSkill());
+		pvp[0].Mana = 10;
+		Assert.Equal(0, pvp[0].ChooseSkill());
+
+		List<RoundPlayer> practice = new RoundPlayerCreater().CreateFakeData();
+		Assert.Equal(new long[] { 0, 2, 3, 4 }, practice.Select(p => p.PlayerId));
+		Assert.All(practice.GetRange(1, 3), p => Assert.Contains(p.Health, new[] { 200, 400 }));
+	}
+
+	[Fact]
+	public void SmallRoundGivesHitsWithReboundOrOneSkillCast()
+	{
+		ConfigManager.inst.Init();
+		RoundPlayer me = new RoundPlayerMoral { PlayerId = 1, Health = 500, Damge = 50, Mana = 100, MagicDamge = 10 };
+		me.Init();
+		RoundPlayer enemy = new RoundPlayerEvil { Health = 200, Defense = 10, Rebund = 3 };
+		enemy.Init();
+		List<RoundResult> results = new SmallRoundResultCreater().CreateSmallRoundResults(me, new List<RoundPlayer> { enemy });
+		Assert.Equal(2, results.Count);
+		Assert.Equal(RoundResult.ResultType.NormalDamage, results[0].Type);
+		Assert.Equal(-40, results[0].Value);
+		Assert.Same(me, results[1].Target);
+		Assert.Equal(RoundResult.ResultType.Rebound, results[1].Type);
+		Assert.Equal(new[] { 160, 497 }, new[] { enemy.Health, me.Health });
+
+		// Fireball: 40 and the magic damage, for 30 mana, without rebound.
+		me.SkillId = 4001;
+		RoundResult spell = Assert.Single(new SmallRoundResultCreater().CreateSmallRoundResults(me, new List<RoundPlayer> { enemy }));
+		Assert.Equal(RoundResult.ResultType.SpellDamage, spell.Type);
+		Assert.Equal(new[] { -50, 110, 70, 497 }, new[] { spell.Value, enemy.Health, me.Mana, me.Health });
+
+		// A heal on oneself stops at the maximum; a weak hit still takes 1.
+		me.SkillId = 4002;
+		Assert.Equal(RoundResult.ResultType.Enhance, Assert.Single(new SmallRoundResultCreater().CreateSmallRoundResults(me, new List<RoundPlayer> { me })).Type);
+		Assert.Equal(500, me.Health);
+		enemy.Damge = 1;
+		me.Defense = 5;
+		Assert.Equal(-1, new SmallRoundResultCreater().CreateSmallRoundResults(enemy, new List<RoundPlayer> { me })[0].Value);
+	}
+
+	[Fact]
+	public void SkillScriptsBecomeStagesAndActions()
+	{
+		GameObject model = (GameObject)Object.Instantiate(Resources.Load(Objects + "NPC/goblin"));
+		GuardSkill skill = GuardSkillParser.Parse(model, Resources.Load<TextAsset>(Objects + "NPCSKills/dk_skill_fireball"));
+		Assert.Equal("Spell", skill.Take);
+		Assert.Equal(new[] { GuardEventType.Start, GuardEventType.Hit, GuardEventType.End }, skill.EventDataList.ConvertAll(e => e.EventType));
+		GuardActionVFX vfx = (GuardActionVFX)skill.EventDataList[0].Actions["VFX"];
+		Assert.Same(model.transform.Find("Action").gameObject, vfx.AttachPoint);
+		Assert.Equal(new Vector3(0, 1, 0), vfx.Position);
+		Assert.IsType<GuardActionSpellEnd>(skill.EventDataList[2].Actions["SpellEnd"]);
+		Dictionary<string, GuardAction> actions = GuardEventDataParser.ParseActions(model, Resources.Load<TextAsset>(Objects + "Skills/dk_skill_fireball"));
+		Assert.Equal(new[] { "VFX", "SFX" }, actions.Keys);
+
+		// What is no script: no asset, no take, no stages; an unknown event; no action list.
+		Assert.Null(GuardSkillParser.Parse(model, null));
+		Assert.Null(GuardSkillParser.Parse(model, new TextAsset("{\"Stages\": []}")));
+		Assert.Null(GuardSkillParser.Parse(model, new TextAsset("{\"Take\": \"Spell\"}")));
+		GuardSkill odd = GuardSkillParser.Parse(model, new TextAsset("{\"Take\": \"Spell\", \"Stages\": [1, {\"Event\": \"Jump\"}]}"));
+		Assert.Equal(GuardEventType.Unknown, Assert.Single(odd.EventDataList).EventType);
+		Assert.Null(GuardEventDataParser.ParseActions(model, "[]"));
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
+	public void BattleHudShowsSpiritSkillsAndButtonsAndSpellsLandInABossRoom()
+	{
+		Run["room"] = new JObject { { "monster_group_id", 6001 }, { "boss", true } };
+		JObject user = GameServer.Instance.Record("user", "uid", 10001);
+		user["vip_level"] = 1;
+		user["vip_end_time"] = 2000000000;
+		Enter(ShowEntry());
+		RoundPlayer me = BattleManager.Instance.GetMyPlayer();
+		RunUntil(() => Trigger == me);
+
+		// Spirit against the level's cap, which the knight's benefits raise; its blink ends by itself.
+		Assert.Equal("7/12", Hud.SpiritValue.text);
+		DB.DBManager.inst.UpdateDatas(new Hashtable { { "dragon_knight", new ArrayList { new Hashtable { { "uid", 10001 }, { "spirit", 3 },
+			{ "benefits", new Hashtable { { "dk85", 0.5 } } } } } } }, null);
+		Assert.Equal("3/18", Hud.SpiritValue.text);
+		Hud.PlayerNoSpiritVFX();
+		Assert.Equal(Color.red, Hud.SpiritValue.color);
+		Frames(16);
+		Assert.Equal(Color.white, Hud.SpiritValue.color);
+
+		// Two open slots hold the run's skills; the third is locked.
+		DragonKnightTalentSkillSlot[] slots = Hud.TalentSlots;
+		Assert.Equal(new[] { 4001, 4002 }, new[] { slots[0].TalentInfo.internalId, slots[1].TalentInfo.internalId });
+		Assert.True(slots[2].IsEmpty);
+		Assert.Equal(new[] { false, false, true }, System.Array.ConvertAll(slots, s => s.m_Lock.gameObject.activeSelf));
+
+		// In the boss room the fireball lands; the heal, on the knight's next turn, stops at its maximum.
+		UICamera.Notify(slots[0].m_Toggle.gameObject, "OnClick", null);
+		Frames(1);
+		Hud.QuickBattleButton.Click();
+		RunUntil(() => Trigger is RoundPlayerEvil);
+		Assert.Equal(260, BattleManager.Instance.GetPlayer(3).Health);
+		RunUntil(() => Trigger == me);
+		UICamera.Notify(slots[1].m_Toggle.gameObject, "OnClick", null);
+		Frames(1);
+		Hud.QuickBattleButton.Click();
+		Assert.Equal(new[] { 1000, 50 }, new[] { me.Health, me.Mana });
+		RunUntil(() => Trigger is RoundPlayerEvil);
+		Assert.Equal(Objects + "SFX/dk_skill_heal", AudioManager.Instance.LastSound);
+
+		// A new run's skills rebuild the bar and the knight's health.
+		DB.DBManager.inst.UpdateDatas(new Hashtable { { "dragon_knight_dungeon", new ArrayList { new Hashtable { { "uid", 10001 }, { "health", 300 },
+			{ "skills", new Hashtable { { "1", 4002 } } } } } } }, null);
+		Assert.Equal(4002, slots[0].TalentInfo.internalId);
+		Assert.True(slots[1].IsEmpty);
+		Assert.Equal(300, me.Health);
+
+		// Speed and quick battle follow the VIP privileges while VIP runs; bag, items and the
+		// settings open their popups; a slot shows its skill's details out of battle only, and
+		// an empty slot none.
+		Hud.ShowSpeedAndQuickBattle();
+		Assert.Equal(new[] { true, false }, new[] { Hud.SpeedButton.gameObject.activeSelf, Hud.QuickBattleButton.gameObject.activeSelf });
+		DB.DBManager.inst.UpdateDatas(new Hashtable { { "user", new ArrayList { new Hashtable { { "uid", 10001 }, { "vip_level", 2 } } } } }, null);
+		Hud.ShowSpeedAndQuickBattle();
+		Assert.True(Hud.QuickBattleButton.gameObject.activeSelf);
+		DB.DBManager.inst.UpdateDatas(new Hashtable { { "user", new ArrayList { new Hashtable { { "uid", 10001 }, { "vip_end_time", 1 } } } } }, null);
+		Hud.ShowSpeedAndQuickBattle();
+		Assert.False(Hud.SpeedButton.gameObject.activeSelf);
+		Hud.HideBagAndItems();
+		Assert.False(Hud.BagButton.gameObject.activeSelf);
+		Hud.ShowBagAndItems();
+		Hud.BagButton.Click();
+		Hud.ItemButotn.Click();
+		Hud.OnQuitBattle();
+		UICamera.Notify(slots[0].gameObject, "OnClick", null);
+		DragonKnightSystem.Instance.RoomManager.CurrentRoom = null;
+		UICamera.Notify(slots[1].gameObject, "OnClick", null);
+		UICamera.Notify(slots[0].gameObject, "OnClick", null);
+		Assert.Equal(new[] { "DragonKnightDungeonInventoryPopup", "DungeonTemporaryItemsPopup", "DragonKnightDungeonSettingPopup", "DragonKnightTalentSkillDetailPopup" },
+			UIManager.inst.OpenPopups.ConvertAll(p => p.name));
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
+	public void ConfigurationsListBundlesAndUiNumbersAndBarsTweenToTheirProgress()
+	{
+		string cached = Path.Combine(BundleManager.Instance.CacheFolder, "dragon_knight_npc");
+		Directory.CreateDirectory(BundleManager.Instance.CacheFolder);
+		File.WriteAllText(cached, "");
+		Assert.Equal(new[] { "dragon_knight_room", "dragon_knight_npc", "dragon_knight_vfx" }, DragonKnightBundleConfiguration.Instance.GetBundleNames());
+		Assert.Equal(new[] { "dragon_knight_room", "dragon_knight_vfx" }, DragonKnightBundleConfiguration.Instance.GetNonCachedBundleNames());
+		File.Delete(cached);
+		Assert.Equal(0.3f, DragonKnightUIConfiguration.Instance.GetConfiguration()["shake_strength"]);
+
+		// The bar waits half a second, then reaches progress × 100 in a tenth; at 0 it fills simply.
+		DragonKnightBattleHud hud = ((GameObject)Resources.Load(Objects + "System/DragonKnightBattleHud")).GetComponent<DragonKnightBattleHud>();
+		DragonKnightScrollBar bar = Object.Instantiate(hud.MyHUD.HealthBar);
+		UISpriteMesh mesh = bar.GetComponentInChildren<UISpriteMesh>();
+		int finished = 0;
+		bar.OnTweenFinished = () => finished++;
+		bar.SetProgress(0.37f);
+		Frames(10);
+		Assert.Equal(100, mesh.width);
+		Frames(10);
+		Assert.Equal(new[] { 37, 1 }, new[] { mesh.width, finished });
+		bar.SetProgress(-1f);
+		Frames(20);
+		Assert.Equal(0, mesh.width);
+		Assert.Equal(UISpriteMesh.FillType.Simple, mesh.fillType);
+		bar.Reset();
+		Assert.Equal(new object[] { 100, UISpriteMesh.FillType.Sliced }, new object[] { mesh.width, mesh.fillType });
 	}
 }
