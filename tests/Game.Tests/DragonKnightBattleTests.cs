@@ -135,7 +135,7 @@ public class DragonKnightBattleTests : GameTest
 		Enter(ShowEntry());
 		DragonKnightPVPSplashPopup splash = (DragonKnightPVPSplashPopup)UIManager.inst.OpenPopups.Last();
 		Assert.Equal("Knight10002", splash.m_RightDK.m_DKName.text);
-		splash.OnStartGame();
+		splash.transform.Find("StartButton").GetComponent<UIButton>().Click();
 		Assert.Equal(new long[] { 2, 1, 2, 1 }, BattleToItsEnd().Take(4));
 
 		DragonKnightPVPResultPopup result = (DragonKnightPVPResultPopup)UIManager.inst.OpenPopups.Last();

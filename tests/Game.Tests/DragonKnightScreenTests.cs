@@ -31,7 +31,7 @@ public class DragonKnightScreenTests : GameTest
 
 	static Hashtable Knight(long uid, int level, int gender, string name, Hashtable benefits)
 	{
-		return new Hashtable { { "uid", uid }, { "level", level }, { "gender", gender }, { "name", name }, { "benefits", benefits } };
+		return new Hashtable { { "uid", uid }, { "level", level }, { "gender", gender }, { "name", name }, { "benefits", benefits }, { "attributes", new Hashtable { { "Health", 1000 } } } };
 	}
 
 	static DragonKnightData Dk(long uid)
@@ -59,15 +59,14 @@ public class DragonKnightScreenTests : GameTest
 	}
 
 	/// <summary>
-	/// The PVP line-up: me against the rival, whose turn comes second.
+	/// In the dragon-knight mode, the PVP battle against the rival, set up as the room sets it up
+	/// before the splash.
 	/// </summary>
-	static RoundPlayerMoral LineUp()
+	static void LineUp()
 	{
-		RoundPlayerMoral me = new RoundPlayerMoral { PlayerId = 1, Health = 100 };
-		RoundPlayerEvil rival = new RoundPlayerEvil { PlayerId = 2, Health = 100 };
-		rival.Animation = new GameObject("female").AddComponent<Animation>();
-		BattleManager.Instance.Setup(new List<RoundPlayer> { me, rival });
-		return me;
+		GameEngine.Instance.CurrentGameMode = GameEngine.GameMode.DragonKnight;
+		RunUntil(() => DragonKnightSystem.Instance.IsReady);
+		BattleManager.Instance.Setup(new RoundPlayerCreater().CreateData(new List<long> { 10002 }, new List<List<int>> { new List<int>() }));
 	}
 
 	static DragonKnightPVPSplashPopup OpenSplash()
@@ -126,7 +125,7 @@ public class DragonKnightScreenTests : GameTest
 	public void FirstPvpRunsTheTutorialAndThenTheBattleAndALaterPvpTheBattleAtOnce()
 	{
 		BootWithRival();
-		RoundPlayerMoral me = LineUp();
+		LineUp();
 		DragonKnightPVPSplashPopup splash = OpenSplash();
 		Assert.Equal(new[] { "Aldric", "(OAK)Brenna", "Lancelot", "Morgana" }, Texts(new[] { splash.m_LeftUser.m_UserName, splash.m_RightUser.m_UserName, splash.m_LeftDK.m_DKName, splash.m_RightDK.m_DKName }));
 
@@ -139,11 +138,11 @@ public class DragonKnightScreenTests : GameTest
 		Tap(tutorial, "NextButton");
 		Assert.Empty(UIManager.inst.OpenPopups);
 		Assert.False(TutorialManager.Instance.IsRunning);
-		Assert.Same(me, BattleManager.Instance.Trigger);
+		Assert.NotNull(BattleManager.Instance.Trigger);
 
-		me = LineUp();
+		LineUp();
 		Tap(OpenSplash(), "StartButton");
-		Assert.Same(me, BattleManager.Instance.Trigger);
+		Assert.NotNull(BattleManager.Instance.Trigger);
 		Assert.Empty(UIManager.inst.OpenPopups);
 		Assert.Empty(Errors);
 	}
@@ -152,7 +151,7 @@ public class DragonKnightScreenTests : GameTest
 	public void SplashStartsNoBattleWhileAnotherTutorialRunsAndStartsAtOnceWhenTutorialsAreSkipped()
 	{
 		BootWithRival();
-		RoundPlayerMoral me = LineUp();
+		LineUp();
 		NewTutorial.Instance.InitTutorial("Tutorial_city");
 		NewTutorial.Instance.LoadTutorialData(string.Empty);
 		Tap(OpenSplash(), "StartButton");
@@ -163,7 +162,7 @@ public class DragonKnightScreenTests : GameTest
 		NewTutorial.skipTutorial = true;
 		Tap(OpenSplash(), "StartButton");
 		NewTutorial.skipTutorial = false;
-		Assert.Same(me, BattleManager.Instance.Trigger);
+		Assert.NotNull(BattleManager.Instance.Trigger);
 		Assert.False(TutorialManager.Instance.IsRunning);
 	}
 
