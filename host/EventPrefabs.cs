@@ -100,7 +100,7 @@ public static partial class Program
 	}
 
 	/// <summary>
-	/// The lucky draw: the card prefab, the bonus count in a frame of its own, the bonus clip, and the
+	/// The lucky draw: the card prefab, the bonus count in a frame of its own, the bonus and reset clips, and the
 	/// free reward button carrying its badge.
 	/// </summary>
 	static void RegisterLotteryDiyPrefabs()
@@ -109,6 +109,7 @@ public static partial class Program
 		lottery.itemPrefab = Resources.RegisterPrefab("Prefab/UI/LotteryDiy/LotteryDiyItemRendererEx", typeof(LotteryDiyItemRendererEx));
 		lottery.rewardPropsCountText.transform.SetParent(Resources.AddPart(lottery.gameObject, "BonusFrame").transform, false);
 		lottery.specialPropsAnim.clip = new AnimationClip() { name = "fx_SurpriseItem_ain", length = 1f };
+		lottery.specialPropsAnim.AddClip(new AnimationClip() { name = "fx_SurpriseItem_reset" }, "fx_SurpriseItem_reset");
 		UIButton freeReward = OnClick(Resources.AddPart(lottery.gameObject, "FreeRewardButton").transform, lottery, "OnFreeRewardBtnPressed");
 		lottery.freeBadgeNode.transform.SetParent(freeReward.transform, false);
 	}
