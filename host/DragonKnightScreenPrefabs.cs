@@ -32,10 +32,11 @@ public static partial class Program
 		OnClick(Part<UIButton>(result, "OkayButton"), result, "OnOkay");
 
 		// Each side of the comparison: its benefit row templates (off) and a slot for each kind of
-		// equipment, showing its tip when tapped.
+		// equipment, empty until an item is shown, showing its tip when tapped.
 		DragonKnightPVPComparisonPopup comparison = Prefab<DragonKnightPVPComparisonPopup>(UIManager.POPUP_ROOT + "DragonKnight/DragonKnightPVPComparisonPopup");
 		OnClick(Part<UIButton>(comparison, "CloseButton"), comparison, "OnClosePressed");
 		FieldInfo equipmentType = typeof(DragonKnightEquipmentSlot).GetField("m_EquipmentType", BindingFlags.Instance | BindingFlags.NonPublic);
+		FieldInfo equippedMark = typeof(DragonKnightEquipmentSlot).GetField("m_Equipped", BindingFlags.Instance | BindingFlags.NonPublic);
 		foreach (DragonKnightPVPComparisonPanel panel in new[] { comparison.m_SourcePanel, comparison.m_TargetPanel })
 		{
 			foreach (GameObject row in new[] { panel.m_ItemPrefab, panel.m_ItemPrefabLast })
@@ -48,6 +49,7 @@ public static partial class Program
 			{
 				DragonKnightEquipmentSlot slot = Part<DragonKnightEquipmentSlot>(panel, type + "Slot");
 				equipmentType.SetValue(slot, type);
+				((GameObject)equippedMark.GetValue(slot)).SetActive(false);
 				OnClick(slot, slot, "OnItemClick");
 				panel.m_EquipmentSlots[(int)type - 1] = slot;
 			}

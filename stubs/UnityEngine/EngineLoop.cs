@@ -85,6 +85,9 @@ namespace UnityEngine
         public static void Step()
         {
             Time.Advance(FrameStep);
+            // What was destroyed since the last frame (a scene's object refusing itself as it
+            // woke) is gone before anything starts.
+            RunDestroyQueue();
             MonoBehaviour[] behaviours = s_Behaviours.ToArray();
             foreach (MonoBehaviour b in behaviours)
             {
@@ -115,8 +118,6 @@ namespace UnityEngine
                 string scene = s_PendingScene;
                 s_PendingScene = null;
                 LoadNow(scene);
-                // What the scene's objects destroyed while waking goes before it starts.
-                RunDestroyQueue();
             }
         }
 

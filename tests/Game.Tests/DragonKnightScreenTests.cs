@@ -210,6 +210,7 @@ public class DragonKnightScreenTests : GameTest
 		Assert.True(helmet.transform.Find("m_Equipped").gameObject.activeSelf);
 		Assert.Equal("knight_helmet", helmet.transform.Find("m_ItemIcon").GetComponent<UITexture>().mainTexture.name);
 		Assert.Null(mine.m_EquipmentSlots[0].transform.Find("m_ItemIcon").GetComponent<UITexture>().mainTexture);
+		Assert.False(mine.m_EquipmentSlots[0].transform.Find("m_Equipped").gameObject.activeSelf);
 		Assert.Null(theirs.m_EquipmentSlots[1].transform.Find("m_ItemIcon").GetComponent<UITexture>().mainTexture);
 		Assert.Empty(Errors);
 	}

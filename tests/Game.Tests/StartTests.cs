@@ -78,6 +78,16 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void BootSceneLoadedAgainKeepsTheRunningEngineAndLogsInOnce()
+	{
+		Boot();
+		Application.LoadLevel(Program.BootScene);
+		Frames(5);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<GameEngine>());
+		Assert.Single(GameServer.Instance.Received, r => r.Key == "Player:loadUserData");
+	}
+
+	[Fact]
 	public void BackKeyAsksToQuitAndConfirmQuits()
 	{
 		Boot();
