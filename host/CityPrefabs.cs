@@ -6,8 +6,8 @@ public static partial class Program
 	static void RegisterCityPrefabs()
 	{
 		TimerChestConfirmPopup chest = Prefab<TimerChestConfirmPopup>(UI.UIManager.POPUP_ROOT + "TimerChest/TimerChestConfirmPopup");
-		OnClick(Resources.AddPart(chest.gameObject, "Button").transform, chest, "OnButtonClick");
+		NamedButtons(chest, "Button", "OnButtonClick");
 		BigTimerChestCollectPopup bigChest = Prefab<BigTimerChestCollectPopup>(UI.UIManager.POPUP_ROOT + "TimerChest/BigTimerChestCollectPopup");
-		OnClick(Resources.AddPart(bigChest.gameObject, "Button").transform, bigChest, "OnButtonClick");
+		NamedButtons(bigChest, "Button", "OnButtonClick");
 	}
 }

@@ -16,7 +16,7 @@ public static partial class Program
 
 		DragonKnightDungeonEntryPopup entry = Prefab<DragonKnightDungeonEntryPopup>(UI.UIManager.POPUP_ROOT + "DragonKnight/DragonKnightDungeonEntryPopup");
 		entry.m_RankItem.gameObject.SetActive(false);
-		OnClick(Part<Transform>(entry, "EnterButton"), entry, "OnEnterPressed");
+		NamedButtons(entry, "EnterButton", "OnEnterPressed");
 	}
 
 	/// <summary>

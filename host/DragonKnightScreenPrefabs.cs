@@ -19,22 +19,21 @@ public static partial class Program
 		skill.skillTexture.transform.SetParent(skill.skillItemNode.transform, false);
 		OnClick(skill, skill, "OnSkillItemClicked");
 		DragonKnightSkillInfoPopup info = Prefab<DragonKnightSkillInfoPopup>(UIManager.POPUP_ROOT + "DragonKnight/DragonKnightSkillInfoPopup");
-		OnClick(Part<UIButton>(info, "CloseButton"), info, "OnCloseBtnPressed");
+		NamedButtons(info, "CloseButton", "OnCloseBtnPressed");
 
 		DragonKnightLevelUpPopup levelUp = Prefab<DragonKnightLevelUpPopup>(UIManager.POPUP_ROOT + "DragonKnight/DragonKnightLevelUpPopup");
-		OnClick(Part<UIButton>(levelUp, "CloseButton"), levelUp, "OnClosePressed");
+		NamedButtons(levelUp, "CloseButton", "OnClosePressed");
 		DragonKnightPVPSplashPopup splash = Prefab<DragonKnightPVPSplashPopup>(UIManager.POPUP_ROOT + "DragonKnight/DragonKnightPVPSplashPopup");
-		OnClick(Part<UIButton>(splash, "StartButton"), splash, "OnStartGame");
+		NamedButtons(splash, "StartButton", "OnStartGame");
 		TutorialPopup tutorial = Prefab<TutorialPopup>(UIManager.POPUP_ROOT + "Tutorial/TutorialPopup");
-		OnClick(Part<UIButton>(tutorial, "NextButton"), tutorial, "OnNext");
+		NamedButtons(tutorial, "NextButton", "OnNext");
 		DragonKnightPVPResultPopup result = Prefab<DragonKnightPVPResultPopup>(UIManager.POPUP_ROOT + "DragonKnight/DragonKnightPVPResultPopup");
-		OnClick(Part<UIButton>(result, "CompareButton"), result, "OnCompare");
-		OnClick(Part<UIButton>(result, "OkayButton"), result, "OnOkay");
+		NamedButtons(result, "CompareButton", "OnCompare", "OkayButton", "OnOkay");
 
 		// Each side of the comparison: its benefit row templates (off) and a slot for each kind of
 		// equipment, empty until an item is shown, showing its tip when tapped.
 		DragonKnightPVPComparisonPopup comparison = Prefab<DragonKnightPVPComparisonPopup>(UIManager.POPUP_ROOT + "DragonKnight/DragonKnightPVPComparisonPopup");
-		OnClick(Part<UIButton>(comparison, "CloseButton"), comparison, "OnClosePressed");
+		NamedButtons(comparison, "CloseButton", "OnClosePressed");
 		FieldInfo equipmentType = typeof(DragonKnightEquipmentSlot).GetField("m_EquipmentType", BindingFlags.Instance | BindingFlags.NonPublic);
 		FieldInfo equippedMark = typeof(DragonKnightEquipmentSlot).GetField("m_Equipped", BindingFlags.Instance | BindingFlags.NonPublic);
 		foreach (DragonKnightPVPComparisonPanel panel in new[] { comparison.m_SourcePanel, comparison.m_TargetPanel })

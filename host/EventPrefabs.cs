@@ -77,7 +77,7 @@ public static partial class Program
 		hall.itemPrefab = row;
 		hall.recordPrefab = record;
 		AuctionHallRecordInfoPopup popup = Prefab<AuctionHallRecordInfoPopup>(UIManager.POPUP_ROOT + "Auction/AuctionHallRecordInfoPopup");
-		OnClick(Resources.AddPart(popup.gameObject, "CloseButton").transform, popup, "OnCloseHandler");
+		NamedButtons(popup, "CloseButton", "OnCloseHandler");
 	}
 
 	/// <summary>

@@ -47,4 +47,15 @@ public static partial class Program
 		b.onClick.Add(new EventDelegate(target, method));
 		return b;
 	}
+
+	/// <summary>
+	/// The view's buttons that have no field: pairs of a part's name and the view's handler it calls.
+	/// </summary>
+	static void NamedButtons(MonoBehaviour view, params string[] namesAndHandlers)
+	{
+		for (int i = 0; i < namesAndHandlers.Length; i += 2)
+		{
+			OnClick(Resources.AddPart(view.gameObject, namesAndHandlers[i]).transform, view, namesAndHandlers[i + 1]);
+		}
+	}
 }

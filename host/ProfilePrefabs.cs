@@ -20,7 +20,7 @@ public static partial class Program
 		OnClick(option, option, "OnOptionItemClicked");
 		option.gameObject.SetActive(false);
 		menu.itemTemplate = option.gameObject;
-		ProfileButtons(menu, "BackButton", "OnBckBtnClicked", "CloseButton", "OnCloseBtnClicked");
+		NamedButtons(menu, "BackButton", "OnBckBtnClicked", "CloseButton", "OnCloseBtnClicked");
 
 		LeaderBoardDetailDlg board = Prefab<LeaderBoardDetailDlg>(UIManager.DIALOG_ROOT + "LeaderBoard/LeaderBoardDetailDlg");
 		LeaderDetailItem row = Part<LeaderDetailItem>(board, "LeaderDetailItem");
@@ -40,7 +40,7 @@ public static partial class Program
 		OnClick(info.blockBtn, info, "OnBlockBtnClicked");
 		OnClick(info.lookupBtn, info, "OnLookUpBtnClicked");
 		OnClick(info.emailBtn, info, "OnEmailBtnClicked");
-		ProfileButtons(info, "CloseButton", "OnCloseBtnClicked");
+		NamedButtons(info, "CloseButton", "OnCloseBtnClicked");
 	}
 
 	static void RegisterPlayerProfilePrefabs()
@@ -54,7 +54,7 @@ public static partial class Program
 			OnClick(slot, slot, "OnClicked");
 		}
 		OnClick(profile.nominateButton, profile, "OnNominateBtnClick");
-		ProfileButtons(profile, "BackButton", "OnBackBtnClick", "CloseButton", "OnCloseBtnClick", "MoreInfoButton", "OnMoreInfoClick",
+		NamedButtons(profile, "BackButton", "OnBackBtnClick", "CloseButton", "OnCloseBtnClick", "MoreInfoButton", "OnMoreInfoClick",
 			"SkillButton", "OnSkillBtnClick", "BoostButton", "OnBoostBtnClick", "MottoButton", "OnChangeMottoBtnClick",
 			"RenameButton", "OnRenameBtnClick", "SettingButton", "OnSettingBtPress", "AchievementButton", "OnAchievementBtPress",
 			"LeaderBoardButton", "OnLeaderBoradBtPress", "EquipmentEffectButton", "OnButtonViewEquipmentEffectClicked");
@@ -74,19 +74,8 @@ public static partial class Program
 		detail.allArtifactSlot = ProfileArtifactSlots(detail);
 		OnClick(detail.nominateButton, detail, "OnNominateBtnClick");
 		OnClick(detail.btnSendWonderGift, detail, "OnButtonSendWonderGiftClicked");
-		ProfileButtons(detail, "BackButton", "OnBackBtnClick", "CloseButton", "OnCloseBtnClick", "RenameButton", "OnRenameBtnClick",
+		NamedButtons(detail, "BackButton", "OnBackBtnClick", "CloseButton", "OnCloseBtnClick", "RenameButton", "OnRenameBtnClick",
 			"PortraitButton", "OnChangePortraitClick", "MottoButton", "OnChangeMottoBtnClick");
-	}
-
-	/// <summary>
-	/// The view's buttons that have no field: pairs of a part's name and the view's handler it calls.
-	/// </summary>
-	static void ProfileButtons(MonoBehaviour view, params string[] namesAndHandlers)
-	{
-		for (int i = 0; i < namesAndHandlers.Length; i += 2)
-		{
-			OnClick(Resources.AddPart(view.gameObject, namesAndHandlers[i]).transform, view, namesAndHandlers[i + 1]);
-		}
 	}
 
 	/// <summary>
@@ -128,7 +117,7 @@ public static partial class Program
 		OnClick(management.unbindWeChat, management, "OnBindWeChat");
 		OnClick(management.bindEmail, management, "OnBindEmail");
 		OnClick(management.unbindEmail, management, "OnBindEmail");
-		ProfileButtons(management, "HelpButton", "OnHelp", "CloseButton", "OnCloseHandler");
+		NamedButtons(management, "HelpButton", "OnHelp", "CloseButton", "OnCloseHandler");
 
 		AccountSwitchPopup switchPopup = Prefab<AccountSwitchPopup>(UIManager.POPUP_ROOT + "Account/AccountSwitchPopup");
 		OnClick(switchPopup.fbButton, switchPopup, "OnFB");
@@ -136,9 +125,9 @@ public static partial class Program
 		OnClick(switchPopup.gcButton, switchPopup, "OnGC");
 		OnClick(switchPopup.vkButton, switchPopup, "OnVK");
 		OnClick(switchPopup.wechatButton, switchPopup, "OnWechat");
-		ProfileButtons(switchPopup, "CloseButton", "OnCloseHandler");
+		NamedButtons(switchPopup, "CloseButton", "OnCloseHandler");
 
 		BindAccountPopup reminder = Prefab<BindAccountPopup>(UIManager.POPUP_ROOT + "Account/BindAccountPopup");
-		ProfileButtons(reminder, "BindButton", "OnBindHandler", "CloseButton", "OnCloseHandler");
+		NamedButtons(reminder, "BindButton", "OnBindHandler", "CloseButton", "OnCloseHandler");
 	}
 }
