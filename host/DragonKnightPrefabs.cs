@@ -11,6 +11,7 @@ public static partial class Program
 		{
 			RegisterDragonKnightFighter(DragonKnightUtils.NPC_PATH + model);
 		}
+		Prefab<RoomHud>(DragonKnightUtils.SYSTEM_PATH + "RoomHud").RoomCamera.transform.localPosition = DragonKnightCameraPlace;
 		RegisterDragonKnightBattleHud();
 		RegisterDragonKnightSkillSetting();
 
@@ -21,11 +22,16 @@ public static partial class Program
 
 	/// <summary>
 	/// A fighter's model: its clips (the idle one loops; attack, spell and death carry the animation
-	/// events their skill scripts hang actions on), the event receiver and the "Action" attach point.
+	/// events their skill scripts hang actions on), the event receiver, the "Action" attach point,
+	/// and a body-high collider on the DragonBattle layer that a tap meets.
 	/// </summary>
 	static void RegisterDragonKnightFighter(string path)
 	{
-		GameObject model = Resources.RegisterPrefab(path, typeof(Animation), typeof(GuardEventReceiver));
+		GameObject model = Resources.RegisterPrefab(path, typeof(Animation), typeof(GuardEventReceiver), typeof(BoxCollider));
+		model.layer = LayerMask.NameToLayer("DragonBattle");
+		BoxCollider body = model.GetComponent<BoxCollider>();
+		body.center = new Vector3(0, 1, 0);
+		body.size = new Vector3(1, 2, 1);
 		Resources.AddPart(model, "Action");
 		Animation animation = model.GetComponent<Animation>();
 		animation.AddClip(DragonKnightClip("Idle", 1f, WrapMode.Loop), "Idle");
@@ -49,13 +55,21 @@ public static partial class Program
 	}
 
 	/// <summary>
+	/// The place of the room's camera in its prefab and of the battle HUD's scene camera in its own,
+	/// back from the room's ground and looking at it. The dungeon puts both prefabs at its root, so
+	/// the scene camera maps a tap to the fighter that the room's camera shows there.
+	/// </summary>
+	static readonly Vector3 DragonKnightCameraPlace = new Vector3(2, 1, -10);
+
+	/// <summary>
 	/// The battle HUD: three skill slots whose toggles report a change, the kill-stack item, the
 	/// knight's health and mana bars, the spirit label whose blink ends in its animation-end event,
-	/// and the buttons' handlers.
+	/// the scene camera, and the buttons' handlers.
 	/// </summary>
 	static void RegisterDragonKnightBattleHud()
 	{
 		DragonKnightBattleHud hud = Prefab<DragonKnightBattleHud>(DragonKnightUtils.SYSTEM_PATH + "DragonKnightBattleHud");
+		hud.SceneCamera.transform.localPosition = DragonKnightCameraPlace;
 		hud.TalentSlots = new DragonKnightTalentSkillSlot[3];
 		for (int i = 0; i < hud.TalentSlots.Length; i++)
 		{

@@ -5,12 +5,12 @@ using UnityEngine;
 
 /// <summary>
 /// The turn-based dragon-knight battle. The fighters take turns in their order: an enemy attacks
-/// the local player's knight (or casts its skill) at once; the knight waits for AutoAttack, then
-/// attacks its target or casts the skill UserSkill chose. The small round's results are worked out
-/// then; when the hit lands (a Hit or SpellHit packet) the fighters it touches play them out, and
-/// once each has sent its Finish the next turn starts on the next Process. The battle is over when
-/// one side has no living fighter: a fighter of the other side is the winner, and a battle against
-/// a rival player opens its result.
+/// the local player's knight (or casts its skill) at once; the knight, on the next Process (or at
+/// AutoAttack), attacks its target or casts the skill UserSkill chose. The small round's results
+/// are worked out then; when the hit lands (a Hit or SpellHit packet) the fighters it touches play
+/// them out, and once each has sent its Finish the next turn starts on the next Process. The battle
+/// is over when one side has no living fighter: a fighter of the other side is the winner, and a
+/// battle against a rival player opens its result.
 /// </summary>
 public class BattleManager
 {
@@ -119,8 +119,13 @@ public class BattleManager
 		player.Receiver.Player = player;
 	}
 
+	/// <summary>
+	/// The battle HUD shows the speed and quick-battle buttons that the player's VIP privileges
+	/// give, and the first turn starts.
+	/// </summary>
 	public void Start()
 	{
+		DragonKnightSystem.Instance.Controller.BattleHud.ShowSpeedAndQuickBattle();
 		NextTurn();
 	}
 
@@ -159,10 +164,12 @@ public class BattleManager
 	}
 
 	/// <summary>
-	/// Runs each fighter's state step, then starts the next turn when the last one is done.
+	/// The knight acts on its turn; then each fighter's state step runs, and the next turn starts
+	/// when the last one is done.
 	/// </summary>
 	public void Process()
 	{
+		AutoAttack();
 		foreach (RoundPlayer player in m_Players.ToArray())
 		{
 			player.StateMacine.Process();

@@ -12,7 +12,8 @@ public class RoomManager
 
 	/// <summary>
 	/// The knight enters the run's room: the battle against its monsters (or boss) starts; against a
-	/// rival player the battle is set up and the duel's splash shows both players before it starts.
+	/// rival player the battle is set up (the rival's skills in slot order) and the duel's splash
+	/// shows both players before it starts.
 	/// </summary>
 	public void EnterCurrentRoom()
 	{
@@ -21,7 +22,7 @@ public class RoomManager
 		{
 			long rival = CurrentRoom.RivalUid;
 			DragonKnightDungeonData rivalRun = DBManager.inst.DB_DragonKnightDungeon.Get(rival);
-			List<int> skills = rivalRun == null ? new List<int>() : new List<int>(rivalRun.AssignedSkill.talentSkills.Values);
+			List<int> skills = rivalRun == null ? new List<int>() : new List<int>(new SortedDictionary<int, int>(rivalRun.AssignedSkill.talentSkills).Values);
 			BattleManager.Instance.Setup(new RoundPlayerCreater().CreateData(new List<long> { rival }, new List<List<int>> { skills }));
 			UIManager.inst.OpenPopup("DragonKnight/DragonKnightPVPSplashPopup", new DragonKnightPVPSplashPopup.Parameter
 			{

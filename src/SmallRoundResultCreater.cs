@@ -62,7 +62,10 @@ public class SmallRoundResultCreater
         trigger.SmallRoundStart();
         for (int i = 0; i < targets.Count; ++i)
         {
-            targets[i].SmallRoundStart();
+            if (targets[i] != trigger)
+            {
+                targets[i].SmallRoundStart();
+            }
         }
     }
 

@@ -63,8 +63,7 @@ public class DragonKnightBattleTests : GameTest
 	}
 
 	/// <summary>
-	/// Runs the battle, the knight attacking on its turns; returns the fighters in the order of
-	/// their turns.
+	/// Runs the battle's frames to its end; returns the fighters in the order of their turns.
 	/// </summary>
 	static List<long> BattleToItsEnd()
 	{
@@ -75,17 +74,28 @@ public class DragonKnightBattleTests : GameTest
 			{
 				turns.Add(Trigger.PlayerId);
 			}
-			if (Trigger is RoundPlayerMoral)
-			{
-				Hud.QuickBattleButton.Click();
-			}
 			Frames(1);
 		}
 		return turns;
 	}
 
+	/// <summary>
+	/// Taps the HUD where the room's camera shows the fighter's body, as the gesture recognizer
+	/// sends a tap.
+	/// </summary>
+	static void Tap(Vector3 body)
+	{
+		Vector3 screen = DragonKnightSystem.Instance.Controller.RoomHud.RoomCamera.WorldToScreenPoint(body);
+		Hud.gameObject.SendMessage("OnTap", new TapGesture { Position = screen });
+	}
+
+	static Vector3 Body(RoundPlayer fighter)
+	{
+		return fighter.Animation.transform.position + Vector3.up;
+	}
+
 	[Fact]
-	public void DungeonBattleFromTheEntryPopupRunsInTurnOrderToItsEnd()
+	public void DungeonBattleFromTheEntryPopupRunsToItsEndWithNoTap()
 	{
 		DragonKnightDungeonEntryPopup entry = ShowEntry();
 		Assert.Equal(new[] { "1. Brenna  9", "2. Aldric  1" }, entry.m_RankGrid.GetComponentsInChildren<UILabel>().Select(l => l.text));
@@ -93,38 +103,69 @@ public class DragonKnightBattleTests : GameTest
 		Enter(entry);
 		Assert.Equal(6001, DragonKnightSystem.Instance.RoomManager.CurrentRoom.MonsterGroupId);
 
-		// The orc (speed 60) hits the knight first: 40 less its 20 defense; the bar follows.
+		// The orc (speed 60), the knight (50) and the goblin (30) take turns; the knight hits the
+		// orc twice (160 less its 10 defense) and the goblin once, and wins. The orc hits it for
+		// 40 less its 20 defense, the goblin for 1 and a rebound of 2; the bar follows.
 		RoundPlayer me = BattleManager.Instance.GetMyPlayer();
-		RoundPlayer orc = BattleManager.Instance.GetPlayer(3);
-		RunUntil(() => Trigger == me);
-		Frames(20);
-		Assert.Equal(980, me.Health);
-		Assert.Equal(98, Width(Hud.MyHUD.HealthBar));
-
-		// The fireball tapped on the HUD: 40 on the orc for 30 mana, then two turns of cooldown.
-		DragonKnightTalentSkillSlot fireball = Hud.TalentSlots[0];
-		UICamera.Notify(fireball.m_Toggle.gameObject, "OnClick", null);
-		Frames(1);
-		Hud.QuickBattleButton.Click();
-		Frames(1);
-		Assert.Equal("2", fireball.m_CoolDown.text);
-		Assert.Equal(1f, fireball.m_Mask.material.GetFloat("_Percentage"));
-		RunUntil(() => Trigger is RoundPlayerEvil);
-		Assert.Equal(260, orc.Health);
-		RunUntil(() => Trigger == me);
-		Frames(20);
-		Assert.Equal("1", fireball.m_CoolDown.text);
-		Assert.Equal(0.5f, fireball.m_Mask.material.GetFloat("_Percentage"));
-		Assert.Equal(70, Width(Hud.MyHUD.ManaBar));
-
-		// To the end: the goblin's turn comes after the knight's, the fireball is ready again on the
-		// next but one, and the knight wins.
-		Assert.Equal(new long[] { 1, 2, 3, 1, 2, 1 }, BattleToItsEnd());
-		Assert.NotNull(fireball.m_ItemIcon.transform.Find("fx_cool_down(Clone)"));
+		Assert.Equal(new long[] { 3, 1, 2, 3, 1, 2, 1 }, BattleToItsEnd());
 		Assert.Same(me, BattleManager.Instance.Winner);
-		Assert.False(orc.IsAlive);
+		Assert.Equal(new[] { 956, 0, 0 }, new[] { me.Health, BattleManager.Instance.GetPlayer(3).Health, BattleManager.Instance.GetPlayer(2).Health });
+		Frames(20);
+		Assert.Equal(95, Width(Hud.MyHUD.HealthBar));
 		Assert.Equal(Objects + "SFX/goblin_death", AudioManager.Instance.LastSound);
 		Assert.Empty(Errors);
+	}
+
+	[Theory]
+	[InlineData(0, 0, false)]
+	[InlineData(2, 2000000000, true)]
+	public void SpeedAndQuickBattleShowAtTheBattleStartForAVipWithTheirPrivileges(int vipLevel, long vipEnd, bool shown)
+	{
+		JObject user = GameServer.Instance.Record("user", "uid", 10001);
+		user["vip_level"] = vipLevel;
+		user["vip_end_time"] = vipEnd;
+		Enter(ShowEntry());
+		Assert.Equal(new[] { shown, shown }, new[] { Hud.SpeedButton.gameObject.activeSelf, Hud.QuickBattleButton.gameObject.activeSelf });
+	}
+
+	[Fact]
+	public void ATapOnALivingEnemyMakesItTheTargetAndOnADeadOneKeepsIt()
+	{
+		Enter(ShowEntry());
+		RoundPlayer orc = BattleManager.Instance.GetPlayer(3);
+		RoundPlayer goblin = BattleManager.Instance.GetPlayer(2);
+		Vector3 goblinBody = Body(goblin);
+		Assert.Equal(3, BattleManager.Instance.TargetId);
+
+		// The tapped goblin takes the knight's first hit and dies; the orc tapped, then the dead goblin.
+		Tap(goblinBody);
+		Assert.Equal(2, BattleManager.Instance.TargetId);
+		RunUntil(() => !goblin.IsAlive);
+		Assert.Equal(300, orc.Health);
+		Tap(Body(orc));
+		Tap(goblinBody);
+		Assert.Equal(3, BattleManager.Instance.TargetId);
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
+	public void AHealTurnRecoversTheKnightsHealthAndManaPerRoundOnce()
+	{
+		Run["health"] = 500;
+		Run["mana"] = 50;
+		JObject attributes = (JObject)GameServer.Instance.Record("dragon_knight", "uid", 10001)["attributes"];
+		attributes["HealthRecover"] = 5;
+		attributes["MPRecover"] = 4;
+		Enter(ShowEntry());
+		Frames(1);
+		UICamera.Notify(Hud.TalentSlots[1].m_Toggle.gameObject, "OnClick", null);
+
+		// On its turn the knight heals 50 for 20 mana, and recovers 5 and 4 once.
+		RoundPlayer me = BattleManager.Instance.GetMyPlayer();
+		RunUntil(() => Trigger == me);
+		int[] before = { me.Health, me.Mana };
+		RunUntil(() => me.SkillId == 4002);
+		Assert.Equal(new[] { before[0] + 5 + 50, before[1] + 4 - 20 }, new[] { me.Health, me.Mana });
 	}
 
 	[Fact]
@@ -276,12 +317,36 @@ public class DragonKnightBattleTests : GameTest
 	public void BattleHudShowsSpiritSkillsAndButtonsAndSpellsLandInABossRoom()
 	{
 		Run["room"] = new JObject { { "monster_group_id", 6001 }, { "boss", true } };
-		JObject user = GameServer.Instance.Record("user", "uid", 10001);
-		user["vip_level"] = 1;
-		user["vip_end_time"] = 2000000000;
 		Enter(ShowEntry());
 		RoundPlayer me = BattleManager.Instance.GetMyPlayer();
+		Frames(1);
+
+		// Two open slots hold the run's skills; the third is locked.
+		DragonKnightTalentSkillSlot[] slots = Hud.TalentSlots;
+		Assert.Equal(new[] { 4001, 4002 }, new[] { slots[0].TalentInfo.internalId, slots[1].TalentInfo.internalId });
+		Assert.True(slots[2].IsEmpty);
+		Assert.Equal(new[] { false, false, true }, System.Array.ConvertAll(slots, s => s.m_Lock.gameObject.activeSelf));
+
+		// The fireball tapped during the orc's turn lands on the knight's: 40 on the orc for 30 mana,
+		// then two turns of cooldown.
+		UICamera.Notify(slots[0].m_Toggle.gameObject, "OnClick", null);
+		RunUntil(() => Trigger == BattleManager.Instance.GetPlayer(2));
+		Assert.Equal(260, BattleManager.Instance.GetPlayer(3).Health);
+		Assert.Equal("2", slots[0].m_CoolDown.text);
+		Assert.Equal(1f, slots[0].m_Mask.material.GetFloat("_Percentage"));
+
+		// The heal tapped then, on the knight's next turn, stops at its maximum; the fireball cools.
+		UICamera.Notify(slots[1].m_Toggle.gameObject, "OnClick", null);
 		RunUntil(() => Trigger == me);
+		Frames(1);
+		Assert.Equal(new[] { 1000, 50 }, new[] { me.Health, me.Mana });
+		Assert.Equal("1", slots[0].m_CoolDown.text);
+		Assert.Equal(0.5f, slots[0].m_Mask.material.GetFloat("_Percentage"));
+		RunUntil(() => Trigger is RoundPlayerEvil);
+		Assert.Equal(Objects + "SFX/dk_skill_heal", AudioManager.Instance.LastSound);
+		RunUntil(() => Trigger == me);
+		Frames(1);
+		Assert.NotNull(slots[0].m_ItemIcon.transform.Find("fx_cool_down(Clone)"));
 
 		// Spirit against the level's cap, which the knight's benefits raise; its blink ends by itself.
 		Assert.Equal("7/12", Hud.SpiritValue.text);
@@ -293,26 +358,6 @@ public class DragonKnightBattleTests : GameTest
 		Frames(16);
 		Assert.Equal(Color.white, Hud.SpiritValue.color);
 
-		// Two open slots hold the run's skills; the third is locked.
-		DragonKnightTalentSkillSlot[] slots = Hud.TalentSlots;
-		Assert.Equal(new[] { 4001, 4002 }, new[] { slots[0].TalentInfo.internalId, slots[1].TalentInfo.internalId });
-		Assert.True(slots[2].IsEmpty);
-		Assert.Equal(new[] { false, false, true }, System.Array.ConvertAll(slots, s => s.m_Lock.gameObject.activeSelf));
-
-		// In the boss room the fireball lands; the heal, on the knight's next turn, stops at its maximum.
-		UICamera.Notify(slots[0].m_Toggle.gameObject, "OnClick", null);
-		Frames(1);
-		Hud.QuickBattleButton.Click();
-		RunUntil(() => Trigger is RoundPlayerEvil);
-		Assert.Equal(260, BattleManager.Instance.GetPlayer(3).Health);
-		RunUntil(() => Trigger == me);
-		UICamera.Notify(slots[1].m_Toggle.gameObject, "OnClick", null);
-		Frames(1);
-		Hud.QuickBattleButton.Click();
-		Assert.Equal(new[] { 1000, 50 }, new[] { me.Health, me.Mana });
-		RunUntil(() => Trigger is RoundPlayerEvil);
-		Assert.Equal(Objects + "SFX/dk_skill_heal", AudioManager.Instance.LastSound);
-
 		// A new run's skills rebuild the bar and the knight's health.
 		DB.DBManager.inst.UpdateDatas(new Hashtable { { "dragon_knight_dungeon", new ArrayList { new Hashtable { { "uid", 10001 }, { "health", 300 },
 			{ "skills", new Hashtable { { "1", 4002 } } } } } } }, null);
@@ -320,17 +365,8 @@ public class DragonKnightBattleTests : GameTest
 		Assert.True(slots[1].IsEmpty);
 		Assert.Equal(300, me.Health);
 
-		// Speed and quick battle follow the VIP privileges while VIP runs; bag, items and the
-		// settings open their popups; a slot shows its skill's details out of battle only, and
-		// an empty slot none.
-		Hud.ShowSpeedAndQuickBattle();
-		Assert.Equal(new[] { true, false }, new[] { Hud.SpeedButton.gameObject.activeSelf, Hud.QuickBattleButton.gameObject.activeSelf });
-		DB.DBManager.inst.UpdateDatas(new Hashtable { { "user", new ArrayList { new Hashtable { { "uid", 10001 }, { "vip_level", 2 } } } } }, null);
-		Hud.ShowSpeedAndQuickBattle();
-		Assert.True(Hud.QuickBattleButton.gameObject.activeSelf);
-		DB.DBManager.inst.UpdateDatas(new Hashtable { { "user", new ArrayList { new Hashtable { { "uid", 10001 }, { "vip_end_time", 1 } } } } }, null);
-		Hud.ShowSpeedAndQuickBattle();
-		Assert.False(Hud.SpeedButton.gameObject.activeSelf);
+		// Bag, items and the settings open their popups; a slot shows its skill's details out of
+		// battle only, and an empty slot none.
 		Hud.HideBagAndItems();
 		Assert.False(Hud.BagButton.gameObject.activeSelf);
 		Hud.ShowBagAndItems();
