@@ -78,8 +78,8 @@ public static partial class Program
 	}
 
 	/// <summary>
-	/// The skill slots' screen: the bag, the battle slots AssignedSkill_1 to 3 (each a drop surface
-	/// and its skill's drag item) and a row of the skill list whose copy is dragged.
+	/// The skill slots' screen: the bag, the battle slots AssignedSkill_1 to 3 (each the container
+	/// of a drop surface and of its skill's drag item) and a row of the skill list whose copy is dragged.
 	/// </summary>
 	static void RegisterDragonKnightSkillSetting()
 	{
@@ -87,7 +87,7 @@ public static partial class Program
 		Resources.AddPart(Resources.AddPart(screen, "Bag"), "Surface");
 		for (int i = 1; i <= 3; i++)
 		{
-			GameObject slot = Resources.AddPart(screen, "AssignedSkill_" + i);
+			GameObject slot = Resources.AddPart(screen, "AssignedSkill_" + i, typeof(UIDragDropContainer));
 			Resources.AddPart(slot, "Surface");
 			Resources.AddPart(slot, "Item", typeof(DragonKnightDragDropItem));
 		}

@@ -1,8 +1,16 @@
-// Stand-in for the NGUI widget library: UIDragDropItem, the base of draggable items. Nothing is
-// dragged by a real touch: StartDragging() picks the item up (or a copy of it, with cloneOnDrag)
-// and StopDragging(surface) drops it on the surface object, calling the virtual
-// OnDragDropStart/OnDragDropRelease that subclasses override.
+// Stand-in for the NGUI widget library: UIDragDropItem, the base of draggable items, and
+// UIDragDropContainer, what a dropped item is put in. Nothing is dragged by a real touch:
+// StartDragging() picks the item up (or a copy of it, with cloneOnDrag) and StopDragging(surface)
+// drops it on the surface object, calling the virtual OnDragDropStart/OnDragDropRelease that
+// subclasses override.
 using UnityEngine;
+
+/// <summary>
+/// Marks the object that an item dropped on it, or on a surface inside it, becomes a child of.
+/// </summary>
+public class UIDragDropContainer : MonoBehaviour
+{
+}
 
 public class UIDragDropItem : MonoBehaviour
 {
@@ -76,7 +84,8 @@ public class UIDragDropItem : MonoBehaviour
     }
 
     /// <summary>
-    /// A drop on a surface makes the item a child of it, at its origin. A drop on nothing puts the
+    /// A drop on a surface makes the item a child of the surface's container (else of the
+    /// surface), at its origin. A drop on nothing puts the
     /// item back where it started, or destroys it when it is a copy. A grid or table that the item
     /// now sits in is laid out again.
     /// </summary>
@@ -84,7 +93,8 @@ public class UIDragDropItem : MonoBehaviour
     {
         if (surface != null)
         {
-            transform.SetParent(surface.transform, false);
+            UIDragDropContainer container = surface.GetComponentInParent<UIDragDropContainer>();
+            transform.SetParent(container == null ? surface.transform : container.transform, false);
             transform.localPosition = Vector3.zero;
         }
         else if (cloneOnDrag)

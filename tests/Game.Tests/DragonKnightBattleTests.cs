@@ -153,12 +153,13 @@ public class DragonKnightBattleTests : GameTest
 		DragonKnightDragDropItem second = screen.Find("AssignedSkill_2/Item").GetComponent<DragonKnightDragDropItem>();
 		Transform third = screen.Find("AssignedSkill_3");
 
-		// Slot 1's fireball onto slot 3 moves it; the saved layout comes back to the run.
+		// Slot 1's fireball onto slot 3 moves it into that slot; the saved layout comes back to the run.
 		Assert.Equal(new Dictionary<string, int> { { "2", 4002 }, { "3", 4001 } }, Drop(first, third));
-		Assert.Same(third.Find("Surface"), first.transform.parent);
+		Assert.Same(third, first.transform.parent);
 		Assert.Equal("sfx_city_dragon_skill_assign", AudioManager.Instance.LastSound);
 		Assert.Equal(4001, DB.DBManager.inst.DB_DragonKnightDungeon.GetDragonKnightDungeonData().AssignedSkill.GetTalentSkill(3));
-		Assert.Equal(new Dictionary<string, int> { { "2", 4001 }, { "3", 4002 } }, Drop(second, third));
+		// Dragged again from slot 3 onto slot 2, it swaps with the heal there.
+		Assert.Equal(new Dictionary<string, int> { { "2", 4001 }, { "3", 4002 } }, Drop(first, screen.Find("AssignedSkill_2")));
 
 		// From the skill list a copy is dragged; its skill leaves its old slot.
 		Transform list = screen.Find("Skill");
@@ -166,14 +167,14 @@ public class DragonKnightBattleTests : GameTest
 		DragonKnightDragDropItem listed = list.Find("Item").GetComponent<DragonKnightDragDropItem>();
 		Assert.Equal(new Dictionary<string, int> { { "1", 4001 }, { "3", 4002 } }, Drop(listed, screen.Find("AssignedSkill_1")));
 		Assert.Same(listed.transform.parent, list);
-		Assert.NotNull(screen.Find("AssignedSkill_1/Surface/Item(Clone)"));
+		Assert.NotNull(screen.Find("AssignedSkill_1/Item(Clone)"));
 
 		// A drop off the slots sends nothing and puts the item back; a refused save hides the copy's image.
 		Assert.Null(Drop(second, screen.Find("Bag")));
-		Assert.Same(third.Find("Surface"), second.transform.parent);
+		Assert.Same(screen.Find("AssignedSkill_2"), second.transform.parent);
 		GameServer.Instance.Table("dragon_knight_dungeon").Clear();
 		Assert.NotNull(Drop(listed, screen.Find("AssignedSkill_2")));
-		Assert.False(screen.Find("AssignedSkill_2/Surface/Item(Clone)/m_Texture").gameObject.activeSelf);
+		Assert.False(screen.Find("AssignedSkill_2/Item(Clone)/m_Texture").gameObject.activeSelf);
 	}
 
 	static Dictionary<string, int> Drop(DragonKnightDragDropItem item, Transform slot)
