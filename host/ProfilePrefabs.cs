@@ -15,7 +15,8 @@ public static partial class Program
 
 	static void RegisterLeaderBoardPrefabs()
 	{
-		LeaderBoardDlg menu = Prefab<LeaderBoardDlg>(UIManager.DIALOG_ROOT + "LeaderBoard/LeaderBoardDlg");
+		// The menu of the boards, that the profile opens with the board type.
+		LeaderBoardDlg menu = Prefab<LeaderBoardDlg>(UIManager.DIALOG_ROOT + "LeaderBoard/LeaderRankBoardDlg");
 		OptionItem option = Part<OptionItem>(menu, "OptionItem");
 		OnClick(option, option, "OnOptionItemClicked");
 		option.gameObject.SetActive(false);
@@ -50,8 +51,7 @@ public static partial class Program
 		profile.equipmentSwitchSlots = new[] { Part<EquipmentSwitchSlot>(profile, "EquipmentSwitch1"), Part<EquipmentSwitchSlot>(profile, "EquipmentSwitch2") };
 		for (HeroItemType type = HeroItemType.Helmet; type <= HeroItemType.Amulet; type++)
 		{
-			PlayerProfileEquipmentSlot slot = ProfileEquipmentSlot<PlayerProfileEquipmentSlot>(profile, type);
-			OnClick(slot, slot, "OnClicked");
+			ProfileEquipmentSlot<PlayerProfileEquipmentSlot>(profile, type);
 		}
 		OnClick(profile.nominateButton, profile, "OnNominateBtnClick");
 		NamedButtons(profile, "BackButton", "OnBackBtnClick", "CloseButton", "OnCloseBtnClick", "MoreInfoButton", "OnMoreInfoClick",
@@ -67,9 +67,7 @@ public static partial class Program
 		detail.equipmentPanel.slots = new PlayerProfileDetailEquipmentSlot[(int)HeroItemType.Amulet];
 		for (HeroItemType type = HeroItemType.Helmet; type <= HeroItemType.Amulet; type++)
 		{
-			PlayerProfileDetailEquipmentSlot slot = ProfileEquipmentSlot<PlayerProfileDetailEquipmentSlot>(detail.equipmentPanel, type);
-			OnClick(slot, slot, "OnClicked");
-			detail.equipmentPanel.slots[(int)type - 1] = slot;
+			detail.equipmentPanel.slots[(int)type - 1] = ProfileEquipmentSlot<PlayerProfileDetailEquipmentSlot>(detail.equipmentPanel, type);
 		}
 		detail.allArtifactSlot = ProfileArtifactSlots(detail);
 		OnClick(detail.nominateButton, detail, "OnNominateBtnClick");
@@ -93,12 +91,17 @@ public static partial class Program
 	}
 
 	/// <summary>
-	/// The equipment slot of that type, named after it.
+	/// The equipment slot of that type, named after it: a click and a press held on it show its
+	/// item's tip, the release hides it.
 	/// </summary>
-	static T ProfileEquipmentSlot<T>(Component owner, HeroItemType type) where T : Component
+	static T ProfileEquipmentSlot<T>(Component owner, HeroItemType type) where T : MonoBehaviour
 	{
 		T slot = Part<T>(owner, type.ToString());
 		typeof(T).GetField("m_EquipmentType", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(slot, type);
+		OnClick(slot, slot, "OnClicked");
+		Resources.AddToPrefab(slot.gameObject, typeof(UIEventTrigger));
+		slot.GetComponent<UIEventTrigger>().onPress.Add(new EventDelegate(slot, "OnPressHandler"));
+		slot.GetComponent<UIEventTrigger>().onRelease.Add(new EventDelegate(slot, "OnReleaseHandler"));
 		return slot;
 	}
 

@@ -1,8 +1,8 @@
 using UI;
 
 /// <summary>
-/// The leaderboard dialog of a scope ("LeaderBoard/LeaderRankBoardDlg"); only its parameter is used
-/// here.
+/// The board type that the profile opens the leaderboard menu with ("LeaderBoard/LeaderRankBoardDlg",
+/// LeaderBoardDlg); only its parameter is used here.
 /// </summary>
 public class RankBoardDlg : Dialog
 {

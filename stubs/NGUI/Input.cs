@@ -2,7 +2,7 @@
 // which sends an event message such as "OnClick" to an object as a tap would) and the controls
 // that answer those events or hold a value: buttons, event triggers, toggles, inputs and bars.
 // Nothing is hit by a real touch: a test or the host clicks with UIButton.Click() or
-// UICamera.Notify(go, "OnClick", null).
+// UICamera.Notify(go, "OnClick", null), and presses with UICamera.Notify(go, "OnPress", true/false).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -106,15 +106,30 @@ public class UIEventTrigger : MonoBehaviour
     public static UIEventTrigger current;
 
     public List<EventDelegate> onClick = new List<EventDelegate>();
+    public List<EventDelegate> onPress = new List<EventDelegate>();
+    public List<EventDelegate> onRelease = new List<EventDelegate>();
 
     void OnClick()
+    {
+        Execute(onClick);
+    }
+
+    /// <summary>
+    /// A press runs onPress, its release onRelease.
+    /// </summary>
+    void OnPress(bool pressed)
+    {
+        Execute(pressed ? onPress : onRelease);
+    }
+
+    void Execute(List<EventDelegate> list)
     {
         if (current != null || !enabled)
         {
             return;
         }
         current = this;
-        EventDelegate.Execute(onClick);
+        EventDelegate.Execute(list);
         current = null;
     }
 }

@@ -24,9 +24,20 @@ public class LeaderboardTests : GameTest
 		return UIManager.inst.CurrentDialog.GetComponentsInChildren<LeaderDetailItem>();
 	}
 
+	/// <summary>
+	/// The menu of the boards, opened by the own profile's Leaderboard button.
+	/// </summary>
+	static LeaderBoardDlg OpenMenu()
+	{
+		UIManager.inst.OpenDlg("PlayerProfile/PlayerProfileDlg", null, true, true, true);
+		Frames(2);
+		Click(UIManager.inst.CurrentDialog.transform.Find("LeaderBoardButton"));
+		return (LeaderBoardDlg)UIManager.inst.CurrentDialog;
+	}
+
 	static LeaderBoardDetailDlg OpenBoard(int category)
 	{
-		UIManager.inst.OpenDlg("LeaderBoard/LeaderBoardDlg");
+		OpenMenu();
 		Click(Options()[category]);
 		Frames(3);
 		return (LeaderBoardDetailDlg)UIManager.inst.CurrentDialog;
@@ -36,8 +47,8 @@ public class LeaderboardTests : GameTest
 	public void MenuOpensARankingInRankOrderWithTheOwnEntryThenGoesBackAndCloses()
 	{
 		Boot();
-		LeaderBoardDlg menu = (LeaderBoardDlg)UIManager.inst.OpenDlg("LeaderBoard/LeaderBoardDlg");
-		Assert.Equal("LEADERBOARDS", menu.title.text);
+		Assert.Equal("LEADERBOARDS", OpenMenu().title.text);
+		Assert.Equal(7, Options().Length);
 		LeaderBoardDetailDlg board = OpenBoard(OptionItem.CATEGORY_PLAYER_POWER);
 		Assert.Equal("Player:loadUserLeaderboard", GameServer.Instance.Received.Last().Key);
 		Assert.Equal("power", (string)GameServer.Instance.Received.Last().Value["category"]);

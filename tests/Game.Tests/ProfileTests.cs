@@ -123,6 +123,35 @@ public class ProfileTests : GameTest
 		Assert.Empty(Errors);
 	}
 
+	/// <summary>
+	/// Presses the slot as the UI camera does, holds it a second, and releases it: whether the tip
+	/// showed at once, and the item it showed after the hold.
+	/// </summary>
+	static long[] Hold(Component slot)
+	{
+		UICamera.Notify(slot.gameObject, "OnPress", true);
+		Frames(1);
+		bool atOnce = ItemTip.Instance.gameObject.activeSelf;
+		Frames(30);
+		long[] shown = { atOnce ? 1 : 0, ItemTip.Instance.gameObject.activeSelf ? ItemTip.Instance.ItemId : 0, ItemTip.Instance.InventoryItemId };
+		UICamera.Notify(slot.gameObject, "OnPress", false);
+		Assert.False(ItemTip.Instance.gameObject.activeSelf);
+		return shown;
+	}
+
+	[Fact]
+	public void AWornSlotHeldShowsItsItemsTipUntilReleasedInOwnAndOthersProfiles()
+	{
+		Boot();
+		PlayerProfileDlg own = (PlayerProfileDlg)UIManager.inst.OpenDlg("PlayerProfile/PlayerProfileDlg", null, true, true, true);
+		Frames(2);
+		Assert.Equal(new long[] { 0, 16001, 70001 }, Hold(Child<PlayerProfileEquipmentSlot>(own, "Helmet")));
+		PlayerProfileDlgDetail other = (PlayerProfileDlgDetail)UIManager.inst.OpenDlg("PlayerProfile/PlayerProfileDlgDetail", new PlayerProfileDlgDetail.Parameter { uid = 10002 }, true, true, true);
+		Frames(2);
+		Assert.Equal(new long[] { 0, 16002, 70003 }, Hold(other.equipmentPanel.slots[(int)HeroItemType.Weapon - 1]));
+		Assert.Empty(Errors);
+	}
+
 	[Fact]
 	public void KingViewingAPlayerWithoutAllianceInvitesGivesAndNominates()
 	{
