@@ -89,6 +89,7 @@ public static partial class Program
 		OnClick(hud.BagButton, hud, "OnInventoryBtnClick");
 		OnClick(hud.ItemButotn, hud, "OnTemporaryItemClicked");
 		OnClick(hud.QuickBattleButton, hud, "OnSkip");
+		NamedButtons(hud, "QuitButton", "OnQuitBattle");
 	}
 
 	/// <summary>

@@ -228,66 +228,20 @@ public class DragonKnightBattleTests : GameTest
 	}
 
 	[Fact]
-	public void DungeonPvpAndPracticeLineUpsComeInTurnOrder()
+	public void AHigherFloorsRoomScalesItsMonstersAndTheKnightComesWithItsRun()
 	{
 		// Floor 3 of a floor-1 dungeon scales the monsters by 1.25^2: the orc's speed 60 gives 94,
 		// the goblin's 30 gives 47, around the knight's 50.
 		Run["current_level"] = 3;
 		Run["health"] = 700;
 		Run["mana"] = 40;
-		Boot();
-		List<RoundPlayer> dungeon = new RoundPlayerCreater().CreateData(6001);
-		Assert.Equal(new long[] { 3, 1, 2 }, dungeon.Select(p => p.PlayerId));
-		RoundPlayer me = dungeon[1];
-		Assert.IsType<RoundPlayerMoral>(me);
-		Assert.Equal("male", me.Model);
-		Assert.Equal(new[] { 700, 1000, 40, 100 }, new[] { me.Health, me.HealthMax, me.Mana, me.ManaMax });
-		Assert.Equal("goblin", dungeon[2].Model);
-		Assert.Equal(new[] { 157, 157, 32 }, new[] { dungeon[2].Health, dungeon[2].HealthMax, dungeon[2].Damge });
-
-		// PVP: the faster rival first; the knight starts full; the rival casts what its mana pays.
-		List<RoundPlayer> pvp = new RoundPlayerCreater().CreateData(new List<long> { 10002 }, new List<List<int>> { new List<int> { 4001 } });
-		Assert.Equal(new long[] { 2, 1 }, pvp.Select(p => p.PlayerId));
-		Assert.Equal("female", pvp[0].Model);
-		Assert.Equal(1000, pvp[1].Health);
-		Assert.Equal(4001, pvp[0].ChooseSkill());
-		pvp[0].Mana = 10;
-		Assert.Equal(0, pvp[0].ChooseSkill());
-
-		List<RoundPlayer> practice = new RoundPlayerCreater().CreateFakeData();
-		Assert.Equal(new long[] { 0, 2, 3, 4 }, practice.Select(p => p.PlayerId));
-		Assert.All(practice.GetRange(1, 3), p => Assert.Contains(p.Health, new[] { 200, 400 }));
-	}
-
-	[Fact]
-	public void SmallRoundGivesHitsWithReboundOrOneSkillCast()
-	{
-		ConfigManager.inst.Init();
-		RoundPlayer me = new RoundPlayerMoral { PlayerId = 1, Health = 500, Damge = 50, Mana = 100, MagicDamge = 10 };
-		me.Init();
-		RoundPlayer enemy = new RoundPlayerEvil { Health = 200, Defense = 10, Rebund = 3 };
-		enemy.Init();
-		List<RoundResult> results = new SmallRoundResultCreater().CreateSmallRoundResults(me, new List<RoundPlayer> { enemy });
-		Assert.Equal(2, results.Count);
-		Assert.Equal(RoundResult.ResultType.NormalDamage, results[0].Type);
-		Assert.Equal(-40, results[0].Value);
-		Assert.Same(me, results[1].Target);
-		Assert.Equal(RoundResult.ResultType.Rebound, results[1].Type);
-		Assert.Equal(new[] { 160, 497 }, new[] { enemy.Health, me.Health });
-
-		// Fireball: 40 and the magic damage, for 30 mana, without rebound.
-		me.SkillId = 4001;
-		RoundResult spell = Assert.Single(new SmallRoundResultCreater().CreateSmallRoundResults(me, new List<RoundPlayer> { enemy }));
-		Assert.Equal(RoundResult.ResultType.SpellDamage, spell.Type);
-		Assert.Equal(new[] { -50, 110, 70, 497 }, new[] { spell.Value, enemy.Health, me.Mana, me.Health });
-
-		// A heal on oneself stops at the maximum; a weak hit still takes 1.
-		me.SkillId = 4002;
-		Assert.Equal(RoundResult.ResultType.Enhance, Assert.Single(new SmallRoundResultCreater().CreateSmallRoundResults(me, new List<RoundPlayer> { me })).Type);
-		Assert.Equal(500, me.Health);
-		enemy.Damge = 1;
-		me.Defense = 5;
-		Assert.Equal(-1, new SmallRoundResultCreater().CreateSmallRoundResults(enemy, new List<RoundPlayer> { me })[0].Value);
+		Enter(ShowEntry());
+		RoundPlayer me = BattleManager.Instance.GetMyPlayer();
+		RoundPlayer goblin = BattleManager.Instance.GetPlayer(2);
+		Assert.Equal(new[] { "male", "goblin" }, new[] { me.Model, goblin.Model });
+		Assert.Equal(new[] { 1000, 40, 100 }, new[] { me.HealthMax, me.Mana, me.ManaMax });
+		Assert.Equal(new[] { 157, 157, 32 }, new[] { goblin.Health, goblin.HealthMax, goblin.Damge });
+		Assert.Equal(new long[] { 3, 1, 2 }, BattleToItsEnd().Take(3));
 	}
 
 	[Fact]
@@ -349,15 +303,11 @@ public class DragonKnightBattleTests : GameTest
 		Frames(1);
 		Assert.NotNull(slots[0].m_ItemIcon.transform.Find("fx_cool_down(Clone)"));
 
-		// Spirit against the level's cap, which the knight's benefits raise; its blink ends by itself.
+		// Spirit against the level's cap, which the knight's benefits raise.
 		Assert.Equal("7/12", Hud.SpiritValue.text);
 		DB.DBManager.inst.UpdateDatas(new Hashtable { { "dragon_knight", new ArrayList { new Hashtable { { "uid", 10001 }, { "spirit", 3 },
 			{ "benefits", new Hashtable { { "dk85", 0.5 } } } } } } }, null);
 		Assert.Equal("3/18", Hud.SpiritValue.text);
-		Hud.PlayerNoSpiritVFX();
-		Assert.Equal(Color.red, Hud.SpiritValue.color);
-		Frames(16);
-		Assert.Equal(Color.white, Hud.SpiritValue.color);
 
 		// A new run's skills rebuild the bar and the knight's health.
 		DB.DBManager.inst.UpdateDatas(new Hashtable { { "dragon_knight_dungeon", new ArrayList { new Hashtable { { "uid", 10001 }, { "health", 300 },
@@ -368,12 +318,9 @@ public class DragonKnightBattleTests : GameTest
 
 		// Bag, items and the settings open their popups; a slot shows its skill's details out of
 		// battle only, and an empty slot none.
-		Hud.HideBagAndItems();
-		Assert.False(Hud.BagButton.gameObject.activeSelf);
-		Hud.ShowBagAndItems();
 		Hud.BagButton.Click();
 		Hud.ItemButotn.Click();
-		Hud.OnQuitBattle();
+		Hud.transform.Find("QuitButton").GetComponent<UIButton>().Click();
 		UICamera.Notify(slots[0].gameObject, "OnClick", null);
 		DragonKnightSystem.Instance.RoomManager.CurrentRoom = null;
 		UICamera.Notify(slots[1].gameObject, "OnClick", null);

@@ -24,6 +24,7 @@ public class DragonKnightScreenTests : GameTest
 			{ "dragon_knight", new ArrayList { Knight(10001, 6, 0, "Lancelot", new Hashtable { { "dk1", 0.1 }, { "dk85", 0.3 } }),
 				Knight(10002, 8, 1, "Morgana", new Hashtable { { "dk1", 0.15 }, { "dk2", 20 }, { "dk86", 1 } }) } },
 			{ "dragon_knight_talent", new ArrayList { new Hashtable { { "talent_id", 4001 } }, new Hashtable { { "talent_id", 4002 } } } },
+			{ "dragon_knight_dungeon", new ArrayList { new Hashtable { { "uid", 10001 }, { "room", new Hashtable { { "rival_uid", 10002 } } } } } },
 			{ "dragon_knight_inventory", new ArrayList { new Hashtable { { "item_id", 80001 }, { "uid", 10002 }, { "equipment_id", 6501 }, { "equipped", true } } } },
 		}, null);
 		PlayerPrefs.DeleteKey(PvpTutorial);
@@ -59,20 +60,16 @@ public class DragonKnightScreenTests : GameTest
 	}
 
 	/// <summary>
-	/// In the dragon-knight mode, the PVP battle against the rival, set up as the room sets it up
-	/// before the splash.
+	/// From the city, the dragon-knight mode: the knight enters the run's room with the rival, whose
+	/// battle the room sets up before it opens the splash.
 	/// </summary>
-	static void LineUp()
+	static DragonKnightPVPSplashPopup EnterRivalRoom()
 	{
+		GameEngine.Instance.CurrentGameMode = GameEngine.GameMode.CityMode;
+		RunUntil(() => GameEngine.Instance.CurrentGameMode == GameEngine.GameMode.CityMode);
 		GameEngine.Instance.CurrentGameMode = GameEngine.GameMode.DragonKnight;
 		RunUntil(() => DragonKnightSystem.Instance.IsReady);
-		BattleManager.Instance.Setup(new RoundPlayerCreater().CreateData(new List<long> { 10002 }, new List<List<int>> { new List<int>() }));
-	}
-
-	static DragonKnightPVPSplashPopup OpenSplash()
-	{
-		return (DragonKnightPVPSplashPopup)UIManager.inst.OpenPopup("DragonKnight/DragonKnightPVPSplashPopup",
-			new DragonKnightPVPSplashPopup.Parameter { target = DBManager.inst.DB_User.Get(10002), targetDK = Dk(10002) });
+		return (DragonKnightPVPSplashPopup)UIManager.inst.OpenPopups.Last();
 	}
 
 	[Fact]
@@ -125,8 +122,7 @@ public class DragonKnightScreenTests : GameTest
 	public void FirstPvpRunsTheTutorialAndThenTheBattleAndALaterPvpTheBattleAtOnce()
 	{
 		BootWithRival();
-		LineUp();
-		DragonKnightPVPSplashPopup splash = OpenSplash();
+		DragonKnightPVPSplashPopup splash = EnterRivalRoom();
 		Assert.Equal(new[] { "Aldric", "(OAK)Brenna", "Lancelot", "Morgana" }, Texts(new[] { splash.m_LeftUser.m_UserName, splash.m_RightUser.m_UserName, splash.m_LeftDK.m_DKName, splash.m_RightDK.m_DKName }));
 
 		// The first time, the tutorial shows; when the player goes on from it, the battle starts.
@@ -140,8 +136,7 @@ public class DragonKnightScreenTests : GameTest
 		Assert.False(TutorialManager.Instance.IsRunning);
 		Assert.NotNull(BattleManager.Instance.Trigger);
 
-		LineUp();
-		Tap(OpenSplash(), "StartButton");
+		Tap(EnterRivalRoom(), "StartButton");
 		Assert.NotNull(BattleManager.Instance.Trigger);
 		Assert.Empty(UIManager.inst.OpenPopups);
 		Assert.Empty(Errors);
@@ -151,16 +146,16 @@ public class DragonKnightScreenTests : GameTest
 	public void SplashStartsNoBattleWhileAnotherTutorialRunsAndStartsAtOnceWhenTutorialsAreSkipped()
 	{
 		BootWithRival();
-		LineUp();
+		DragonKnightPVPSplashPopup splash = EnterRivalRoom();
 		NewTutorial.Instance.InitTutorial("Tutorial_city");
 		NewTutorial.Instance.LoadTutorialData(string.Empty);
-		Tap(OpenSplash(), "StartButton");
+		Tap(splash, "StartButton");
 		Tap(Assert.Single(UIManager.inst.OpenPopups), "NextButton");
 		Assert.Null(BattleManager.Instance.Trigger);
 		Assert.Equal(string.Empty, NewTutorial.Instance.GetRecordPoint(PvpTutorial));
 
 		NewTutorial.skipTutorial = true;
-		Tap(OpenSplash(), "StartButton");
+		Tap(EnterRivalRoom(), "StartButton");
 		NewTutorial.skipTutorial = false;
 		Assert.NotNull(BattleManager.Instance.Trigger);
 		Assert.False(TutorialManager.Instance.IsRunning);
