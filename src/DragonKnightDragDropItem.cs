@@ -161,9 +161,9 @@ public class DragonKnightDragDropItem : UIDragDropItemEx
 
         DragonKnightDungeonData dkDungeonData = DBManager.inst.DB_DragonKnightDungeon.GetDragonKnightDungeonData(0);
         Dictionary<int, int> assignedSkills = new Dictionary<int, int>();
-        // This is the live dictionary from the database, not a copy, so the edits below change
-        // local data before the server answers.
-        assignedSkills = (dkDungeonData != null) ? dkDungeonData.AssignedSkill.talentSkills : assignedSkills;
+        // A copy of the database's layout, so local data changes only when the server's answer
+        // brings the saved layout back.
+        assignedSkills = (dkDungeonData != null) ? new Dictionary<int, int>(dkDungeonData.AssignedSkill.talentSkills) : assignedSkills;
 
         RemoveExistSkill(originSlotTalentId, ref assignedSkills);
         AssignSkill(finalSlot, originSlotTalentId, ref assignedSkills);

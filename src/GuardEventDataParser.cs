@@ -17,7 +17,7 @@ public static class GuardEventDataParser
 
     /// <summary>
     /// Returns null when the data is not a table or has no "Actions" list. Actions that share a
-    /// name overwrite each other, so the last one wins.
+    /// name overwrite each other, so the last one wins; an action of an unknown type is left out.
     /// </summary>
     public static Dictionary<string, GuardAction> ParseActions(GameObject go, object orgData)
     {
@@ -35,14 +35,17 @@ public static class GuardEventDataParser
         for (int i = 0; i < datas.Count; ++i)
         {
             var action = ParseAction(go, datas[i]);
-            actions[action.Action] = action;
+            if (action != null)
+            {
+                actions[action.Action] = action;
+            }
         }
         return actions;
     }
 
     /// <summary>
-    /// The "Action" value picks the subclass. For a type not listed here, action stays null and the
-    /// Decode call throws.
+    /// The "Action" value picks the subclass. A type not listed here gives null, and ParseActions
+    /// leaves that entry out.
     /// </summary>
     static GuardAction ParseAction(GameObject go, object data)
     {
@@ -66,6 +69,8 @@ public static class GuardEventDataParser
             case "SFX":
                 action = new GuardActionSFX();
                 break;
+            default:
+                return null;
         }
         action.Decode(go, hash);
         return action;

@@ -210,12 +210,15 @@ public class DragonKnightBattleTests : GameTest
 		Assert.Same(listed.transform.parent, list);
 		Assert.NotNull(screen.Find("AssignedSkill_1/Item(Clone)"));
 
-		// A drop off the slots sends nothing and puts the item back; a refused save hides the copy's image.
+		// A drop off the slots sends nothing and puts the item back; a refused save hides the copy's
+		// image and leaves the run's layout as the server has it.
 		Assert.Null(Drop(second, screen.Find("Bag")));
 		Assert.Same(screen.Find("AssignedSkill_2"), second.transform.parent);
 		GameServer.Instance.Table("dragon_knight_dungeon").Clear();
 		Assert.NotNull(Drop(listed, screen.Find("AssignedSkill_2")));
 		Assert.False(screen.Find("AssignedSkill_2/Item(Clone)/m_Texture").gameObject.activeSelf);
+		DB.AssignedSkill layout = DB.DBManager.inst.DB_DragonKnightDungeon.GetDragonKnightDungeonData().AssignedSkill;
+		Assert.Equal(new[] { 4001, 0, 4002 }, new[] { layout.GetTalentSkill(1), layout.GetTalentSkill(2), layout.GetTalentSkill(3) });
 	}
 
 	static Dictionary<string, int> Drop(DragonKnightDragDropItem item, Transform slot)
@@ -257,6 +260,9 @@ public class DragonKnightBattleTests : GameTest
 		Assert.IsType<GuardActionSpellEnd>(skill.EventDataList[2].Actions["SpellEnd"]);
 		Dictionary<string, GuardAction> actions = GuardEventDataParser.ParseActions(model, Resources.Load<TextAsset>(Objects + "Skills/dk_skill_fireball"));
 		Assert.Equal(new[] { "VFX", "SFX" }, actions.Keys);
+		// An action of an unknown kind is left out; the stage keeps the others.
+		GuardSkill shake = GuardSkillParser.Parse(model, new TextAsset("{\"Take\": \"Spell\", \"Stages\": [{\"Event\": \"Hit\", \"Actions\": [{\"Action\": \"Shake\"}, {\"Action\": \"SpellEnd\"}]}]}"));
+		Assert.Equal(new[] { "SpellEnd" }, Assert.Single(shake.EventDataList).Actions.Keys);
 
 		// What is no script: no asset, no take, no stages; an unknown event; no action list.
 		Assert.Null(GuardSkillParser.Parse(model, null));
