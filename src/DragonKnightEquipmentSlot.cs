@@ -31,8 +31,7 @@ public class DragonKnightEquipmentSlot : MonoBehaviour
         m_DKData = dkData;
         var inv = DB.DBManager.inst.GetInventory(BagType.DragonKnight);
         var item = inv.GetEquippedItemByType(m_DKData.UserId, (int)m_EquipmentType);
-        // With nothing equipped the slot keeps its earlier state and ids, so the tip handlers may
-        // use stale or zero ids.
+        // With nothing equipped the slot shows itself empty and the tip handlers get zero ids.
         if(item != null)
         {
             var equipped = item.isEquipped;
@@ -44,6 +43,16 @@ public class DragonKnightEquipmentSlot : MonoBehaviour
             BuilderFactory.Instance.HandyBuild(m_ItemIcon, item.equipment.ImagePath);
             BuilderFactory.Instance.HandyBuild(m_ItemQuality, item.equipment.QualityImagePath);
             BuilderFactory.Instance.HandyBuild(m_ItemCategory, ConfigEquipmentMainInfo.GetCategoryPath(m_EquipmentType, BagType.DragonKnight));
+        }
+        else
+        {
+            _itemId = 0;
+            _equipmentId = 0;
+            _userId = 0;
+            m_Equipped.SetActive(false);
+            m_Unequipped.SetActive(true);
+            BuilderFactory.Instance.Release(m_ItemIcon);
+            BuilderFactory.Instance.Release(m_ItemQuality);
         }
     }
 

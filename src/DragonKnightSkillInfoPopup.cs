@@ -86,6 +86,7 @@ public class DragonKnightSkillInfoPopup : Popup
     /// </summary>
     private void ResetBenefits()
     {         
+        _skillBenefits.benefits.Clear();
         DB.DragonKnightData dkData = DB.DBManager.inst.DB_DragonKnight.GetDragonKnightData(0);
         if (_skillInfo != null && _skillInfo.benefits != null && dkData != null)
         {
@@ -94,8 +95,7 @@ public class DragonKnightSkillInfoPopup : Popup
             List<string> keyS = new List<string>(_skillInfo.benefits.benefits.Keys);
             for (int i = 0; i < keyS.Count; i++)
             {
-                // Remove first, then add, so the key is replaced on a second opening instead of
-                // Add throwing on a duplicate.
+                // Remove first, then add, as Add throws on a key that is already there.
                 _skillBenefits.benefits.Remove(keyS[i]);
                 _skillBenefits.benefits.Add(keyS[i], _skillInfo.benefits.benefits[keyS[i]] * maxLevel);
             }

@@ -60,13 +60,15 @@ public class GuardStateSpellMoral : AbstractGuardState {
                             actions = GuardEventDataParser.ParseActions(enemy.Animation.gameObject, script);
                         }
                         
-                        // This throws if the script has no "Actions" list, because ParseActions
-                        // then returns null.
-                        var enumerator = actions.GetEnumerator();
-                        while (enumerator.MoveNext())
+                        // ParseActions returns null when the script has no "Actions" list.
+                        if (actions != null)
                         {
-                            var action = enumerator.Current.Value;
-                            action.Process(Player);
+                            var enumerator = actions.GetEnumerator();
+                            while (enumerator.MoveNext())
+                            {
+                                var action = enumerator.Current.Value;
+                                action.Process(Player);
+                            }
                         }
                     }
                 }

@@ -92,11 +92,14 @@ public class GuardStateUnderAttackMoral : AbstractGuardState {
                     Dictionary<string, GuardAction> actions = null;
                     actions = GuardEventDataParser.ParseActions(DragonKnightSystem.Instance.Controller.BattleScene.gameObject, script);
 
-                    var enumerator = actions.GetEnumerator();
-                    while (enumerator.MoveNext())
+                    if (actions != null)
                     {
-                        var action = enumerator.Current.Value;
-                        action.Process(Player);
+                        var enumerator = actions.GetEnumerator();
+                        while (enumerator.MoveNext())
+                        {
+                            var action = enumerator.Current.Value;
+                            action.Process(Player);
+                        }
                     }
                 }
             }
