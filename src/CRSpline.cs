@@ -30,9 +30,9 @@ public class CRSpline {
 
     public void AddSplinePoint(Vector3 v){
         vp.Add(new V3(v));
-        // Each added point gets an equal share of the parameter range 0..1. With 4 points delta_t
-        // is 0.25.
-        delta_t = 1f / vp.Count;
+        // The segments between the points share the parameter range 0..1 equally. With 4 points
+        // delta_t is 1/3.
+        delta_t = 1f / Mathf.Max(vp.Count - 1, 1);
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ public class CRSpline {
         else if( p3 >= (vp.Count - 1))
         	p3 = vp.Count - 1;
         
-        // Local parameter within the segment. With 4 points, t=0.6 gives lt=(0.6-0.5)/0.25=0.4.
+        // Local parameter within the segment. With 4 points, t=0.6 gives lt=(0.6-1/3)*3=0.8.
         float lt = (t - delta_t*p) / delta_t;
 
         return Eq(lt, (vp[p0] as V3).d ,(vp[p1] as V3).d ,(vp[p2] as V3).d ,(vp[p3] as V3).d );

@@ -498,8 +498,7 @@ public class ConfigBenefitCalc
 
 
 	/// <summary>
-	/// One shared static result: fields not requested keep values from an earlier call, and an
-	/// unknown unit returns that stale struct.
+	/// One shared static result, cleared on each call: fields not requested and an unknown unit give 0.
 	/// </summary>
 	static UnitFinalStruct _unitFinalStruct;
 
@@ -507,6 +506,7 @@ public class ConfigBenefitCalc
 	public UnitFinalStruct GetUnitFinalData(string unitId, UnitCalcType calcType = ALL_CALC)
 	{
 		var unitData = ConfigManager.inst.DB_Unit_Statistics.GetData (unitId);
+		_unitFinalStruct = new UnitFinalStruct();
 
 		if (unitData == null) 
 		{

@@ -894,7 +894,7 @@ public class GameEngine : MonoBehaviour
     {
         if (args == null || args.ExceptionObject == null)
             return;
-        if (args.ExceptionObject.GetType() != typeof(Exception))
+        if (!(args.ExceptionObject is Exception))
             return;
         Exception exception = (Exception)args.ExceptionObject;
 

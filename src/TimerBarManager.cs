@@ -319,14 +319,14 @@ public class TimerBarManager
             }
         }
         // Higher y comes first and so gets a lower panel depth, which lets lower bars draw on top.
-        // Equal y returns 1 both ways, so ties have no fixed order.
+        // Equal y compares equal.
         timerbarList.Sort((t1, t2) =>
         {
             if (t1.transform.position.y > t2.transform.position.y)
             {
                 return -1;
             }
-            return 1;
+            return t1.transform.position.y < t2.transform.position.y ? 1 : 0;
         });
         for (int i = 0; i < timerbarList.Count; i++)
         {

@@ -29,11 +29,14 @@ public class UtilityTests : SceneTest
 		spline.AddSplinePoint(new Vector3(1, 0, 0));
 		spline.AddSplinePoint(new Vector3(2, 1, 0));
 		spline.AddSplinePoint(new Vector3(3, 1, 0));
-		// t = 0.6 is 0.4 into the segment from point 2 to point 3; the last point is its own neighbour.
+		// The three segments share 0..1: t = 0.6 is 0.8 into the second one, t = 0.9 is 0.7 into the
+		// last one, whose last point is its own neighbour.
 		Vector3 p = spline.GetInterpolatedSplinePoint(0.6f);
-		Assert.Equal(2.448f, p.x, 3);
-		Assert.Equal(1.072f, p.y, 3);
+		Assert.Equal(1.8f, p.x, 3);
+		Assert.Equal(0.848f, p.y, 3);
+		Assert.Equal(2.7735f, spline.GetInterpolatedSplinePoint(0.9f).x, 2);
 		Assert.Equal(new Vector3(0, 0, 0), spline.GetInterpolatedSplinePoint(0f));
+		Assert.Equal(new Vector3(3, 1, 0), spline.GetInterpolatedSplinePoint(1f));
 	}
 
 	[Fact]
