@@ -107,7 +107,8 @@ public class AchievementItemRenderer : MonoBehaviour
 
     public void OnClaimHandler()
     {
-        // Stops progress refresh and hides the rewards at once, before the server reply arrives.
+        // Stops progress refresh and hides the rewards at once, before the server reply arrives;
+        // a refused claim brings them back.
         RemoveEventHandler();
         NGUITools.SetActive(rewards, false);
         // The animator's shared item list is cleared so only this claim's reward is animated.
@@ -133,6 +134,11 @@ public class AchievementItemRenderer : MonoBehaviour
                     AudioManager.Instance.PlaySound("sfx_claim", false);
                     // The reward animation plays only when the request succeeds.
                     RewardsCollectionAnimator.Instance.CollectItems(false);
+                }
+                else if (this != null)
+                {
+                    // A refused claim shows the row as it was before the tap.
+                    UpdateUI();
                 }
             }, true);
     }

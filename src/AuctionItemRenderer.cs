@@ -292,8 +292,10 @@ public class AuctionItemRenderer : MonoBehaviour
     /// </summary>
     void ShowAuctionItemInfo()
     {
-        // Off by default; only a scroll whose equipment is found turns it back on.
+        // Off and at full size by default; only a scroll whose equipment is found turns it back on
+        // and draws its icon smaller.
         NGUITools.SetActive(equipmentScrollItemBkg.gameObject, false);
+        curItemTexture.transform.localScale = Vector3.one;
 
         ItemStaticInfo itemInfo = null;
 
@@ -425,6 +427,8 @@ public class AuctionItemRenderer : MonoBehaviour
         else
         {
             string inputDefaultText = Utils.XLAT("exchange_enter_bid_placeholder");
+            curBiddingInput.value = string.Empty;
+            _yourBiddingAmount = 0L;
             curBiddingInputText.text = inputDefaultText;
             curBiddingInput.defaultText = inputDefaultText;
         }

@@ -72,6 +72,8 @@ public class AuctionRecordItemRenderer : MonoBehaviour
         }
         else
         {
+            NGUITools.SetActive(itemArtifactFrame.gameObject, false);
+            NGUITools.SetActive(itemRenderer.equipmentItemFrame.gameObject, true);
             itemRenderer.ItemId = _itemInfo.itemId;
         }
     }

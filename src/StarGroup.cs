@@ -36,6 +36,7 @@ public class StarGroup : MonoBehaviour
         {
             NGUITools.SetActive(noramls, false);
             NGUITools.SetActive(multStars, true);
+            NGUITools.SetActive(count.gameObject, true);
             count.text = "x" + currentCount.ToString();
         }
         else
@@ -49,7 +50,7 @@ public class StarGroup : MonoBehaviour
                 GameObject go = stars[i];
                 NGUITools.SetActive(go, true);
             }
-            for (int i = currentCount; i < MAX_STAR; i++)
+            for (int i = Mathf.Max(currentCount, 0); i < MAX_STAR; i++)
             {
                 GameObject go = stars[i];
                 NGUITools.SetActive(go, false);

@@ -85,6 +85,18 @@ public class AchievementTests : GameTest
 	}
 
 	[Fact]
+	public void ClaimedGroupOfMoreThanFiveStarsShowsItsCount()
+	{
+		Boot();
+		ConfigManager.inst.DB_AchievementMain.GetData(2).MaxStar = 7;
+		AchievementItemRenderer collector = OpenList()[1];
+		collector.claim.Click();
+		Frames(2);
+		Assert.True(collector.stars.count.gameObject.activeInHierarchy);
+		Assert.Equal("x7", collector.stars.count.text);
+	}
+
+	[Fact]
 	public void RefusedClaimShowsNoReward()
 	{
 		Boot();
