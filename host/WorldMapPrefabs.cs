@@ -1,6 +1,6 @@
 // The world map's prefabs: the map with its tile selector, tiles (the static tiles with their
 // effect), monster stands, banners, zone borders, mini map slices, the alliance badge effects, the
-// placement markers and the scout confirmation.
+// placement markers, the scout confirmation and the trade popup.
 using UnityEngine;
 
 public static partial class Program
@@ -22,6 +22,7 @@ public static partial class Program
 		Resources.RegisterPrefab("Prefab/Kingdom/FORTRESS_BORDER_DYNAMIC", typeof(ZoneBorderMesh));
 		Resources.RegisterPrefab("Prefab/Kingdom/MiniMap/MiniMapKingdom", typeof(MiniMapController));
 		Resources.RegisterPrefab("Prefab/UI/Dialogs/scoutConfirmDlg", typeof(ScoutConfirmDlg));
+		Resources.RegisterPrefab(UI.UIManager.POPUP_ROOT + "AllianceSendTradePopup", typeof(AllianceSendResources));
 		foreach (string pattern in PVPAllianceSymbol.PATTERN_SPRITES)
 		{
 			Resources.RegisterPrefab("Prefab/VFX/fx_" + pattern, typeof(ParticleScaler));

@@ -2238,7 +2238,7 @@ public class PVPMap : MonoBehaviour
                     }
                     else 
                     {
-                        if (afd.Troops.ContainsKey(PlayerData.inst.uid))
+                        if (AllianceBuildUtils.HasTroop(afd))
                         {
                             para.tList.Add(pair["enemyAttack"]);
                         }
@@ -2657,7 +2657,7 @@ public class PVPMap : MonoBehaviour
             // The tax is rounded to 2 decimals before it is shown.
             param.TaxPercent = Math.Round(finalTax, 2);
             param.MaxResourceLoad = ConfigManager.inst.DB_BenefitCalc.GetFinalData((int)marketPlace.Benefit_Value_1, "calc_trade_capacity");
-            param.TargetLocation = citydata.cityLocation;
+            param.TargetLocation = citydata != null ? citydata.cityLocation : m_SelectedTile.Location;
             UIManager.inst.OpenPopup("AllianceSendTradePopup", param);
         }
         else

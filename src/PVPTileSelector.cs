@@ -6,8 +6,9 @@ public class PVPTileSelector : MonoBehaviour
 
     private void Start()
     {
-        // Stopping before starting restarts playback from the beginning when the selector appears.
-        m_Animator.StopPlayback();
+        // Entering and then leaving playback mode leaves the animator in normal mode, so its
+        // animation runs from the beginning when the selector appears.
         m_Animator.StartPlayback();
+        m_Animator.StopPlayback();
     }
 }

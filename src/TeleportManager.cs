@@ -266,8 +266,16 @@ public class TeleportManager
 			MessageHub.inst.GetPortByAction ("Alliance:getAllianceMemberInfo").SendRequest (hashtable, (bool noError, object result) =>
 			 {                
                 // The target is the city of the alliance creator, looked up after the member info
-                // request returns. noError is not checked.
+                // request returns. A failed request or a creator's city not known starts no teleport.
+                if (!noError)
+                {
+                    return;
+                }
                 CityData cityData = DBManager.inst.DB_City.GetByUid (PlayerData.inst.allianceData.creatorId);
+                if (cityData == null)
+                {
+                    return;
+                }
 				m_TeleportLocation = cityData.cityLocation;				
 				SwitchUI ();
 			}, true);

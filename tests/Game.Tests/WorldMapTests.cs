@@ -182,6 +182,14 @@ public class WorldMapTests : GameTest
 		TapTile(642, 1290);
 		Assert.Empty(CircleButtons());
 		Assert.Contains("10", UIManager.inst.toast.Text);
+		UIManager.inst.CloseKingdomTouchCircle();
+
+		// RD's temple with Brenna's troop inside is attacked, not demolished.
+		GameServer.Instance.Push("map", null, JObject.Parse(@"{ 'map': [ { 'world_id': '1', 'map_x': '626', 'map_y': '1286', 'tile_type': '21', 'alliance_id': '302' } ],
+			'alliance_temple': [ { 'id': 7003, 'alliance_id': 302, 'world_id': 1, 'map_x': 626, 'map_y': 1286, 'state': 'complete', 'owner_alliance_id': 302, 'troops': { '10002': 9102 } } ] }"));
+		Frames(2);
+		TapTile(626, 1286);
+		Assert.Equal(new[] { "id_view_details", "kingdom_city_player_scout", "kingdom_city_player_rally", "kingdom_city_player_attack" }.Select(T), CircleButtons());
 		Assert.Empty(Errors);
 	}
 
@@ -215,8 +223,9 @@ public class WorldMapTests : GameTest
 	}
 
 	[Fact]
-	public void TeleportRecallScoutAndInfoButtonsDoTheirJobs()
+	public void TeleportRecallScoutTradeAndInfoButtonsDoTheirJobs()
 	{
+		GameServer.Instance.Record("city", "city_id", 50001)["buildings"]["marketplace"] = 1;
 		PVPMap map = EnterWorldMap();
 		TapTile(634, 1276);
 		ClickCircleButton("march_callback");
@@ -235,6 +244,14 @@ public class WorldMapTests : GameTest
 		ClickCircleButton("kingdom_city_player_scout");
 		Assert.IsType<ScoutConfirmDlg>(UIManager.inst.CurrentDialog);
 		UIManager.inst.CloseDlg();
+
+		// An ally's city whose city record the game has not got yet.
+		GameServer.Instance.Push("map", null, JObject.Parse("{ 'map': [ { 'world_id': '1', 'map_x': '656', 'map_y': '1270', 'tile_type': '5', 'city_id': '50004', 'uid': '10004', 'alliance_id': '301', 'X_REF': '656', 'Y_REF': '1270' } ] }"));
+		Frames(2);
+		TapTile(656, 1270);
+		ClickCircleButton("kingdom_city_player_trade");
+		Assert.IsType<AllianceSendResources>(UIManager.inst.OpenPopups.Last());
+		UIManager.inst.CloseAllPopup();
 
 		TapTile(644, 1272);
 		ClickCircleButton("kingdom_tile_teleport");
@@ -287,6 +304,12 @@ public class WorldMapTests : GameTest
 		Assert.False(PVPMap.InHeitudi(map.CurrentKXY));
 		Assert.True(PVPMapData.Instance.GetTileAt(map.CurrentKXY).IsEmpty);
 
+		// An alliance creator whose city is not known starts no alliance teleport.
+		GameServer.Instance.Record("alliance", "alliance_id", 301)["creator_uid"] = 10004;
+		TeleportManager.Instance.OnInviteTeleport(TeleportMode.ALLIANCE_TELEPORT);
+		Frames(2);
+		Assert.Equal(TeleportMode.WORLD_TELEPORT, Object.FindObjectOfType<TeleportHighlight>().GetTeleportMode());
+
 		// Without an alliance, the alliance teleport only warns.
 		GameServer.Instance.Push("user", null, JObject.Parse("{ 'user': [ { 'uid': 10001, 'alliance_id': 0 } ] }"));
 		Frames(2);
@@ -323,7 +346,7 @@ public class WorldMapTests : GameTest
 		Frames(2);
 		TapTile(646, 1284);
 		PVPTileSelector selector = map.GetComponentInChildren<PVPTileSelector>();
-		Assert.True(selector.m_Animator.isPlayingBack);
+		Assert.False(selector.m_Animator.isPlayingBack);
 		UIManager.inst.CloseKingdomTouchCircle();
 		TileData tile = PVPMapData.Instance.GetTileAt(1, 636, 1284);
 		TapTile(636, 1284);
