@@ -55,7 +55,7 @@ public class LeaderBoardDetailDlg : UI.Dialog
 	private int lastRank;
 	private int currentRank;
 	private List<LeaderDetailItem> leaderItem = new List<LeaderDetailItem>();
-	private List<RankData> _datas;
+	private List<RankData> _datas = new List<RankData>();
 	private string title;
 	private bool sendRequest;
 	private bool init;
@@ -95,8 +95,7 @@ public class LeaderBoardDetailDlg : UI.Dialog
 		base.OnShow(orgParam);
 		LeaderBoardDetailDlg.LeaderBoardDetailDlgParamer leaderBoardDetailDlgParamer = orgParam as LeaderBoardDetailDlg.LeaderBoardDetailDlgParamer;
 		// With no parameter the dialog is being re-shown. The earlier list is kept and only the
-		// scroll camera is brought back, which needs _datas to have been filled by an earlier
-		// result.
+		// scroll camera is brought back; _datas stays empty until a result has arrived.
 		if (leaderBoardDetailDlgParamer == null)
 		{
 			this.m_DraggableCamera.gameObject.SetActive(this._datas.Count > 0);
@@ -306,6 +305,7 @@ public class LeaderBoardDetailDlg : UI.Dialog
 			NGUITools.SetActive(this.noJoinAllian, false);
 			NGUITools.SetActive(this.rankTip.gameObject, true);
 		}
+		this.Clear();
 		this.CreateLegendItems();
 		// The scroll offset is reset before Reposition so a new list starts at its top.
 		this.m_DraggableCamera.transform.localPosition = LeaderBoardDetailDlg.SCROLL_RESET_POSITION;

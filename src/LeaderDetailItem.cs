@@ -66,7 +66,7 @@ public class LeaderDetailItem : MonoBehaviour
 			LordLevelRankData lordLevelRankData = this._data as LordLevelRankData;
 			this.Level.text = lordLevelRankData.LordLevel.ToString();
 		}
-		else if (this.symbol != null)
+		if (!(this._data is AllianceRankData) && this.symbol != null)
 		{
 			NGUITools.SetActive(this.symbol.gameObject, false);
 			NGUITools.SetActive(this.playerIcon, true);

@@ -243,6 +243,10 @@ public class PlayerProfileDlg : Dialog
             // rounded up, e.g. 7.2 becomes 8.
             recoverTime = Mathf.CeilToInt(ConfigManager.inst.DB_BenefitCalc.GetFinalData((float)recoverTime, "calc_spirit_recover_speed"));
         }
+        if (heroData == null)
+        {
+            return;
+        }
         vitSlider.contextLable.text = heroData.spirit + "/" + maxRecoverTime;
         vitSlider.slider.value = (heroData.spirit * 1.0f) / maxRecoverTime;
 
@@ -294,7 +298,11 @@ public class PlayerProfileDlg : Dialog
         }
 
         UpdateUI();
-        Oscillator.Instance.secondEvent += OnSecond;
+        // Hidden before the reply, the dialog starts the tick when it is shown again.
+        if (gameObject.activeSelf)
+        {
+            Oscillator.Instance.secondEvent += OnSecond;
+        }
     }
 
     private void RefreshAchievement()

@@ -95,8 +95,7 @@ public class PlayerProfileDlgDetail : Dialog
     public override void OnHide(UIControler.UIParameter param)
     {
         base.OnHide(param);
-        // UpdateBtns only ever adds delegates. Clearing them here stops a second show from firing
-        // each click handler twice.
+        // The click delegates are dropped while hidden; UpdateBtns sets them again on the next show.
         btn1.onClick.Clear();
         btn2.onClick.Clear();
         btn3.onClick.Clear();
@@ -270,6 +269,12 @@ public class PlayerProfileDlgDetail : Dialog
     void UpdateBtns()
     {
         UserData userData = DBManager.inst.DB_User.Get(uid);
+        // Each refresh sets the click delegates anew, so a handler is never added twice.
+        btn1.onClick.Clear();
+        btn2.onClick.Clear();
+        btn3.onClick.Clear();
+        btn4.onClick.Clear();
+        btn1.isEnabled = true;
         // Assumes the user record is already loaded. A null record throws.
         if (userData.allianceId != 0)
         {
@@ -296,8 +301,7 @@ public class PlayerProfileDlgDetail : Dialog
                 }
                 else
                 {
-                    // isEnabled is never set back to true in this class. Once a view disables
-                    // btn1, it stays disabled on later shows of the same instance.
+                    // Disabled until the next refresh, which enables it again.
                     btn1.isEnabled = false;
                 }
                 btnLabel1.text = Utils.XLAT("player_profile_alliance_invite");

@@ -77,7 +77,7 @@ public class PlayerProfileEquipmentSlot : MonoBehaviour
     private int GetItemEquipId()
     {
         // Always reads the local player's data, never the profile's target. With no dragon knight
-        // data, this returns 0, the empty slot.
+        // or hero data, this returns 0, the empty slot.
         if (m_BagType == BagType.DragonKnight)
         {
             if (PlayerData.inst.dragonKnightData != null)
@@ -89,7 +89,7 @@ public class PlayerProfileEquipmentSlot : MonoBehaviour
                 return 0;
             }
         }
-        else if (m_BagType == BagType.Hero)
+        else if (m_BagType == BagType.Hero && PlayerData.inst.heroData != null)
         {
             return PlayerData.inst.heroData.equipments.GetSlotEquipID((int)m_EquipmentType);
         }
@@ -172,8 +172,8 @@ public class PlayerProfileEquipmentSlot : MonoBehaviour
     void AddEventHandler()
     {
         DBManager.inst.DB_hero.onDataUpdated += OnHeroDataUpdated;
-        // Only the hero bag is watched, even when the slot is a dragon knight slot.
-        DBManager.inst.GetInventory(BagType.Hero).onDataUpdated += OnHeroInventoryDataUpdated;
+        // The slot's own bag is watched: equipping or gaining an item updates it.
+        DBManager.inst.GetInventory(m_BagType).onDataUpdated += OnHeroInventoryDataUpdated;
     }
 
     void RemoveEventHandler()
@@ -182,7 +182,7 @@ public class PlayerProfileEquipmentSlot : MonoBehaviour
         if (GameEngine.IsAvailable)
         {
             DBManager.inst.DB_hero.onDataUpdated -= OnHeroDataUpdated;
-            DBManager.inst.GetInventory(BagType.Hero).onDataUpdated -= OnHeroInventoryDataUpdated;
+            DBManager.inst.GetInventory(m_BagType).onDataUpdated -= OnHeroInventoryDataUpdated;
         }
     }
     #endregion

@@ -139,5 +139,8 @@ public class LeaderboardTests : GameTest
 		Assert.True(board.dragonTitle.activeSelf);
 		Assert.False(board.normalTitle.activeSelf);
 		Assert.Equal("30", Rows().Single().Level.text);
+		// A player's row shows the player's icon, not an alliance symbol.
+		Assert.False(Rows().Single().symbol.gameObject.activeSelf);
+		Assert.True(Rows().Single().playerIcon.activeSelf);
 	}
 }

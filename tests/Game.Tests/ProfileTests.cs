@@ -123,6 +123,32 @@ public class ProfileTests : GameTest
 		Assert.Empty(Errors);
 	}
 
+	[Fact]
+	public void OwnProfileWithoutAHeroRecordShowsAndTicks()
+	{
+		GameServer.Instance.Table("hero").Remove(GameServer.Instance.Record("hero", "uid", 10001));
+		Boot();
+		UIManager.inst.OpenDlg("PlayerProfile/PlayerProfileDlg", null, true, true, true);
+		Frames(40);
+		Assert.Empty(Errors);
+	}
+
+	[Fact]
+	public void PlayersProfileShownAgainAfterThePlayerJoinedAnAllianceOpensIt()
+	{
+		Boot();
+		PlayerProfileDlgDetail dlg = (PlayerProfileDlgDetail)UIManager.inst.OpenDlg("PlayerProfile/PlayerProfileDlgDetail", new PlayerProfileDlgDetail.Parameter { uid = 10002 }, true, true, true);
+		Frames(2);
+		dlg.btn3.Click();
+		GameServer.Instance.Record("user", "uid", 10002)["alliance_id"] = 20001;
+		Add("alliance", "{'alliance_id': 20001, 'name': 'North', 'acronym': 'NW'}");
+		UIManager.inst.BackToPreDlg();
+		Frames(2);
+		dlg.btn1.Click();
+		Frames(2);
+		Assert.IsType<AllianceJoinAndApplyDialog>(UIManager.inst.CurrentDialog);
+	}
+
 	/// <summary>
 	/// Presses the slot as the UI camera does, holds it a second, and releases it: whether the tip
 	/// showed at once, and the item it showed after the hold.
