@@ -19,7 +19,6 @@ public class BlockAgent
 	private class BlockNode : LinkedList.Node
 	{
 		public BlockData m_Block = new BlockData();
-		public int m_HitPass = 0;
 	}
 
 	private class BlockRequest : LinkedList.Node
@@ -34,7 +33,6 @@ public class BlockAgent
 	/// </summary>
 	private int m_UsedNodeCount = 0;
 	private int m_HitCount = 0;
-	private int m_HitPass = 0;
 	private HubPort m_HubPort = null;
 	/// <summary>
 	/// Kept in recency order: blocks hit by an update or lookup are moved to the front, so
@@ -172,7 +170,6 @@ public class BlockAgent
         }
 
         m_HitCount = 0;
-        m_HitPass += 1;
     }
 
     public bool NeedRequestEnterKingdom(WorldCoordinate worldCoords)
@@ -236,15 +233,11 @@ public class BlockAgent
 
             if (null != blockNode)
             {
-                // Two neighbour points inside the same block add one hit, so hits count the
-                // distinct blocks touched.
+                // Two neighbour points inside the same block each add a hit, so hits can exceed
+                // the distinct blocks touched.
                 m_UsedNodeList.Remove(blockNode);
                 m_UsedNodeList.PushFront(blockNode);
-                if (blockNode.m_HitPass != m_HitPass)
-                {
-                    blockNode.m_HitPass = m_HitPass;
-                    m_HitCount += 1;
-                }
+                m_HitCount += 1;
             }
             else if (PVPMapData.IsKingdomActive(KXY.K))
             {
