@@ -298,9 +298,11 @@ public class PlayerProfileDlg : Dialog
         }
 
         UpdateUI();
-        // Hidden before the reply, the dialog starts the tick when it is shown again.
+        // Hidden before the reply, the dialog starts the tick when it is shown again; shown again
+        // before the reply, it has started it already, so it is removed before it is added.
         if (gameObject.activeSelf)
         {
+            Oscillator.Instance.secondEvent -= OnSecond;
             Oscillator.Instance.secondEvent += OnSecond;
         }
     }
