@@ -12,7 +12,7 @@ public static class NGUITools
     {
         if (parent == null)
         {
-            return (GameObject)Object.Instantiate(prefab);
+            return Object.Instantiate(prefab);
         }
         GameObject go = (GameObject)Object.Instantiate(prefab, parent.transform, false);
         Transform t = go.transform;
