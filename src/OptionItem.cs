@@ -38,32 +38,32 @@ public class OptionItem : MonoBehaviour
 		// An id outside 0 to 6 leaves the icon and text unchanged.
 		switch (this.optItemID)
 		{
-		case 0:
-			BuilderFactory.Instance.HandyBuild(this.optIconTexture, "Texture/LeaderboardIcons/icon_alliance_power", null, true, false);
+		case CATEGORY_ALLIANCE_POWER:
+			BuilderFactory.Instance.HandyBuild(this.optIconTexture, ICON_FOLDER_PATH + "icon_alliance_power", null, true, false);
 			this.optText.text = I2.Loc.ScriptLocalization.Get("leaderboards_uppercase_alliance_power", true);
 			break;
-		case 1:
-			BuilderFactory.Instance.HandyBuild(this.optIconTexture, "Texture/LeaderboardIcons/icon_alliance_troops_killed", null, true, false);
+		case CATEGORY_ALLIANCE_TROOPS_KILLED:
+			BuilderFactory.Instance.HandyBuild(this.optIconTexture, ICON_FOLDER_PATH + "icon_alliance_troops_killed", null, true, false);
 			this.optText.text = I2.Loc.ScriptLocalization.Get("leaderboards_uppercase_alliance_kills", true);
 			break;
-		case 2:
-			BuilderFactory.Instance.HandyBuild(this.optIconTexture, "Texture/LeaderboardIcons/icon_individual_power", null, true, false);
+		case CATEGORY_PLAYER_POWER:
+			BuilderFactory.Instance.HandyBuild(this.optIconTexture, ICON_FOLDER_PATH + "icon_individual_power", null, true, false);
 			this.optText.text = I2.Loc.ScriptLocalization.Get("leaderboards_uppercase_individual_power", true);
 			break;
-		case 3:
-			BuilderFactory.Instance.HandyBuild(this.optIconTexture, "Texture/LeaderboardIcons/icon_individual_dragon_Lv", null, true, false);
+		case CATEGORY_DRAGON_LEVEL:
+			BuilderFactory.Instance.HandyBuild(this.optIconTexture, ICON_FOLDER_PATH + "icon_individual_dragon_Lv", null, true, false);
 			this.optText.text = I2.Loc.ScriptLocalization.Get("leaderboards_uppercase_dragon_level", true);
 			break;
-		case 4:
-			BuilderFactory.Instance.HandyBuild(this.optIconTexture, "Texture/LeaderboardIcons/icon_individual_lord_lv", null, true, false);
+		case CATEGORY_LORD_LEVEL:
+			BuilderFactory.Instance.HandyBuild(this.optIconTexture, ICON_FOLDER_PATH + "icon_individual_lord_lv", null, true, false);
 			this.optText.text = I2.Loc.ScriptLocalization.Get("leaderboards_uppercase_lord_level", true);
 			break;
-		case 5:
-			BuilderFactory.Instance.HandyBuild(this.optIconTexture, "Texture/LeaderboardIcons/icon_individual_troops_killed", null, true, false);
+		case CATEGORY_PLAYER_TROOPS_KILLED:
+			BuilderFactory.Instance.HandyBuild(this.optIconTexture, ICON_FOLDER_PATH + "icon_individual_troops_killed", null, true, false);
 			this.optText.text = I2.Loc.ScriptLocalization.Get("leaderboards_uppercase_individual_kills", true);
 			break;
-		case 6:
-			BuilderFactory.Instance.HandyBuild(this.optIconTexture, "Texture/LeaderboardIcons/icon_stronghold_level", null, true, false);
+		case CATEGORY_STRONGHOLD:
+			BuilderFactory.Instance.HandyBuild(this.optIconTexture, ICON_FOLDER_PATH + "icon_stronghold_level", null, true, false);
 			this.optText.text = I2.Loc.ScriptLocalization.Get("leaderboards_uppercase_stronghold", true);
 			break;
 		}
@@ -79,43 +79,43 @@ public class OptionItem : MonoBehaviour
 	private void SendRequest()
 	{
 		string action = "Player:loadUserLeaderboard";
-		Hashtable hashtable = new Hashtable();
-		string text = string.Empty;
+		Hashtable param = new Hashtable();
+		string category = string.Empty;
 		// Ids 0 and 1 are alliance rankings, which use the alliance action and send the player's
 		// alliance id.
 		if (this.optItemID < 2)
 		{
 			action = "Alliance:loadAllianceLeaderboard";
-			hashtable.Add("alliance_id", PlayerData.inst.allianceId);
+			param.Add("alliance_id", PlayerData.inst.allianceId);
 		}
 		switch (this.optItemID)
 		{
-		case 0:
-			text = "power";
+		case CATEGORY_ALLIANCE_POWER:
+			category = "power";
 			break;
-		case 1:
-			text = "troops_killed";
+		case CATEGORY_ALLIANCE_TROOPS_KILLED:
+			category = "troops_killed";
 			break;
-		case 2:
-			text = "power";
+		case CATEGORY_PLAYER_POWER:
+			category = "power";
 			break;
-		case 3:
-			text = "dragon";
+		case CATEGORY_DRAGON_LEVEL:
+			category = "dragon";
 			break;
-		case 4:
-			text = "lord_level";
+		case CATEGORY_LORD_LEVEL:
+			category = "lord_level";
 			break;
-		case 5:
-			text = "troops_killed";
+		case CATEGORY_PLAYER_TROOPS_KILLED:
+			category = "troops_killed";
 			break;
-		case 6:
-			text = "stronghold_level";
+		case CATEGORY_STRONGHOLD:
+			category = "stronghold_level";
 			break;
 		}
-		hashtable.Add("category", text);
+		param.Add("category", category);
 		LeaderBoardDetailDlg.LeaderBoardDetailDlgParamer leaderBoardDetailDlgParamer = new LeaderBoardDetailDlg.LeaderBoardDetailDlgParamer();
 		leaderBoardDetailDlgParamer.method = action;
-		leaderBoardDetailDlgParamer.param = hashtable;
+		leaderBoardDetailDlgParamer.param = param;
 		leaderBoardDetailDlgParamer.optItemID = this.optItemID;
 		leaderBoardDetailDlgParamer.title = this.optText.text;
 		UIManager.inst.OpenDlg("LeaderBoard/LeaderBoardDetailDlg", leaderBoardDetailDlgParamer, true, true, true);
@@ -141,18 +141,17 @@ public class OptionItem : MonoBehaviour
 		{
 			return null;
 		}
-		RankData result = this.CreateRankData(sources["mine"] as Hashtable);
-		return result;
+		return this.CreateRankData(sources["mine"] as Hashtable);
 	}
 	private System.Collections.Generic.List<RankData> ParseData(Hashtable sources)
 	{
 		System.Collections.Generic.List<RankData> list = new System.Collections.Generic.List<RankData>();
 		if (sources.ContainsKey("ranks"))
 		{
-			ArrayList arrayList = sources["ranks"] as ArrayList;
-			for (int i = 0; i < arrayList.Count; i++)
+			ArrayList ranks = sources["ranks"] as ArrayList;
+			for (int i = 0; i < ranks.Count; i++)
 			{
-				RankData rankData = this.CreateRankData(arrayList[i] as Hashtable);
+				RankData rankData = this.CreateRankData(ranks[i] as Hashtable);
 				list.Add(rankData);
 			}
 		}
