@@ -415,7 +415,7 @@ public class TimerBarManager
         TimerParameter data;
         // The TryGetValue result is unused; data is null when the key is absent, and Remove on a
         // missing key does nothing.
-        var obj = m_ParamDict.TryGetValue(jobId, out data);
+        m_ParamDict.TryGetValue(jobId, out data);
         if (data != null)
         {
             data.Terminate();
@@ -450,7 +450,7 @@ public class TimerChestAnimControler{
 	/// <summary>
 	/// Combined flag value: arrived or leaving counts as displaying.
 	/// </summary>
-	public State STATE_DISPLAYING = (State)((int)State.arrived | (int)State.leaving);
+	public State STATE_DISPLAYING = State.arrived | State.leaving;
 	public State state{private set;get;}
 	public void Init(State newState)
 	{
