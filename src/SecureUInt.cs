@@ -16,7 +16,7 @@ public class SecureUInt
         set
         {
             this.mSeed = UnityEngine.Random.Range(0, 1000);
-            this.mValue = (uint)(value + (uint)this.mSeed);
+            this.mValue = value + (uint)this.mSeed;
         }
     }
 }
