@@ -133,7 +133,7 @@ public static class Utils
 	/// </summary>
 	public static bool IsR5Member()
 	{
-		return GetMyAllianceTitle() >= 5;
+		return GetMyAllianceTitle() >= DB.AllianceData.TITLE_TEMP_HIGH_LORD;
 	}
 
 	/// <summary>
