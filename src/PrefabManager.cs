@@ -168,7 +168,7 @@ public class PrefabManager : MonoBehaviour
 		{
 			return null;
 		}
-		GameObject go = Object.Instantiate(prefab, parent) as GameObject;
+		GameObject go = Object.Instantiate(prefab, parent);
 		go.name = name;
 		go.SetActive(true);
 		m_Spawned[go] = name;
@@ -223,7 +223,7 @@ public class PrefabManager : MonoBehaviour
 				return pooled;
 			}
 		}
-		GameObject go = Object.Instantiate(prefab, parent) as GameObject;
+		GameObject go = Object.Instantiate(prefab, parent);
 		m_Spawned[go] = key;
 		Initialize(go);
 		return go;

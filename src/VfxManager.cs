@@ -68,7 +68,7 @@ public class VfxManager
 		{
 			return -1;
 		}
-		GameObject go = Object.Instantiate(prefab, parent) as GameObject;
+		GameObject go = Object.Instantiate(prefab, parent);
 		go.SetActive(true);
 		long guid = m_NextGuid++;
 		m_Effects.Add(guid, new Vfx(go));
@@ -121,7 +121,7 @@ public class VfxManager
 		{
 			return null;
 		}
-		GameObject go = Object.Instantiate(prefab) as GameObject;
+		GameObject go = Object.Instantiate(prefab);
 		go.SetActive(false);
 		SimpleVfx simple = go.GetComponent<SimpleVfx>();
 		return simple != null ? (IVfx)simple : new Vfx(go);

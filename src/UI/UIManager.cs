@@ -133,7 +133,7 @@ namespace UI
 			GameObject go;
 			if (prefab != null)
 			{
-				go = (GameObject)Instantiate(prefab, ui2DCamera.transform);
+				go = Instantiate(prefab, ui2DCamera.transform);
 				go.name = prefab.name;
 			}
 			else
