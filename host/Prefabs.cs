@@ -1,4 +1,4 @@
-// The project's prefabs, as their prefab files hold them: the host registers each prefab that a job
+// The project's prefabs, as their prefab files hold them: the host registers each prefab that the game
 // opens or instantiates whose blank placeholder would not do (its name is not its component's, or
 // its scripts need parts, templates or wiring), one file a game area. Parts are children carrying
 // their components; buttons, toggles and inputs call the handlers that the inspector would set.
