@@ -350,7 +350,7 @@ public class ConfigBenefitCalc
 		
 		// Walks bits 0 to 4, one per CalcOption flag, so several dragon tables can add into the
 		// same result.
-		for (int i = 0; i < 5; ++i)
+		for (int i = 0; i < CALC_OPTION_COUNT; ++i)
 		{
 			if ((((int)config) & (1 << i)) > 0)
 			{
