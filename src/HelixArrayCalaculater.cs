@@ -70,7 +70,7 @@ public static class HelixArrayCalaculater{
 	/// gives 2. Index 1 gives ring 0.
 	/// </summary>
 	public static int GetLoopIndex(int index){
-		float calcValue = ((float)Mathf.Sqrt (index) - 1f) / 2f;
+		float calcValue = (Mathf.Sqrt (index) - 1f) / 2f;
 		return Mathf.CeilToInt (calcValue);
 	}
 
@@ -98,7 +98,7 @@ public static class HelixArrayCalaculater{
 		// Quarter of the ring, 0 to 3. A value of 4 means the last cell of the ring, the (k,k)
 		// corner, which case 4 handles with the right edge.
 		int flag = (valueIndex * 4) / loopCount;
-		int step = (int)(((float)loopCount) * 0.25f);
+		int step = (int)(loopCount * 0.25f);
 		// step is 2k, the edge length less one shared corner. For ring 1, index 2 gives valueIndex
 		// 1 and the cell (1,0).
 		int value = valueIndex % step;
