@@ -23,7 +23,7 @@ public class LanguageSDK
 
 	Dictionary<string, IxnelixLanguage> _languageMap = new Dictionary<string, IxnelixLanguage>();
 
-	Dictionary<string, IxnelixLanguage> _languageMap2 = new Dictionary<string, IxnelixLanguage>();
+	Dictionary<string, IxnelixLanguage> _localeCodeMap = new Dictionary<string, IxnelixLanguage>();
 
 	/// <summary>
 	/// The first map tries Unity SystemLanguage names and the second tries locale codes. Empty or
@@ -39,9 +39,9 @@ public class LanguageSDK
 		{
 			return _languageMap[local];
 		}
-		if (_languageMap2.ContainsKey(local))
+		if (_localeCodeMap.ContainsKey(local))
 		{
-			return _languageMap2[local];
+			return _localeCodeMap[local];
 		}
 		return IxnelixLanguage.English;
 	}
@@ -89,23 +89,23 @@ public class LanguageSDK
 
 		// Arabic and Portuguese have no locale-code entry here, so those codes fall back to
 		// English.
-		_languageMap2.Add("zh-CN", IxnelixLanguage.SimplifiedChinese);
-		_languageMap2.Add("zh-TW", IxnelixLanguage.TraditionalChinese);
-		_languageMap2.Add("nl",    IxnelixLanguage.Dutch);
-		_languageMap2.Add("en",    IxnelixLanguage.English);
-		_languageMap2.Add("fr",    IxnelixLanguage.French);
-		_languageMap2.Add("de",    IxnelixLanguage.German);
-		_languageMap2.Add("id",    IxnelixLanguage.Indonesian);
-		_languageMap2.Add("it",    IxnelixLanguage.Italian);
-		_languageMap2.Add("ja",    IxnelixLanguage.Japanese);
-		_languageMap2.Add("ko",    IxnelixLanguage.Korean);
-		_languageMap2.Add("no",    IxnelixLanguage.Norwegian);
-		_languageMap2.Add("pl",    IxnelixLanguage.Polish);
-		_languageMap2.Add("ru",    IxnelixLanguage.Russian);
-		_languageMap2.Add("es",    IxnelixLanguage.Spanish);
-		_languageMap2.Add("sv",    IxnelixLanguage.Swedish);
-		_languageMap2.Add("th",    IxnelixLanguage.Thai);
-		_languageMap2.Add("tr",    IxnelixLanguage.Turkish);
+		_localeCodeMap.Add("zh-CN", IxnelixLanguage.SimplifiedChinese);
+		_localeCodeMap.Add("zh-TW", IxnelixLanguage.TraditionalChinese);
+		_localeCodeMap.Add("nl",    IxnelixLanguage.Dutch);
+		_localeCodeMap.Add("en",    IxnelixLanguage.English);
+		_localeCodeMap.Add("fr",    IxnelixLanguage.French);
+		_localeCodeMap.Add("de",    IxnelixLanguage.German);
+		_localeCodeMap.Add("id",    IxnelixLanguage.Indonesian);
+		_localeCodeMap.Add("it",    IxnelixLanguage.Italian);
+		_localeCodeMap.Add("ja",    IxnelixLanguage.Japanese);
+		_localeCodeMap.Add("ko",    IxnelixLanguage.Korean);
+		_localeCodeMap.Add("no",    IxnelixLanguage.Norwegian);
+		_localeCodeMap.Add("pl",    IxnelixLanguage.Polish);
+		_localeCodeMap.Add("ru",    IxnelixLanguage.Russian);
+		_localeCodeMap.Add("es",    IxnelixLanguage.Spanish);
+		_localeCodeMap.Add("sv",    IxnelixLanguage.Swedish);
+		_localeCodeMap.Add("th",    IxnelixLanguage.Thai);
+		_localeCodeMap.Add("tr",    IxnelixLanguage.Turkish);
 	}
 
 	public LanguageSDK()
