@@ -56,12 +56,12 @@ public static class HelixArrayCalaculater{
 	public static WorldCoordinate GetCoordinate(int index){
 		WorldCoordinate result;
 		result = new WorldCoordinate ();
-		int edgeCount = GetLoopIndex (index);
-		if (edgeCount == 0) {
+		int loopIndex = GetLoopIndex (index);
+		if (loopIndex == 0) {
 			// Index 1, and any index at or below it, maps to the origin.
 			return result;
 		}
-		result = GetResult (index, edgeCount);
+		result = GetResult (index, loopIndex);
 		return result;
 	}
 
