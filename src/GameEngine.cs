@@ -654,7 +654,7 @@ public class GameEngine : MonoBehaviour
         if (!state)
         {
 			_resumeTime = Time.time;
-            Application.targetFrameRate = 60;
+            Application.targetFrameRate = PerformanceConfiguration.DefaultFrameRate;
             NotificationManager.Instance.Stop();
         }
         else
