@@ -125,8 +125,8 @@ public class DragonKnightTalentSkillSlot : MonoBehaviour
         {
 		    bool timeReady = this.m_CDTime <= 0;
             // A skill with cdTime 0 never cools, whatever the counter says.
-            bool statesReady = this.m_TalentInfo.cdTime == 0;
-            return timeReady || statesReady;
+            bool noCooldown = this.m_TalentInfo.cdTime == 0;
+            return timeReady || noCooldown;
         }
 	}
 
@@ -140,11 +140,11 @@ public class DragonKnightTalentSkillSlot : MonoBehaviour
 
     public void OnClick()
     {
-        Room _room = DragonKnightSystem.Instance.RoomManager.CurrentRoom;
+        Room room = DragonKnightSystem.Instance.RoomManager.CurrentRoom;
 
         // Details open only out of combat: with no room, or in a room with no boss, monster or
         // player, and with a talent set.
-        if ((_room == null || !_room.ContainsBoss() && !_room.ContainsMonsters() && !_room.ContainsPlayer()) && m_TalentInfo != null)
+        if ((room == null || !room.ContainsBoss() && !room.ContainsMonsters() && !room.ContainsPlayer()) && m_TalentInfo != null)
         {
             DragonKnightTalentSkillDetailPopup.Parameter parm = new DragonKnightTalentSkillDetailPopup.Parameter();
             parm.talentInfo = m_TalentInfo;
@@ -184,28 +184,28 @@ public class DragonKnightTalentSkillSlot : MonoBehaviour
         } 
         
         bool timeIsReady = this.m_CDTime <= 0;
-        bool notCooling = this.m_TalentInfo.cdTime == 0;
+        bool noCooldown = this.m_TalentInfo.cdTime == 0;
 
         bool manaIsEnough = roundPlayer.Mana >= this.m_TalentInfo.manaCost;
-        bool actived = timeIsReady && manaIsEnough;
+        bool canUse = timeIsReady && manaIsEnough;
 
-        this.m_Toggle.enabled = actived && this.m_Unlock;
+        this.m_Toggle.enabled = canUse && this.m_Unlock;
         // The cooldown label is hidden while mana is short.
         this.m_CoolDown.gameObject.SetActive(manaIsEnough);
-		this.m_CoolDown.text = timeIsReady || notCooling ? string.Empty : this.m_CDTime.ToString();
+		this.m_CoolDown.text = timeIsReady || noCooldown ? string.Empty : this.m_CDTime.ToString();
 
 		// set the mask
 		float progress = (float)this.m_CDTime / this.m_TalentInfo.cdTime;
-        this.m_Mask.gameObject.SetActive(!notCooling);
+        this.m_Mask.gameObject.SetActive(!noCooldown);
         this.m_Mask.material.SetFloat("_Percentage", Mathf.Clamp01(progress));
 
 		// set the vfx
-        if (!this.m_LastCanUse && actived && this.m_Toggle.enabled)
+        if (!this.m_LastCanUse && canUse && this.m_Toggle.enabled)
         {
             VfxManager.Instance.CreateAndPlay(VFX_PATH, this.m_ItemIcon.transform);
         }
 
-        this.m_LastCanUse = actived;
+        this.m_LastCanUse = canUse;
 	}
 
     private void RemoveTweenAlpha()
