@@ -51,8 +51,8 @@ public static class GuardEventDataParser
     {
         GuardAction action = null;
         var hash = data as Hashtable;
-        var aciontType = hash["Action"] as string;
-        switch (aciontType)
+        var actionType = hash["Action"] as string;
+        switch (actionType)
         {
             case "AttackHit":
                 action = new GuardActionAttackHit();

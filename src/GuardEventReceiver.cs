@@ -48,8 +48,7 @@ public class GuardEventReceiver : MonoBehaviour
     void OnAnimation(GuardEventType type)
     {
         GuardEventData eventData = null;
-        var key = type;
-        _eventDataDict.TryGetValue(key, out eventData);
+        _eventDataDict.TryGetValue(type, out eventData);
 
         if (eventData == null)
         {

@@ -52,13 +52,13 @@ public static class GuardVFXHelper
         {
             return go;
         }
-        string childIndex = queue.Dequeue();
+        string childName = queue.Dequeue();
         Transform trans = go.transform;
         int nChildCount = trans.childCount;
         for (int i = 0; i < nChildCount; ++i)
         {
             Transform tr = trans.GetChild(i);
-            if (tr.gameObject.name.Equals(childIndex))
+            if (tr.gameObject.name.Equals(childName))
             {
                 return GetAttachPoint(tr.gameObject, queue);
             }
