@@ -128,10 +128,10 @@ public class RoundPlayerCreater
         for (int i = 0; i < uids.Count; ++i)
         {
             RoundPlayer player = CreateUser(uids[i]);
-            List<int> skilIds = playerSkill[i];
+            List<int> skillIds = playerSkill[i];
             if (player != null)
             {
-                player.SetSkills(skilIds.ToArray());
+                player.SetSkills(skillIds.ToArray());
                 players.Add(player);
             }
         }
@@ -165,8 +165,8 @@ public class RoundPlayerCreater
     private RoundPlayer CreateUser(long uid = 0, bool autoFill = true)
     {
         RoundPlayer player = null;
-        bool isMylself = uid <= 0;
-        if (isMylself)
+        bool isMyself = uid <= 0;
+        if (isMyself)
         {
             player = new RoundPlayerMoral();
             uid = PlayerData.inst.uid;
@@ -206,7 +206,7 @@ public class RoundPlayerCreater
         // Init runs after the base stats are set and before the current values are overwritten.
         player.Init();
 
-        if (isMylself && autoFill)
+        if (isMyself && autoFill)
         {
             player.SetCurrentValue(DragonKnightAttibute.Type.Health, AttributeCalcHelper.Instance.GetCurrentAttibuteValueInDungen(DragonKnightAttibute.Type.Health, uid));
             player.SetCurrentValue(DragonKnightAttibute.Type.MP, AttributeCalcHelper.Instance.GetCurrentAttibuteValueInDungen(DragonKnightAttibute.Type.MP, uid));
