@@ -110,12 +110,12 @@ public class DragonKnightBattleHud : MonoBehaviour
 
     public void ShowSpeedAndQuickBattle()
     {
-        VIP_Level_Info priviledge = PlayerData.inst.hostPlayer.VIPLevelInfo;
+        VIP_Level_Info privileges = PlayerData.inst.hostPlayer.VIPLevelInfo;
         bool vipActive = PlayerData.inst.hostPlayer.VIPActive;
         // The speed button needs an active VIP with either speed-up privilege; an inactive VIP
         // hides both buttons whatever the privileges.
-        this.SpeedButton.gameObject.SetActive(vipActive && (priviledge.ContainsPrivilege("dk_dungeon_speedup_2") || priviledge.ContainsPrivilege("dk_dungeon_speedup_4")));
-        this.QuickBattleButton.gameObject.SetActive(vipActive && priviledge.ContainsPrivilege("dk_dungeon_skip"));
+        this.SpeedButton.gameObject.SetActive(vipActive && (privileges.ContainsPrivilege("dk_dungeon_speedup_2") || privileges.ContainsPrivilege("dk_dungeon_speedup_4")));
+        this.QuickBattleButton.gameObject.SetActive(vipActive && privileges.ContainsPrivilege("dk_dungeon_skip"));
         // The table is repositioned after visibility changes so the remaining buttons close the
         // gaps.
         this.Table.Reposition();

@@ -92,12 +92,12 @@ public class DragonKnightSkillInfoPopup : Popup
         {
 
             int maxLevel = Mathf.Min(_skillInfo.CurrentStageMaxLevel, dkData.Level);
-            List<string> keyS = new List<string>(_skillInfo.benefits.benefits.Keys);
-            for (int i = 0; i < keyS.Count; i++)
+            List<string> keys = new List<string>(_skillInfo.benefits.benefits.Keys);
+            for (int i = 0; i < keys.Count; i++)
             {
                 // Remove first, then add, as Add throws on a key that is already there.
-                _skillBenefits.benefits.Remove(keyS[i]);
-                _skillBenefits.benefits.Add(keyS[i], _skillInfo.benefits.benefits[keyS[i]] * maxLevel);
+                _skillBenefits.benefits.Remove(keys[i]);
+                _skillBenefits.benefits.Add(keys[i], _skillInfo.benefits.benefits[keys[i]] * maxLevel);
             }
         }
     }
