@@ -112,7 +112,7 @@ public class BattleManager
 	void CreateModel(RoundPlayer player, int place)
 	{
 		GameObject prefab = (GameObject)AssetManager.Instance.HandyLoad(DragonKnightUtils.NPC_PATH + player.Model, typeof(GameObject));
-		GameObject model = (GameObject)UnityEngine.Object.Instantiate(prefab, DragonKnightSystem.Instance.Controller.RoomHud.RoomGroundTransform);
+		GameObject model = UnityEngine.Object.Instantiate(prefab, DragonKnightSystem.Instance.Controller.RoomHud.RoomGroundTransform);
 		model.transform.localPosition = new Vector3(2 * place, 0, 0);
 		player.Animation = model.GetComponent<Animation>();
 		player.Receiver = model.GetComponent<GuardEventReceiver>();

@@ -279,7 +279,7 @@ public class DragonKnightBattleHud : MonoBehaviour
 
     public void AddKillStackItem(int talentSkillId, System.Action callback)
     {
-        var go = (GameObject)GameObject.Instantiate(this.KillStackItemPrefab);
+        var go = GameObject.Instantiate(this.KillStackItemPrefab);
         go.SetActive(true);
         // Local transform values are reset after reparenting so the item sits at the grid's origin
         // with unit scale.

@@ -35,7 +35,7 @@ public class DragonKnightPVPComparisonPanel : MonoBehaviour
         // Adds a single "no benefit" row when neither side has any benefit to list.
         if(benefits.Count == 0)
         {
-            var obj = GameObject.Instantiate(m_NoBenefit) as GameObject;
+            var obj = GameObject.Instantiate(m_NoBenefit);
             obj.transform.parent = m_Table.transform;
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localRotation = Quaternion.identity;
@@ -55,11 +55,11 @@ public class DragonKnightPVPComparisonPanel : MonoBehaviour
             GameObject obj = null;
             if (count == index)
             {
-                obj = GameObject.Instantiate(m_ItemPrefabLast) as GameObject;
+                obj = GameObject.Instantiate(m_ItemPrefabLast);
             }
             else
             {
-                 obj = GameObject.Instantiate(m_ItemPrefab) as GameObject;
+                 obj = GameObject.Instantiate(m_ItemPrefab);
             }
             obj.SetActive(true);
             obj.transform.parent = m_Table.transform;

@@ -37,7 +37,7 @@ public static class DragonKnightUtils
     public static void ShowDungeonScene()
     {
         // The popup opens only on success; on failure nothing is shown.
-        RequestManager.inst.SendRequest("DragonKnight:getDungeonInfo", (Hashtable)null, delegate(bool result, object orgData)
+        RequestManager.inst.SendRequest("DragonKnight:getDungeonInfo", null, delegate(bool result, object orgData)
         {
             if (result)
             {
