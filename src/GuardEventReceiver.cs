@@ -42,8 +42,8 @@ public class GuardEventReceiver : MonoBehaviour
     }
 
     /// <summary>
-    /// This is not called from the shown code, so it is likely reached as an animation event
-    /// handler by name. An event type with no data is ignored, and each action receives Player.
+    /// Reached by name, as the handler of the clips' animation events. An event type with no data
+    /// is ignored, and each action receives Player.
     /// </summary>
     void OnAnimation(GuardEventType type)
     {
