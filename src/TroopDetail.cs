@@ -72,13 +72,13 @@ public class TroopDetail
         long powerLost = 0L;
         foreach (string key in start_troops.Keys)
         {
-            string endTroopKey = null;
+            string endCount = null;
             if (end_troops != null)
-                end_troops.TryGetValue(key, out endTroopKey);
-            if (endTroopKey == null) endTroopKey = "0";
+                end_troops.TryGetValue(key, out endCount);
+            if (endCount == null) endCount = "0";
             // Every key in start_troops must exist in the unit statistics.
             Unit_StatisticsInfo staticData = ConfigManager.inst.DB_Unit_Statistics.GetData(key);
-            powerLost += (long.Parse(start_troops[key]) - long.Parse(endTroopKey)) * staticData.Power;
+            powerLost += (long.Parse(start_troops[key]) - long.Parse(endCount)) * staticData.Power;
         }
 
         return powerLost;
@@ -92,19 +92,19 @@ public class TroopDetail
         if (start_troops == null)
             return 0L;
 
-        long powerLost = 0L;
+        long troopLost = 0L;
         foreach (string key in start_troops.Keys)
         {
-            string endTroopKey = null;
-            string woundedTroopKey = null;
-            if (end_troops != null) end_troops.TryGetValue(key, out endTroopKey);
-            if (wounded_troops != null) wounded_troops.TryGetValue(key, out woundedTroopKey);
-            powerLost += long.Parse(start_troops[key]);
-            if (endTroopKey != null) powerLost -= long.Parse(endTroopKey);
-            if (woundedTroopKey != null) powerLost -= long.Parse(woundedTroopKey);
+            string endCount = null;
+            string woundedCount = null;
+            if (end_troops != null) end_troops.TryGetValue(key, out endCount);
+            if (wounded_troops != null) wounded_troops.TryGetValue(key, out woundedCount);
+            troopLost += long.Parse(start_troops[key]);
+            if (endCount != null) troopLost -= long.Parse(endCount);
+            if (woundedCount != null) troopLost -= long.Parse(woundedCount);
         }
 
-        return powerLost;
+        return troopLost;
     }
 
     public long CalculateTroop()
@@ -112,12 +112,12 @@ public class TroopDetail
         if (start_troops == null)
             return 0L;
 
-        long powerLost = 0L;
-        foreach (string key in start_troops.Values)
+        long total = 0L;
+        foreach (string count in start_troops.Values)
         {
-            powerLost += long.Parse(key);
+            total += long.Parse(count);
         }
-        return powerLost;
+        return total;
     }
 
     public long CalculateTroopWounded()
@@ -125,12 +125,12 @@ public class TroopDetail
         if (wounded_troops == null)
             return 0L;
 
-        long powerLost = 0L;
-        foreach (string key in wounded_troops.Values)
+        long total = 0L;
+        foreach (string count in wounded_troops.Values)
         {
-            powerLost += long.Parse(key);
+            total += long.Parse(count);
         }
-        return powerLost;
+        return total;
     }
 
     public long CalculateTroopSurvived()
@@ -138,12 +138,12 @@ public class TroopDetail
         if (end_troops == null)
             return 0L;
 
-        long powerLost = 0L;
-        foreach (string key in end_troops.Values)
+        long total = 0L;
+        foreach (string count in end_troops.Values)
         {
-            powerLost += long.Parse(key);
+            total += long.Parse(count);
         }
-        return powerLost;
+        return total;
     }
 
     public long CalculateTroopKill()
@@ -151,12 +151,12 @@ public class TroopDetail
         if (kill_troops == null)
             return 0L;
 
-        long powerLost = 0L;
-        foreach (string key in kill_troops.Values)
+        long total = 0L;
+        foreach (string count in kill_troops.Values)
         {
-            powerLost += long.Parse(key);
+            total += long.Parse(count);
         }
-        return powerLost;
+        return total;
     }
 
     /// <summary>
@@ -173,7 +173,7 @@ public class TroopDetail
         {
 
             Unit_StatisticsInfo staticData = ConfigManager.inst.DB_Unit_Statistics.GetData(key);
-            string sartTypekey = staticData.Type;
+            string typeKey = staticData.Type;
 
             SoldierInfo.Data d = new SoldierInfo.Data();
             d.icon = staticData.Troop_ICON;
@@ -181,38 +181,38 @@ public class TroopDetail
             d.level = Utils.GetRomaNumeralsBelowTen(staticData.Troop_Tier);
             d.priority = staticData.Priority;
 
-            string endTroopKey = null;
-            string woundedTroopKey = null;
-            string killTroopKey = null;
-            if (end_troops != null) end_troops.TryGetValue(key, out endTroopKey);
-            if (endTroopKey == null) endTroopKey = "0";
-            if (wounded_troops != null) wounded_troops.TryGetValue(key, out woundedTroopKey);
-            if (woundedTroopKey == null) woundedTroopKey = "0";
-            if (kill_troops != null) kill_troops.TryGetValue(key, out killTroopKey);
-            if (killTroopKey == null) killTroopKey = "0";
+            string endCount = null;
+            string woundedCount = null;
+            string killCount = null;
+            if (end_troops != null) end_troops.TryGetValue(key, out endCount);
+            if (endCount == null) endCount = "0";
+            if (wounded_troops != null) wounded_troops.TryGetValue(key, out woundedCount);
+            if (woundedCount == null) woundedCount = "0";
+            if (kill_troops != null) kill_troops.TryGetValue(key, out killCount);
+            if (killCount == null) killCount = "0";
             // Same dead formula as CalculateTroopLost, so the per-row figures add up to that
             // total.
-            d.dead = long.Parse(start_troops[key]) - long.Parse(endTroopKey) - long.Parse(woundedTroopKey);
-            d.survived = long.Parse(endTroopKey);
-            d.wounded = long.Parse(woundedTroopKey);
-            d.kill = long.Parse(killTroopKey);
+            d.dead = long.Parse(start_troops[key]) - long.Parse(endCount) - long.Parse(woundedCount);
+            d.survived = long.Parse(endCount);
+            d.wounded = long.Parse(woundedCount);
+            d.kill = long.Parse(killCount);
 
-            if (troopdetail.ContainsKey(sartTypekey))
+            if (troopdetail.ContainsKey(typeKey))
             {
-                troopdetail[sartTypekey].Add(d);
+                troopdetail[typeKey].Add(d);
             }
             else
             {
                 List<SoldierInfo.Data> list = new List<SoldierInfo.Data>();
                 list.Add(d);
-                troopdetail.Add(sartTypekey, list);
+                troopdetail.Add(typeKey, list);
             }
         }
         
         // Within each type, rows are ordered by descending priority.
-        foreach (KeyValuePair<string, List<SoldierInfo.Data>> objPair in troopdetail)
+        foreach (KeyValuePair<string, List<SoldierInfo.Data>> pair in troopdetail)
         {
-            objPair.Value.Sort((SoldierInfo.Data s1, SoldierInfo.Data s2) => { return s2.priority - s1.priority; });
+            pair.Value.Sort((SoldierInfo.Data s1, SoldierInfo.Data s2) => { return s2.priority - s1.priority; });
         }
     }
 }
