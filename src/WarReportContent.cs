@@ -67,51 +67,51 @@ public class WarReportContent
     /// </summary>
     public void SummarizeResourceReward(ref List<IconData> res)
     {
-        IconData tmpicondata = null;
+        IconData iconData = null;
         bool iswin = IsWinner();
         string plusorminus = "+";
         if (!iswin)
             plusorminus = "-";
         if (resources == null)
         {
-            tmpicondata = new IconData(iconpath + "food_icon", plusorminus + 0L);
-            res.Add(tmpicondata);
-            tmpicondata = new IconData(iconpath + "wood_icon", plusorminus + 0L);
-            res.Add(tmpicondata);
-            tmpicondata = new IconData(iconpath + "ore_icon", plusorminus + 0L);
-            res.Add(tmpicondata);
-            tmpicondata = new IconData(iconpath + "silver_icon", plusorminus + 0L);
-            res.Add(tmpicondata);
+            iconData = new IconData(iconpath + "food_icon", plusorminus + 0L);
+            res.Add(iconData);
+            iconData = new IconData(iconpath + "wood_icon", plusorminus + 0L);
+            res.Add(iconData);
+            iconData = new IconData(iconpath + "ore_icon", plusorminus + 0L);
+            res.Add(iconData);
+            iconData = new IconData(iconpath + "silver_icon", plusorminus + 0L);
+            res.Add(iconData);
         }
         else
         {
-            string tmpstr = "0";
-            string tmpstr2 = "0";
-            resources.TryGetValue("food", out tmpstr);
+            string amount = "0";
+            string shownAmount = "0";
+            resources.TryGetValue("food", out amount);
             // A missing resource key shows as "0". Present values must fit in an int for
             // int.Parse.
-            if (tmpstr == null) tmpstr2 = "0";
-            else tmpstr2 = Utils.FormatShortThousands(int.Parse(tmpstr));
-            tmpicondata = new IconData(iconpath + "food_icon", plusorminus + tmpstr2);
-            res.Add(tmpicondata);
+            if (amount == null) shownAmount = "0";
+            else shownAmount = Utils.FormatShortThousands(int.Parse(amount));
+            iconData = new IconData(iconpath + "food_icon", plusorminus + shownAmount);
+            res.Add(iconData);
 
-            resources.TryGetValue("wood", out tmpstr);
-            if (tmpstr == null) tmpstr2 = "0";
-            else tmpstr2 = Utils.FormatShortThousands(int.Parse(tmpstr));
-            tmpicondata = new IconData(iconpath + "wood_icon", plusorminus + tmpstr2);
-            res.Add(tmpicondata);
+            resources.TryGetValue("wood", out amount);
+            if (amount == null) shownAmount = "0";
+            else shownAmount = Utils.FormatShortThousands(int.Parse(amount));
+            iconData = new IconData(iconpath + "wood_icon", plusorminus + shownAmount);
+            res.Add(iconData);
 
-            resources.TryGetValue("ore", out tmpstr);
-            if (tmpstr == null) tmpstr2 = "0";
-            else tmpstr2 = Utils.FormatShortThousands(int.Parse(tmpstr));
-            tmpicondata = new IconData(iconpath + "ore_icon", plusorminus + tmpstr2);
-            res.Add(tmpicondata);
+            resources.TryGetValue("ore", out amount);
+            if (amount == null) shownAmount = "0";
+            else shownAmount = Utils.FormatShortThousands(int.Parse(amount));
+            iconData = new IconData(iconpath + "ore_icon", plusorminus + shownAmount);
+            res.Add(iconData);
 
-            resources.TryGetValue("silver", out tmpstr);
-            if (tmpstr == null) tmpstr2 = "0";
-            else tmpstr2 = Utils.FormatShortThousands(int.Parse(tmpstr));
-            tmpicondata = new IconData(iconpath + "silver_icon", plusorminus + tmpstr2);
-            res.Add(tmpicondata);
+            resources.TryGetValue("silver", out amount);
+            if (amount == null) shownAmount = "0";
+            else shownAmount = Utils.FormatShortThousands(int.Parse(amount));
+            iconData = new IconData(iconpath + "silver_icon", plusorminus + shownAmount);
+            res.Add(iconData);
         }
     }
 
@@ -218,14 +218,14 @@ public class WarReportContent
     /// </summary>
     public long CalculateAllTroopNotGood(List<TroopDetail> tds)
     {
-        long retNreTroopLost = 0;
+        long retAllTroopNotGood = 0;
         foreach (TroopDetail td in tds)
         {
-            retNreTroopLost += td.CalculateTroopLost();
-            retNreTroopLost += td.CalculateTroopWounded();
+            retAllTroopNotGood += td.CalculateTroopLost();
+            retAllTroopNotGood += td.CalculateTroopWounded();
         }
 
-        return retNreTroopLost;
+        return retAllTroopNotGood;
     }
     public long CalculateAllTroopLost(List<TroopDetail> tds)
     {
