@@ -66,11 +66,11 @@ public class WarOverview : MonoBehaviour
     /// </summary>
     public void CreateParliament(List<Hashtable> myLegend)
     {
-        GameObject _HeroBookItemTemplate = AssetManager.Instance.Load("Prefab/UI/Common/ParliamentHeroItem", null) as GameObject;
+        GameObject heroItemTemplate = AssetManager.Instance.Load("Prefab/UI/Common/ParliamentHeroItem", null) as GameObject;
         int count = 0;
         foreach (Hashtable ht in myLegend)
         {
-            ParliamentHeroItem item = CreateHeroBookItem(_HeroBookItemTemplate, count);
+            ParliamentHeroItem item = CreateHeroBookItem(heroItemTemplate, count);
             DB.LegendCardData d = new DB.LegendCardData();
             // The second argument passed to Decode is always 0 here.
             d.Decode(ht, 0L);
@@ -80,18 +80,18 @@ public class WarOverview : MonoBehaviour
         }
     }
 
-    protected ParliamentHeroItem CreateHeroBookItem(GameObject _HeroBookItemTemplate, int count)
+    protected ParliamentHeroItem CreateHeroBookItem(GameObject heroItemTemplate, int count)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(_HeroBookItemTemplate);
-        ParliamentHeroItem component = gameObject.GetComponent<ParliamentHeroItem>();
-        _AllParliamentHeroItem.Add(component);
-        gameObject.transform.SetParent(parliaContainer.transform);
+        GameObject itemObject = UnityEngine.Object.Instantiate(heroItemTemplate);
+        ParliamentHeroItem item = itemObject.GetComponent<ParliamentHeroItem>();
+        _AllParliamentHeroItem.Add(item);
+        itemObject.transform.SetParent(parliaContainer.transform);
         // Card i sits at i * (widget width + 30) along x. For example, with a width of 100, the
         // third card (i = 2) lands at x = 260.
-        gameObject.transform.localPosition =
-            Vector3.zero + Vector3.right * ((gameObject.GetComponent<UIWidget>().width + parliaGapX) * (float)count);
-        gameObject.transform.localScale = Vector3.one;
-        return component;
+        itemObject.transform.localPosition =
+            Vector3.zero + Vector3.right * ((itemObject.GetComponent<UIWidget>().width + parliaGapX) * count);
+        itemObject.transform.localScale = Vector3.one;
+        return item;
     }
 
     public void DestroyAllHeroBookItem()
