@@ -195,18 +195,18 @@ public class TroopsPagePlayerInfo : MonoBehaviour
         }
         else
         {
-            string text = alliance["name"] as string;
+            string allianceName = alliance["name"] as string;
             // Displays as "(ACR) Alliance Name". A missing acronym leaves empty parentheses.
-            labelAlliance.text = "(" + alliance["acronym"] + ") " + text;
+            labelAlliance.text = "(" + alliance["acronym"] + ") " + allianceName;
             allianceDataContainer.SetActive(true);
             allianceDataContainer.SetActive(true);
         }
     }
 
-    private void OnTablePositioned(HorizontalTroopList obj)
+    private void OnTablePositioned(HorizontalTroopList troopList)
     {
         // Unsubscribing here means each list adds to the positioned check only once per fill.
-        obj.OnTablePositioned -= OnTablePositioned;
+        troopList.OnTablePositioned -= OnTablePositioned;
         bool positioned = true;
         foreach (var item in _troopTableEntries)
         {
