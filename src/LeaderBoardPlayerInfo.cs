@@ -54,19 +54,19 @@ public class LeaderBoardPlayerInfo : UI.Popup
 		}
 		this.playerName.text = this._data.Name;
 		// Shows Score for a generic row, but a PlayerRankData row shows Power in its place.
-		long num = this._data.Score;
+		long power = this._data.Score;
 		// UID has to parse as a long, so a row with no uid throws here.
-		long num2 = long.Parse(this._data.UID);
-		string text = string.Empty;
+		long uid = long.Parse(this._data.UID);
+		string customIconUrl = string.Empty;
 		if (this._data is PlayerRankData)
 		{
 			PlayerRankData playerRankData = this._data as PlayerRankData;
-			text = playerRankData.CustomIconUrl;
-			num = playerRankData.Power;
+			customIconUrl = playerRankData.CustomIconUrl;
+			power = playerRankData.Power;
 		}
-		this.playerPower.text = num.ToString();
-		CustomIconLoader.Instance.requestCustomIcon(this.playerIcon, this._data.Image, text, false);
-		if (!DBManager.inst.DB_Contacts.blocking.Contains(num2))
+		this.playerPower.text = power.ToString();
+		CustomIconLoader.Instance.requestCustomIcon(this.playerIcon, this._data.Image, customIconUrl, false);
+		if (!DBManager.inst.DB_Contacts.blocking.Contains(uid))
 		{
 			this.blockLabel.text = ScriptLocalization.Get("lord_details_uppercase_block_button", true);
 		}
@@ -88,14 +88,14 @@ public class LeaderBoardPlayerInfo : UI.Popup
 	/// </summary>
 	public void OnBlockBtnClicked()
 	{
-		long num = long.Parse(this._data.UID);
-		if (!DBManager.inst.DB_Contacts.blocking.Contains(num))
+		long uid = long.Parse(this._data.UID);
+		if (!DBManager.inst.DB_Contacts.blocking.Contains(uid))
 		{
-			ContactManager.BlockUser(num, new System.Action<bool, object>(this.BlockCallBack));
+			ContactManager.BlockUser(uid, new System.Action<bool, object>(this.BlockCallBack));
 		}
 		else
 		{
-			ContactManager.UnblockUser(num, new System.Action<bool, object>(this.UnBlockCallBack));
+			ContactManager.UnblockUser(uid, new System.Action<bool, object>(this.UnBlockCallBack));
 		}
 	}
 	private void BlockCallBack(bool success, object result)
