@@ -47,7 +47,7 @@ public class LeaderDetailItem : MonoBehaviour
 			return;
 		}
 		this.Level.text = string.Empty;
-		string text = string.Empty;
+		string customIconUrl = string.Empty;
 		if (this._data is AllianceRankData)
 		{
 			if (this.playerIcon != null)
@@ -74,7 +74,7 @@ public class LeaderDetailItem : MonoBehaviour
 		// Index into bgs: 0, 1 and 2 for the top three ranks, then 3 for odd and 4 for even lower
 		// ranks. For example, rank 7 gives 3 and rank 8 gives 4. bgs needs five entries whenever
 		// it is not empty.
-		int num = 3;
+		int bgIndex = 3;
 		NGUITools.SetActive(this.rank.gameObject, false);
 		NGUITools.SetActive(this.texture.gameObject, true);
 		for (int i = 0; i < this.bgs.Length; i++)
@@ -87,39 +87,39 @@ public class LeaderDetailItem : MonoBehaviour
 		if (this._data.Rank == 1)
 		{
 			BuilderFactory.Instance.HandyBuild(this.texture, "Texture/LeaderboardIcons/icon_no1", null, true, false);
-			num = 0;
+			bgIndex = 0;
 		}
 		else if (this._data.Rank == 2)
 		{
 			BuilderFactory.Instance.HandyBuild(this.texture, "Texture/LeaderboardIcons/icon_no2", null, true, false);
-			num = 1;
+			bgIndex = 1;
 		}
 		else if (this._data.Rank == 3)
 		{
 			BuilderFactory.Instance.HandyBuild(this.texture, "Texture/LeaderboardIcons/icon_no3", null, true, false);
-			num = 2;
+			bgIndex = 2;
 		}
 		else
 		{
 			NGUITools.SetActive(this.texture.gameObject, false);
 			NGUITools.SetActive(this.rank.gameObject, true);
 			this.rank.text = this._data.Rank.ToString();
-			num = 3;
+			bgIndex = 3;
 			if (this._data.Rank % 2 == 0)
 			{
-				num = 4;
+				bgIndex = 4;
 			}
 		}
 		if (this.bgs.Length > 0)
 		{
-			NGUITools.SetActive(this.bgs[num].gameObject, true);
+			NGUITools.SetActive(this.bgs[bgIndex].gameObject, true);
 		}
 		if (this._data is PlayerRankData)
 		{
 			PlayerRankData playerRankData = this._data as PlayerRankData;
-			text = playerRankData.CustomIconUrl;
+			customIconUrl = playerRankData.CustomIconUrl;
 		}
-		CustomIconLoader.Instance.requestCustomIcon(this.IconTexture, this._data.Image, text, false);
+		CustomIconLoader.Instance.requestCustomIcon(this.IconTexture, this._data.Image, customIconUrl, false);
 		this.Name.text = this._data.Name;
 		this.Fighting.text = Utils.FormatThousands(this._data.Score.ToString());
 		if (this.kingdom)
