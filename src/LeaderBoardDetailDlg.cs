@@ -324,15 +324,15 @@ public class LeaderBoardDetailDlg : UI.Dialog
 		this.totalNum = this._datas.Count;
 		for (int i = 0; i < this.totalNum; i++)
 		{
-			GameObject gameObject = this.m_ItemPool.AddChild(this.tabel.gameObject);
-			gameObject.name = "index=" + i;
-			gameObject.SetActive(true);
-			LeaderDetailItem component = gameObject.GetComponent<LeaderDetailItem>();
-			Vector3 localPosition = component.transform.localPosition;
-			localPosition.y = (float)(-269 * i);
-			gameObject.transform.localPosition = localPosition;
-			this.InitItemHandler(gameObject, 0, i);
-			this.leaderItem.Add(component);
+			GameObject itemObject = this.m_ItemPool.AddChild(this.tabel.gameObject);
+			itemObject.name = "index=" + i;
+			itemObject.SetActive(true);
+			LeaderDetailItem item = itemObject.GetComponent<LeaderDetailItem>();
+			Vector3 localPosition = item.transform.localPosition;
+			localPosition.y = -269 * i;
+			itemObject.transform.localPosition = localPosition;
+			this.InitItemHandler(itemObject, 0, i);
+			this.leaderItem.Add(item);
 		}
 	}
 	public void OnCloseBtnClicked()

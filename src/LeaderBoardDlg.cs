@@ -48,13 +48,13 @@ public class LeaderBoardDlg : UI.Dialog
 		this.title.text = I2.Loc.ScriptLocalization.Get("leaderboards_uppercase_title", true);
 		// Creates one row for each category id from 0 to 6, matching OptionItem.CATEGORY_MAX.
 		// Every row is given the Kingdom board type.
-		for (int i = 0; i < 7; i++)
+		for (int i = 0; i < OptionItem.CATEGORY_MAX; i++)
 		{
-			GameObject gameObject = this.m_ItemPool.AddChild(this.grid.gameObject);
-			gameObject.SetActive(true);
-			OptionItem component = gameObject.GetComponent<OptionItem>();
-			this.optItemUI.Add(component);
-			component.SetInfo(i, RankBoardDlg.LeaderBoardType.Kingdom);
+			GameObject itemObject = this.m_ItemPool.AddChild(this.grid.gameObject);
+			itemObject.SetActive(true);
+			OptionItem item = itemObject.GetComponent<OptionItem>();
+			this.optItemUI.Add(item);
+			item.SetInfo(i, RankBoardDlg.LeaderBoardType.Kingdom);
 		}
 		this.grid.Reposition();
 		this.scroll.ResetPosition();
