@@ -133,13 +133,13 @@ public class PlayerProfileDlg : Dialog
         CityData cityData = PlayerData.inst.playerCityData;
         if (cityData != null)
         {
-            WonderData wonderData = DBManager.inst.DB_Wonder.Get((int)cityData.cityLocation.K);
+            WonderData wonderData = DBManager.inst.DB_Wonder.Get(cityData.cityLocation.K);
             // Title details are only offered while the kingdom's wonder is in the "protected"
             // state.
             if (wonderData!= null && wonderData.State == "protected")
             {
                 Hashtable postData = new Hashtable();
-                postData.Add("target_world_id", (int)cityData.cityLocation.K);
+                postData.Add("target_world_id", cityData.cityLocation.K);
                 MessageHub.inst.GetPortByAction("wonder:loadTitleInfo").SendRequest(postData, (bool ret, object orgData) =>
                 {
                     if (ret)
@@ -156,7 +156,7 @@ public class PlayerProfileDlg : Dialog
 						if (wonderTitleInfo != null) {
 							UIManager.inst.OpenPopup("Wonder/KingdomTitleInfoPopup", new KingdomTitleInfoPopup.Parameter
 							{
-								kingdomId = (int)cityData.cityLocation.K,
+								kingdomId = cityData.cityLocation.K,
 								wonderTitleInfo = wonderTitleInfo,
 								showKingBenefit = userData.IsKing,
 								needViewInfo = false,	// do not need to send request again
@@ -227,11 +227,11 @@ public class PlayerProfileDlg : Dialog
         }
 
         // Falls back to 100 when "spirit_max" is not configured.
-        int maxRecoverTime = 100;
+        int maxSpirit = 100;
         GameConfigInfo data = ConfigManager.inst.DB_GameConfig.GetData("spirit_max");
         if (data != null)
         {
-            maxRecoverTime = data.ValueInt;
+            maxSpirit = data.ValueInt;
         }
 
         int recoverTime = 0;
@@ -247,10 +247,10 @@ public class PlayerProfileDlg : Dialog
         {
             return;
         }
-        vitSlider.contextLable.text = heroData.spirit + "/" + maxRecoverTime;
-        vitSlider.slider.value = (heroData.spirit * 1.0f) / maxRecoverTime;
+        vitSlider.contextLable.text = heroData.spirit + "/" + maxSpirit;
+        vitSlider.slider.value = (heroData.spirit * 1.0f) / maxSpirit;
 
-        if (heroData.spirit < maxRecoverTime)
+        if (heroData.spirit < maxSpirit)
         {
             // Remaining time is the server recovery timestamp minus the current server time in
             // seconds.
@@ -319,9 +319,9 @@ public class PlayerProfileDlg : Dialog
 
     public void OnLeaderBoradBtPress()
     {
-        RankBoardDlg.Parameter boradParam = new RankBoardDlg.Parameter();
-        boradParam.LeaderBoardType = RankBoardDlg.LeaderBoardType.Kingdom;
-        UIManager.inst.OpenDlg("LeaderBoard/LeaderRankBoardDlg", boradParam);
+        RankBoardDlg.Parameter boardParam = new RankBoardDlg.Parameter();
+        boardParam.LeaderBoardType = RankBoardDlg.LeaderBoardType.Kingdom;
+        UIManager.inst.OpenDlg("LeaderBoard/LeaderRankBoardDlg", boardParam);
     }
 
     private void UpdateTitle()
@@ -380,7 +380,7 @@ public class PlayerProfileDlg : Dialog
 
     private void UpdateNominateBtnStatus()
     {
-        var wonderInfo = DBManager.inst.DB_Wonder.Get((int)PlayerData.inst.CityData.Location.K);
+        var wonderInfo = DBManager.inst.DB_Wonder.Get(PlayerData.inst.CityData.Location.K);
         // The nominate button and kingdom title texture only show for a player with a title while
         // the wonder is protected; otherwise the default title sprite shows instead.
         var available = wonderInfo != null && wonderInfo.State == "protected" && PlayerData.inst.userData.Title > 0;
