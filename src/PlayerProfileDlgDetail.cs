@@ -192,7 +192,7 @@ public class PlayerProfileDlgDetail : Dialog
     public void OnChangePortraitClick()
     {
         UIManager.inst.OpenDlg("PlayerProfile/PlayerProfileChangePortraitDlg", 
-        	                   (UIControler.UIParameter)null, 
+        	                   null, 
         	                   true, 
         	                   true, 
         	                   true);
