@@ -137,13 +137,13 @@ public class PlayerProfileEquipmentSlot : MonoBehaviour
     public void OnPressHandler()
     {
         int itemId = GetItemEquipId();
-        // This holds the item data, not a user id. With nothing equipped, it is null when no item
-        // has id 0, and then no tip is shown.
-        var uid = DBManager.inst.GetInventory(m_BagType).GetMyItemByItemID(itemId);
+        // With nothing equipped, the item data is null when no item has id 0, and then no tip is
+        // shown.
+        var itemData = DBManager.inst.GetInventory(m_BagType).GetMyItemByItemID(itemId);
 
-        if (null != uid)
+        if (null != itemData)
         {
-            Utils.DelayShowTip(uid.equipment.itemID, m_Border, uid.itemId, uid.uid);
+            Utils.DelayShowTip(itemData.equipment.itemID, m_Border, itemData.itemId, itemData.uid);
         }
     }
 
