@@ -358,7 +358,7 @@ public class AuctionHelper
                     int itemCount = 0;
                     int itemServerType = 0;
                     int itemArtifactId = 0;
-                    int itemRemainedTime = 0;
+                    int itemEndTime = 0;
                     long topUID = 0L;
                     long itemCurrentPrice = 0L;
                     long itemMinAddAmount = 0L;
@@ -368,9 +368,9 @@ public class AuctionHelper
                     DatabaseTools.UpdateData(auctionData, "id", ref itemIndex);
                     DatabaseTools.UpdateData(auctionData, "number", ref itemCount);
                     DatabaseTools.UpdateData(auctionData, "item_id", ref itemId);
-                    // end_time is an absolute server timestamp despite the field name; the
-                    // renderers subtract the current server time from it.
-                    DatabaseTools.UpdateData(auctionData, "end_time", ref itemRemainedTime);
+                    // end_time is an absolute server timestamp; the renderers subtract the
+                    // current server time from it.
+                    DatabaseTools.UpdateData(auctionData, "end_time", ref itemEndTime);
                     DatabaseTools.UpdateData(auctionData, "server_type", ref itemServerType);
                     DatabaseTools.UpdateData(auctionData, "artifact", ref itemArtifactId);
                     DatabaseTools.UpdateData(auctionData, "price", ref itemCurrentPrice);
@@ -387,7 +387,7 @@ public class AuctionHelper
                     auctionItem.itemId = itemId;
                     auctionItem.itemCount = itemCount;
                     auctionItem.itemMinAddAmount = itemMinAddAmount;
-                    auctionItem.itemRemainedTime = itemRemainedTime;
+                    auctionItem.itemEndTime = itemEndTime;
                     auctionItem.itemServerType = itemServerType;
                     auctionItem.itemArtifactId = itemArtifactId;
                     auctionItem.itemFeePrice = itemFeePrice;

@@ -1,6 +1,5 @@
 /// <summary>
-/// One lot of the auction hall as the server sent it; itemRemainedTime is the end time (server
-/// seconds).
+/// One lot of the auction hall as the server sent it; itemEndTime is in server seconds.
 /// </summary>
 public class AuctionItemInfo
 {
@@ -9,7 +8,7 @@ public class AuctionItemInfo
 	public int itemCount;
 	public int itemServerType;
 	public int itemArtifactId;
-	public int itemRemainedTime;
+	public int itemEndTime;
 	public long itemCurrentPrice;
 	public long itemMinAddAmount;
 	public long itemYourBidPrice;

@@ -272,7 +272,7 @@ public class AuctionItemRenderer : MonoBehaviour
         }
 
         curItemCount.text = "x" + _auctionItemInfo.itemCount.ToString();
-        curLeftTimeText.text = Utils.FormatTime((_auctionItemInfo.itemRemainedTime - NetServerTime.inst.ServerTimestamp), true, false);
+        curLeftTimeText.text = Utils.FormatTime((_auctionItemInfo.itemEndTime - NetServerTime.inst.ServerTimestamp), true, false);
 
         curBidButtonText.text = Utils.XLAT("id_uppercase_bid");
 
@@ -280,7 +280,7 @@ public class AuctionItemRenderer : MonoBehaviour
 
         // Once end time has passed, the finished callback fires again on every tick until the row
         // is removed.
-        if (_auctionItemInfo.itemRemainedTime - NetServerTime.inst.ServerTimestamp < 0 && onAuctionBiddingFinished != null)
+        if (_auctionItemInfo.itemEndTime - NetServerTime.inst.ServerTimestamp < 0 && onAuctionBiddingFinished != null)
         {
             onAuctionBiddingFinished();
         }

@@ -40,7 +40,7 @@ public class AuctionTests : GameTest
 		Assert.Equal("50", row.curMinAddAmount.text);
 		Assert.Equal("1050", row.curBiddingInput.value);
 
-		int endTime = lots[0].itemRemainedTime;
+		int endTime = lots[0].itemEndTime;
 		List<KeyValuePair<int, string>> ticks = new List<KeyValuePair<int, string>>();
 		Oscillator.Instance.secondEvent += now => ticks.Add(new KeyValuePair<int, string>(now, row.curLeftTimeText.text));
 		Frames(65);
