@@ -44,16 +44,16 @@ public class AuctionRecordItemRenderer : MonoBehaviour
 
         // Time since the win, not time left. For example 93,780 seconds gives 1 day, 2 hours and 3
         // minutes.
-        int remainTime = NetServerTime.inst.ServerTimestamp - _itemInfo.itemWinTime;
-        int remainDays = (remainTime / 3600) / 24;
-        int remainHours = (remainTime / 3600) % 24;
-        int remainMins = (remainTime % 3600) / 60;
+        int elapsedTime = NetServerTime.inst.ServerTimestamp - _itemInfo.itemWinTime;
+        int elapsedDays = (elapsedTime / 3600) / 24;
+        int elapsedHours = (elapsedTime / 3600) % 24;
+        int elapsedMins = (elapsedTime % 3600) / 60;
         Dictionary<string, string> para = new Dictionary<string, string>();
-        para.Add("d", (remainDays > 0 ? remainDays + Utils.XLAT("chat_time_day") : string.Empty));
-        para.Add("h", (remainHours > 0 ? remainHours + Utils.XLAT("chat_time_hour") : string.Empty));
+        para.Add("d", (elapsedDays > 0 ? elapsedDays + Utils.XLAT("chat_time_day") : string.Empty));
+        para.Add("h", (elapsedHours > 0 ? elapsedHours + Utils.XLAT("chat_time_hour") : string.Empty));
         // Minutes always show, even at zero, so the text is never empty; days and hours are left
         // out when zero.
-        para.Add("m", (remainMins >= 0 ? remainMins + Utils.XLAT("chat_time_min") : string.Empty));
+        para.Add("m", (elapsedMins >= 0 ? elapsedMins + Utils.XLAT("chat_time_min") : string.Empty));
 
         itemWinTime.text = ScriptLocalization.GetWithPara("chat_time_display", para);
 
