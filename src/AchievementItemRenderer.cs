@@ -53,11 +53,11 @@ public class AchievementItemRenderer : MonoBehaviour
         present.Refresh();
         string content = present.GetProgressContent();
         // Progress text is expected as "current/target"; with no slash the target stays empty.
-        string[] tmp = content.Split('/');
+        string[] parts = content.Split('/');
         string target = string.Empty;
-        if (tmp.Length > 1)
+        if (parts.Length > 1)
         {
-            target = tmp[1];
+            target = parts[1];
         }
         // A target of "1" is replaced by the configured value when that is larger; for example
         // "0/1" with Value 5 gives a target of "5".
@@ -120,16 +120,16 @@ public class AchievementItemRenderer : MonoBehaviour
             int id = data.Item_ID;
             int count = data.ItemCount;
             var reward = ConfigManager.inst.DB_Items.GetItem(id);
-            ItemRewardInfo.Data __data = new ItemRewardInfo.Data();
-            __data.count = count;
-            __data.icon = reward.ImagePath;
-            RewardsCollectionAnimator.Instance.items.Add(__data);
+            ItemRewardInfo.Data rewardData = new ItemRewardInfo.Data();
+            rewardData.count = count;
+            rewardData.icon = reward.ImagePath;
+            RewardsCollectionAnimator.Instance.items.Add(rewardData);
         }
         RequestManager.inst.SendRequest("Achievement:collectReward", Utils.Hash(
             "city_id", PlayerData.inst.cityId,
-            "achievement_id", achievementid), (bool arg1, object arg2) =>
+            "achievement_id", achievementid), (bool success, object result) =>
             {
-                if (arg1)
+                if (success)
                 {
                     AudioManager.Instance.PlaySound("sfx_claim", false);
                     // The reward animation plays only when the request succeeds.
@@ -162,7 +162,7 @@ public class AchievementItemRenderer : MonoBehaviour
         }
     }
 
-    private void Process(int tiem)
+    private void Process(int time)
     {
         RefreshProgress();
     }
@@ -201,12 +201,12 @@ public class AchievementItemRenderer : MonoBehaviour
             FinishHandler();
             return;
         }
-        AchievementInfo data1 = ConfigManager.inst.DB_Achievement.GetData(achievementid);
+        AchievementInfo info = ConfigManager.inst.DB_Achievement.GetData(achievementid);
         // data is dereferenced here and above, so the later null check never guards these reads.
         stars.SetCount(data.CurrentStarCount);
         if (data != null)
         {
-            rewardCount.text = data1.ItemCount.ToString();
+            rewardCount.text = info.ItemCount.ToString();
             BasePresent present = data.Present;
             if (present != null)
             {
