@@ -44,8 +44,8 @@ public class FurnaceItemsDlg : UI.Dialog
     void OnViewChange(int index)
     {
         NGUITools.SetActive(Scroll.gameObject, true);
-        List<ItemStaticInfo> temps1 = GetData();
-        NGUITools.SetActive(empty, temps1.Count == 0);
+        List<ItemStaticInfo> items = GetData();
+        NGUITools.SetActive(empty, items.Count == 0);
         UpdateUI();
     }
 
@@ -245,8 +245,8 @@ public class FurnaceItemsDlg : UI.Dialog
         {
             FurnaceItem item = totals[itemId];
             NGUITools.SetActive(item.gameObject, false);
-            List<ItemStaticInfo> temps1 = GetData();
-            NGUITools.SetActive(empty, temps1.Count == 0);
+            List<ItemStaticInfo> items = GetData();
+            NGUITools.SetActive(empty, items.Count == 0);
             Content.Reposition();
         }
     }
