@@ -53,23 +53,23 @@ public class ActivityADItem : MonoBehaviour
             return;
         }
         NGUITools.SetActive(timeContent, true);
-        int _time = GetRemainTime();
+        int remainTime = GetRemainTime();
         if (_basedata.Type == ActivityBaseUIData.ActivityType.AllianceBoss)
         {
             // Alliance boss banners show the portal time string regardless of remaining time.
             timeLabel.text = ActivityManager.Intance.GetPortalTimeStr();
         }
-        else if (_time > 0)
+        else if (remainTime > 0)
         {
             if(_basedata is RoundActivityUIData)
             {
                 RoundActivityUIData roundData = _basedata as RoundActivityUIData;
                 // Round-based events show the time left over all rounds rather than only the
                 // current round.
-                _time = roundData.GetTotalRemainTime();
+                remainTime = roundData.GetTotalRemainTime();
             }
             Dictionary<string, string> para = new Dictionary<string, string>();
-            para.Add("1", Utils.FormatTime(_time, true, true));
+            para.Add("1", Utils.FormatTime(remainTime, true, true));
             timeLabel.text = ScriptLocalization.GetWithPara(timePre, para, true);
         }
         else
