@@ -22,14 +22,14 @@ public class StarGroup : MonoBehaviour
         }
     }
 
-    public void SetCount(int startCount)
+    public void SetCount(int starCount)
     {
         // Repeated counts are skipped so the per-second refresh does not toggle objects every
         // tick.
-        if (currentCount == startCount)
+        if (currentCount == starCount)
             return;
         Clear();
-        currentCount = startCount;
+        currentCount = starCount;
 
         // Above five a single star is shown with its count as text; for example 7 shows "x7".
         if (currentCount > MAX_STAR)
