@@ -81,9 +81,9 @@ public class LeaderBoardDetailDlg : UI.Dialog
 	/// </summary>
 	private void InitItemHandler(GameObject go, int wrapIndex, int realIndex)
 	{
-		LeaderDetailItem component = go.GetComponent<LeaderDetailItem>();
+		LeaderDetailItem item = go.GetComponent<LeaderDetailItem>();
 		RankData data = this._datas[Mathf.Abs(realIndex)];
-		component.SetData(data);
+		item.SetData(data);
 	}
 	public override void OnHide(UIControler.UIParameter orgParam = null)
 	{
@@ -189,12 +189,12 @@ public class LeaderBoardDetailDlg : UI.Dialog
 		List<RankData> list = new List<RankData>();
 		if (sources.ContainsKey("ranks"))
 		{
-			ArrayList arrayList = sources["ranks"] as ArrayList;
+			ArrayList ranks = sources["ranks"] as ArrayList;
 			// If "ranks" is present but is not an ArrayList, the cast yields null and Count
 			// throws.
-			for (int i = 0; i < arrayList.Count; i++)
+			for (int i = 0; i < ranks.Count; i++)
 			{
-				RankData rankData = RankData.Parse(arrayList[i] as Hashtable);
+				RankData rankData = RankData.Parse(ranks[i] as Hashtable);
 				list.Add(rankData);
 				// Alliance rows are matched to the player by alliance id, and player rows by uid.
 				// The last match wins the myRank label.

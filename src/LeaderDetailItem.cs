@@ -136,9 +136,9 @@ public class LeaderDetailItem : MonoBehaviour
 		if (this._data is AllianceRankData)
 		{
 			AllianceRankData allianceRankData = this._data as AllianceRankData;
-			Hashtable hashtable = new Hashtable();
-			hashtable["alliance_id"] = allianceRankData.AllianceId;
-			MessageHub.inst.GetPortByAction("Alliance:getAllianceDetailInfo").SendRequest(hashtable, delegate(bool ret, object data)
+			Hashtable param = new Hashtable();
+			param["alliance_id"] = allianceRankData.AllianceId;
+			MessageHub.inst.GetPortByAction("Alliance:getAllianceDetailInfo").SendRequest(param, delegate(bool ret, object data)
 			{
 				if (ret)
 				{
