@@ -67,12 +67,12 @@ public static class DatabaseTools
 		{
 			return false;
 		}
-		bool flag = text.ToLowerInvariant() == "true" || (text != "0" && text.ToLowerInvariant() != "false" && text != "");
-		if (flag == value)
+		bool parsed = text.ToLowerInvariant() == "true" || (text != "0" && text.ToLowerInvariant() != "false" && text != "");
+		if (parsed == value)
 		{
 			return false;
 		}
-		value = flag;
+		value = parsed;
 		return true;
 	}
 
