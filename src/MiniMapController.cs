@@ -230,10 +230,10 @@ public class MiniMapController : MonoBehaviour
                     DB.CityData memberData = DB.DBManager.inst.DB_City.GetByUid(allianceMemberData.uid);
                     switch (allianceMemberData.title)
                     {
-                        // Alliance titles 5 and 6 are drawn with the leader marker, and every
-                        // other title with the member marker.
-                        case 5:
-                        case 6:
+                        // The high lord and the temporary high lord are drawn with the leader
+                        // marker, and every other title with the member marker.
+                        case DB.AllianceData.TITLE_TEMP_HIGH_LORD:
+                        case DB.AllianceData.TITLE_HIGH_LORD:
                             PlotFlag(memberData.cityLocation, MiniMapFlag.Leader);
                             break;
                         default:
