@@ -107,14 +107,14 @@ public class TileCamera : MonoBehaviour
 	/// </summary>
 	public Rect GetViewport()
 	{
-		Vector3 a = HitPoint(EngineCamera.ViewportPointToRay(new Vector3(0f, 0f, 0f)));
-		Vector3 b = HitPoint(EngineCamera.ViewportPointToRay(new Vector3(1f, 1f, 0f)));
-		Vector3 c = HitPoint(EngineCamera.ViewportPointToRay(new Vector3(0f, 1f, 0f)));
-		Vector3 d = HitPoint(EngineCamera.ViewportPointToRay(new Vector3(1f, 0f, 0f)));
-		float xMin = Mathf.Min(Mathf.Min(a.x, b.x), Mathf.Min(c.x, d.x));
-		float xMax = Mathf.Max(Mathf.Max(a.x, b.x), Mathf.Max(c.x, d.x));
-		float yMin = Mathf.Min(Mathf.Min(a.y, b.y), Mathf.Min(c.y, d.y));
-		float yMax = Mathf.Max(Mathf.Max(a.y, b.y), Mathf.Max(c.y, d.y));
+		Vector3 bottomLeft = HitPoint(EngineCamera.ViewportPointToRay(new Vector3(0f, 0f, 0f)));
+		Vector3 topRight = HitPoint(EngineCamera.ViewportPointToRay(new Vector3(1f, 1f, 0f)));
+		Vector3 topLeft = HitPoint(EngineCamera.ViewportPointToRay(new Vector3(0f, 1f, 0f)));
+		Vector3 bottomRight = HitPoint(EngineCamera.ViewportPointToRay(new Vector3(1f, 0f, 0f)));
+		float xMin = Mathf.Min(Mathf.Min(bottomLeft.x, topRight.x), Mathf.Min(topLeft.x, bottomRight.x));
+		float xMax = Mathf.Max(Mathf.Max(bottomLeft.x, topRight.x), Mathf.Max(topLeft.x, bottomRight.x));
+		float yMin = Mathf.Min(Mathf.Min(bottomLeft.y, topRight.y), Mathf.Min(topLeft.y, bottomRight.y));
+		float yMax = Mathf.Max(Mathf.Max(bottomLeft.y, topRight.y), Mathf.Max(topLeft.y, bottomRight.y));
 		return new Rect(xMin, yMin, xMax - xMin, yMax - yMin);
 	}
 
