@@ -524,7 +524,7 @@ public class PVPMapData
             var name = I2.Loc.ScriptLocalization.Get(item ["NAME"] as string, true);
             var prefab = item ["PREFAB"] as string;
             var key = long.Parse(item ["ID"] as string);
-            var tileType = (TileType)(int)(long.Parse(item["TILE_TYPE"] as string));
+            var tileType = (TileType)long.Parse(item["TILE_TYPE"] as string);
 
             TileDefinition def = new TileDefinition{ID = key, PrefabName = prefab, Name = name, TileType = tileType};
             def.UpdatePrefab();
