@@ -484,8 +484,8 @@ public class PVPMap : MonoBehaviour
 
             if (skillInfo.MeetCondition(tileData))
             {
-                GameObject singleCastSpellSelection = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", (Type)typeof(GameObject)) as GameObject;
-                singleCastSpellSelection = (GameObject)GameObject.Instantiate(singleCastSpellSelection);
+                GameObject singleCastSpellSelection = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", typeof(GameObject)) as GameObject;
+                singleCastSpellSelection = GameObject.Instantiate(singleCastSpellSelection);
 
                 m_SingleCastSpellSelection = singleCastSpellSelection.GetComponent<SingleCastSpellSelection>();
                 m_SingleCastSpellSelection.transform.parent = PVPSystem.inst.Map.transform;
@@ -528,8 +528,8 @@ public class PVPMap : MonoBehaviour
 
             if (skillInfo.MeetCondition(tileData))
             {
-                GameObject singleCastSpellSelection = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", (Type)typeof(GameObject)) as GameObject;
-                singleCastSpellSelection = (GameObject)GameObject.Instantiate(singleCastSpellSelection);
+                GameObject singleCastSpellSelection = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", typeof(GameObject)) as GameObject;
+                singleCastSpellSelection = GameObject.Instantiate(singleCastSpellSelection);
 
                 m_SingleCastSpellSelection = singleCastSpellSelection.GetComponent<SingleCastSpellSelection>();
                 m_SingleCastSpellSelection.transform.parent = PVPSystem.inst.Map.transform;
@@ -3048,8 +3048,8 @@ public class PVPMap : MonoBehaviour
         {
             case PVPMapMode.Teleport:
                 {
-                    GameObject teleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/TELEPORT_HIGHLIGHT", (Type)typeof(GameObject)) as GameObject;
-                    teleportHighLight = (GameObject)GameObject.Instantiate(teleportHighLight);
+                    GameObject teleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/TELEPORT_HIGHLIGHT", typeof(GameObject)) as GameObject;
+                    teleportHighLight = GameObject.Instantiate(teleportHighLight);
 
                     m_TeleportHighlight = teleportHighLight.GetComponent<TeleportHighlight>();
                     m_TeleportHighlight.InitCamera(m_TileCamera);
@@ -3067,8 +3067,8 @@ public class PVPMap : MonoBehaviour
                 break;
             case PVPMapMode.Turret:
                 {
-                    GameObject turretTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/ALLIANCE_TURRET", (Type)typeof(GameObject)) as GameObject;
-                    turretTeleportHighLight = (GameObject)GameObject.Instantiate(turretTeleportHighLight);
+                    GameObject turretTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/ALLIANCE_TURRET", typeof(GameObject)) as GameObject;
+                    turretTeleportHighLight = GameObject.Instantiate(turretTeleportHighLight);
 
                     m_AllianceTurrentHighlight = turretTeleportHighLight.GetComponent<AllianceTurretHighlight>();
                     m_AllianceTurrentHighlight.InitCamera(m_TileCamera);
@@ -3089,8 +3089,8 @@ public class PVPMap : MonoBehaviour
             case PVPMapMode.MultipleSpell:
                 {
                     {
-                        GameObject singleCastSpellTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", (Type)typeof(GameObject)) as GameObject;
-                        singleCastSpellTeleportHighLight = (GameObject)GameObject.Instantiate(singleCastSpellTeleportHighLight);
+                        GameObject singleCastSpellTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(GameObject)) as GameObject;
+                        singleCastSpellTeleportHighLight = GameObject.Instantiate(singleCastSpellTeleportHighLight);
 
                         m_SingleCastSpellDialog = singleCastSpellTeleportHighLight.GetComponent<SingleCastSpellDialog>();
                         m_SingleCastSpellDialog.transform.parent = UIManager.inst.ui2DCamera.transform;
@@ -3099,8 +3099,8 @@ public class PVPMap : MonoBehaviour
                     }
 
                     {
-                        GameObject spellRangeHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SPELL_RANGE", (Type)typeof(GameObject)) as GameObject;
-                        spellRangeHighLight = (GameObject)GameObject.Instantiate(spellRangeHighLight);
+                        GameObject spellRangeHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SPELL_RANGE", typeof(GameObject)) as GameObject;
+                        spellRangeHighLight = GameObject.Instantiate(spellRangeHighLight);
 
                         m_SpellRangeHighlight = spellRangeHighLight.GetComponent<SpellRangeHighlight>();
                         m_SpellRangeHighlight.InitCamera(m_TileCamera);
@@ -3124,8 +3124,8 @@ public class PVPMap : MonoBehaviour
             case PVPMapMode.SingleSpell:
                 {
                     {
-                        GameObject singleCastSpellTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", (Type)typeof(GameObject)) as GameObject;
-                        singleCastSpellTeleportHighLight = (GameObject)GameObject.Instantiate(singleCastSpellTeleportHighLight);
+                        GameObject singleCastSpellTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(GameObject)) as GameObject;
+                        singleCastSpellTeleportHighLight = GameObject.Instantiate(singleCastSpellTeleportHighLight);
 
                         m_SingleCastSpellDialog = singleCastSpellTeleportHighLight.GetComponent<SingleCastSpellDialog>();
                         m_SingleCastSpellDialog.transform.parent = UIManager.inst.ui2DCamera.transform;
