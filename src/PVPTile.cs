@@ -709,13 +709,13 @@ public class PVPTile : ISortingLayerCalculator
                         return GenerateTileAssetByName(PVPMap.GetAllianceBuildingPrefab(asi.type), PVPSystem.inst.Map.Fortress, callback);
                     }
                 case TileType.AllianceWarehouse:
-                    return GenerateTileAssetByName(PVPMap.GetAllianceBuildingPrefab(2), PVPSystem.inst.Map.Fortress, callback);
+                    return GenerateTileAssetByName(PVPMap.GetAllianceBuildingPrefab((int)AllianceBuildingType.STOREHOUSE), PVPSystem.inst.Map.Fortress, callback);
                 case TileType.AlliancePortal:
-                    return GenerateTileAssetByName(PVPMap.GetAllianceBuildingPrefab(7), PVPSystem.inst.Map.Fortress, callback);
+                    return GenerateTileAssetByName(PVPMap.GetAllianceBuildingPrefab((int)AllianceBuildingType.PORTAL), PVPSystem.inst.Map.Fortress, callback);
                 case TileType.AllianceHospital:
-                    return GenerateTileAssetByName(PVPMap.GetAllianceBuildingPrefab(8), PVPSystem.inst.Map.Fortress, callback);
+                    return GenerateTileAssetByName(PVPMap.GetAllianceBuildingPrefab((int)AllianceBuildingType.HOSPITAL), PVPSystem.inst.Map.Fortress, callback);
                 case TileType.AllianceTemple:
-                    return GenerateTileAssetByName(PVPMap.GetAllianceBuildingPrefab(9), PVPSystem.inst.Map.Fortress, callback);
+                    return GenerateTileAssetByName(PVPMap.GetAllianceBuildingPrefab((int)AllianceBuildingType.DRAGON_ALTAR), PVPSystem.inst.Map.Fortress, callback);
                 case TileType.AllianceSuperMine:
                     if (tile.SuperMineData != null)
                     {
