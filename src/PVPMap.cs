@@ -264,8 +264,7 @@ public class PVPMap : MonoBehaviour
     private Coordinate ConvertScreenPointToKXY(Vector2 screenPosition)
     {
         Vector3 worldPosition = ConvertScreenPositionToWorldPosition(screenPosition);
-        var kxy = PVPMapData.ConvertWorldPositionToTileKXY(worldPosition);
-        return kxy;
+        return PVPMapData.ConvertWorldPositionToTileKXY(worldPosition);
     }
 
     /// <summary>
@@ -1946,13 +1945,13 @@ public class PVPMap : MonoBehaviour
     /// This returns the first zone border of the player's alliance that contains the point, or
     /// null.
     /// </summary>
-    private DB.ZoneBorderData Contains(Coordinate p2)
+    private DB.ZoneBorderData Contains(Coordinate location)
     {
         List<DB.ZoneBorderData> list = DB.DBManager.inst.DB_ZoneBorder.GetZoneBordersByAllianceID(PlayerData.inst.allianceId);
         for (int i = 0; i < list.Count; ++i)
         {
             var item = list[i];
-            if (item.Contains(p2))
+            if (item.Contains(location))
             {
                 return item;
             }
@@ -2742,7 +2741,7 @@ public class PVPMap : MonoBehaviour
             {
                 if (ret && data != null)
                 {
-                    DB.DBManager.inst.DB_AllianceBoss.UpdateDatas(data as Hashtable, (long)NetServerTime.inst.ServerTimestamp);
+                    DB.DBManager.inst.DB_AllianceBoss.UpdateDatas(data as Hashtable, NetServerTime.inst.ServerTimestamp);
                 }
             }, true);
     }
@@ -2754,8 +2753,7 @@ public class PVPMap : MonoBehaviour
     /// </summary>
     public Rect ConvertCameraViewport2MapArea(Rect viewport)
     {
-        Rect rect;
-        rect = new Rect();
+        Rect rect = new Rect();
         float invScale = 1 / transform.localScale.x;
 		rect.xMin = viewport.xMin * invScale;
 		rect.xMax = viewport.xMax * invScale;
@@ -2809,9 +2807,9 @@ public class PVPMap : MonoBehaviour
                 m_TileCamera.Size = m_TileCamera.NormalSize;
                 // These subscriptions are removed in ShutdownCamera. Both sides have to stay in
                 // step, or callbacks would fire on a shut-down map.
-                m_TileCamera.OnZoomCallback += new Action(this.OnZoom);
-                m_TileCamera.OnTapCallback += new Action<TapGesture>(this.OnTap);
-                m_TileCamera.OnDragCallback += new Action<DragGesture>(this.OnDrag);
+                m_TileCamera.OnZoomCallback += OnZoom;
+                m_TileCamera.OnTapCallback += OnTap;
+                m_TileCamera.OnDragCallback += OnDrag;
             }
         }    
     }
@@ -2869,9 +2867,9 @@ public class PVPMap : MonoBehaviour
 	{
 		if (m_TileCamera)
         {
-            m_TileCamera.OnZoomCallback -= new Action(this.OnZoom);
-            m_TileCamera.OnTapCallback -= new Action<TapGesture>(this.OnTap);
-            m_TileCamera.OnDragCallback -= new Action<DragGesture>(this.OnDrag);
+            m_TileCamera.OnZoomCallback -= OnZoom;
+            m_TileCamera.OnTapCallback -= OnTap;
+            m_TileCamera.OnDragCallback -= OnDrag;
         }
 	}
 
