@@ -222,11 +222,10 @@ public class PVPMapData
 
     public TileData GetTileAt(int k, int x, int y)
     {
-        BlockData tData = GetBlockAt(k, x, y);
-        if (tData != null)
+        BlockData blockData = GetBlockAt(k, x, y);
+        if (blockData != null)
         {
-            TileData tileData = tData.GetTileAt(k, x, y);
-            return tileData;
+            return blockData.GetTileAt(k, x, y);
         }
         return null;
     }
