@@ -295,8 +295,8 @@ public class TeleportManager
 	{
 		m_TeleportMode = teleportMode;
 
-        string buildingTypeABC = "alliance_fortress";
-        AllianceBuildingStaticInfo info = ConfigManager.inst.DB_AllianceBuildings.Get(buildingTypeABC);
+        string fortressBuildingId = "alliance_fortress";
+        AllianceBuildingStaticInfo info = ConfigManager.inst.DB_AllianceBuildings.Get(fortressBuildingId);
         // The fortress is looked up by the config's internalId for "alliance_fortress". If the
         // player has none, nothing happens and no message is shown.
         AllianceFortressData fortressData = DBManager.inst.DB_AllianceFortress.GetMyFortressDataByBuildingConfigId(info.internalId);
