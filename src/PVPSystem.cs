@@ -597,10 +597,10 @@ public class PVPSystem : MonoBehaviour
 				// Capacity is asked from the server before the dialog opens. If the request fails
 				// or the reply is unusable, the cached MaxTroopsCount is kept. The dialog opens in
 				// either case.
-				RequestManager.inst.SendRequest("wonder:getWonderCapacity", para, (bool arg1, object arg2) => {
-					if (arg1)
+				RequestManager.inst.SendRequest("wonder:getWonderCapacity", para, (bool ret, object orgData) => {
+					if (ret)
 					{
-						Hashtable hashtable = arg2 as Hashtable;
+						Hashtable hashtable = orgData as Hashtable;
 						string capacity = string.Empty;
 						if (hashtable != null && hashtable.ContainsKey("capacity"))
 						{
@@ -632,10 +632,10 @@ public class PVPSystem : MonoBehaviour
 				Hashtable paraTower = new Hashtable();
 				paraTower.Add("world_id", tileDataWonderTower.WonderTowerData.WORLD_ID);
 				paraTower.Add("tower_id", tileDataWonderTower.WonderTowerData.TOWER_ID);
-				RequestManager.inst.SendRequest("wonder:getWonderCapacity", paraTower, (bool arg1, object arg2) => {
-					if (arg1)
+				RequestManager.inst.SendRequest("wonder:getWonderCapacity", paraTower, (bool ret, object orgData) => {
+					if (ret)
 					{
-						Hashtable hashtable = arg2 as Hashtable;
+						Hashtable hashtable = orgData as Hashtable;
 						string capacity = string.Empty;
 						if (hashtable != null && hashtable.ContainsKey("capacity"))
 						{
