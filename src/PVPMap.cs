@@ -3087,10 +3087,10 @@ public class PVPMap : MonoBehaviour
             case PVPMapMode.MultipleSpell:
                 {
                     {
-                        GameObject singleCastSpellTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(GameObject)) as GameObject;
-                        singleCastSpellTeleportHighLight = GameObject.Instantiate(singleCastSpellTeleportHighLight);
+                        GameObject singleCastSpellDialog = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(GameObject)) as GameObject;
+                        singleCastSpellDialog = GameObject.Instantiate(singleCastSpellDialog);
 
-                        m_SingleCastSpellDialog = singleCastSpellTeleportHighLight.GetComponent<SingleCastSpellDialog>();
+                        m_SingleCastSpellDialog = singleCastSpellDialog.GetComponent<SingleCastSpellDialog>();
                         m_SingleCastSpellDialog.transform.parent = UIManager.inst.ui2DCamera.transform;
                         m_SingleCastSpellDialog.transform.localPosition = Vector3.zero;
                         m_SingleCastSpellDialog.transform.localScale = Vector3.one;
@@ -3122,10 +3122,10 @@ public class PVPMap : MonoBehaviour
             case PVPMapMode.SingleSpell:
                 {
                     {
-                        GameObject singleCastSpellTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(GameObject)) as GameObject;
-                        singleCastSpellTeleportHighLight = GameObject.Instantiate(singleCastSpellTeleportHighLight);
+                        GameObject singleCastSpellDialog = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(GameObject)) as GameObject;
+                        singleCastSpellDialog = GameObject.Instantiate(singleCastSpellDialog);
 
-                        m_SingleCastSpellDialog = singleCastSpellTeleportHighLight.GetComponent<SingleCastSpellDialog>();
+                        m_SingleCastSpellDialog = singleCastSpellDialog.GetComponent<SingleCastSpellDialog>();
                         m_SingleCastSpellDialog.transform.parent = UIManager.inst.ui2DCamera.transform;
                         m_SingleCastSpellDialog.transform.localPosition = Vector3.zero;
                         m_SingleCastSpellDialog.transform.localScale = Vector3.one;
