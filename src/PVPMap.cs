@@ -264,8 +264,7 @@ public class PVPMap : MonoBehaviour
     private Coordinate ConvertScreenPointToKXY(Vector2 screenPosition)
     {
         Vector3 worldPosition = ConvertScreenPositionToWorldPosition(screenPosition);
-        var kxy = PVPMapData.ConvertWorldPositionToTileKXY(worldPosition);
-        return kxy;
+        return PVPMapData.ConvertWorldPositionToTileKXY(worldPosition);
     }
 
     /// <summary>
@@ -484,8 +483,8 @@ public class PVPMap : MonoBehaviour
 
             if (skillInfo.MeetCondition(tileData))
             {
-                GameObject singleCastSpellSelection = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", (Type)typeof(GameObject)) as GameObject;
-                singleCastSpellSelection = (GameObject)GameObject.Instantiate(singleCastSpellSelection);
+                GameObject singleCastSpellSelection = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", typeof(GameObject)) as GameObject;
+                singleCastSpellSelection = GameObject.Instantiate(singleCastSpellSelection);
 
                 m_SingleCastSpellSelection = singleCastSpellSelection.GetComponent<SingleCastSpellSelection>();
                 m_SingleCastSpellSelection.transform.parent = PVPSystem.inst.Map.transform;
@@ -528,8 +527,8 @@ public class PVPMap : MonoBehaviour
 
             if (skillInfo.MeetCondition(tileData))
             {
-                GameObject singleCastSpellSelection = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", (Type)typeof(GameObject)) as GameObject;
-                singleCastSpellSelection = (GameObject)GameObject.Instantiate(singleCastSpellSelection);
+                GameObject singleCastSpellSelection = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL_SELECTION", typeof(GameObject)) as GameObject;
+                singleCastSpellSelection = GameObject.Instantiate(singleCastSpellSelection);
 
                 m_SingleCastSpellSelection = singleCastSpellSelection.GetComponent<SingleCastSpellSelection>();
                 m_SingleCastSpellSelection.transform.parent = PVPSystem.inst.Map.transform;
@@ -1946,13 +1945,13 @@ public class PVPMap : MonoBehaviour
     /// This returns the first zone border of the player's alliance that contains the point, or
     /// null.
     /// </summary>
-    private DB.ZoneBorderData Contains(Coordinate p2)
+    private DB.ZoneBorderData Contains(Coordinate location)
     {
         List<DB.ZoneBorderData> list = DB.DBManager.inst.DB_ZoneBorder.GetZoneBordersByAllianceID(PlayerData.inst.allianceId);
         for (int i = 0; i < list.Count; ++i)
         {
             var item = list[i];
-            if (item.Contains(p2))
+            if (item.Contains(location))
             {
                 return item;
             }
@@ -2742,7 +2741,7 @@ public class PVPMap : MonoBehaviour
             {
                 if (ret && data != null)
                 {
-                    DB.DBManager.inst.DB_AllianceBoss.UpdateDatas(data as Hashtable, (long)NetServerTime.inst.ServerTimestamp);
+                    DB.DBManager.inst.DB_AllianceBoss.UpdateDatas(data as Hashtable, NetServerTime.inst.ServerTimestamp);
                 }
             }, true);
     }
@@ -2754,8 +2753,7 @@ public class PVPMap : MonoBehaviour
     /// </summary>
     public Rect ConvertCameraViewport2MapArea(Rect viewport)
     {
-        Rect rect;
-        rect = new Rect();
+        Rect rect = new Rect();
         float invScale = 1 / transform.localScale.x;
 		rect.xMin = viewport.xMin * invScale;
 		rect.xMax = viewport.xMax * invScale;
@@ -2809,9 +2807,9 @@ public class PVPMap : MonoBehaviour
                 m_TileCamera.Size = m_TileCamera.NormalSize;
                 // These subscriptions are removed in ShutdownCamera. Both sides have to stay in
                 // step, or callbacks would fire on a shut-down map.
-                m_TileCamera.OnZoomCallback += new Action(this.OnZoom);
-                m_TileCamera.OnTapCallback += new Action<TapGesture>(this.OnTap);
-                m_TileCamera.OnDragCallback += new Action<DragGesture>(this.OnDrag);
+                m_TileCamera.OnZoomCallback += OnZoom;
+                m_TileCamera.OnTapCallback += OnTap;
+                m_TileCamera.OnDragCallback += OnDrag;
             }
         }    
     }
@@ -2869,9 +2867,9 @@ public class PVPMap : MonoBehaviour
 	{
 		if (m_TileCamera)
         {
-            m_TileCamera.OnZoomCallback -= new Action(this.OnZoom);
-            m_TileCamera.OnTapCallback -= new Action<TapGesture>(this.OnTap);
-            m_TileCamera.OnDragCallback -= new Action<DragGesture>(this.OnDrag);
+            m_TileCamera.OnZoomCallback -= OnZoom;
+            m_TileCamera.OnTapCallback -= OnTap;
+            m_TileCamera.OnDragCallback -= OnDrag;
         }
 	}
 
@@ -3048,8 +3046,8 @@ public class PVPMap : MonoBehaviour
         {
             case PVPMapMode.Teleport:
                 {
-                    GameObject teleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/TELEPORT_HIGHLIGHT", (Type)typeof(GameObject)) as GameObject;
-                    teleportHighLight = (GameObject)GameObject.Instantiate(teleportHighLight);
+                    GameObject teleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/TELEPORT_HIGHLIGHT", typeof(GameObject)) as GameObject;
+                    teleportHighLight = GameObject.Instantiate(teleportHighLight);
 
                     m_TeleportHighlight = teleportHighLight.GetComponent<TeleportHighlight>();
                     m_TeleportHighlight.InitCamera(m_TileCamera);
@@ -3067,8 +3065,8 @@ public class PVPMap : MonoBehaviour
                 break;
             case PVPMapMode.Turret:
                 {
-                    GameObject turretTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/ALLIANCE_TURRET", (Type)typeof(GameObject)) as GameObject;
-                    turretTeleportHighLight = (GameObject)GameObject.Instantiate(turretTeleportHighLight);
+                    GameObject turretTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/ALLIANCE_TURRET", typeof(GameObject)) as GameObject;
+                    turretTeleportHighLight = GameObject.Instantiate(turretTeleportHighLight);
 
                     m_AllianceTurrentHighlight = turretTeleportHighLight.GetComponent<AllianceTurretHighlight>();
                     m_AllianceTurrentHighlight.InitCamera(m_TileCamera);
@@ -3089,18 +3087,18 @@ public class PVPMap : MonoBehaviour
             case PVPMapMode.MultipleSpell:
                 {
                     {
-                        GameObject singleCastSpellTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", (Type)typeof(GameObject)) as GameObject;
-                        singleCastSpellTeleportHighLight = (GameObject)GameObject.Instantiate(singleCastSpellTeleportHighLight);
+                        GameObject singleCastSpellDialog = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(GameObject)) as GameObject;
+                        singleCastSpellDialog = GameObject.Instantiate(singleCastSpellDialog);
 
-                        m_SingleCastSpellDialog = singleCastSpellTeleportHighLight.GetComponent<SingleCastSpellDialog>();
+                        m_SingleCastSpellDialog = singleCastSpellDialog.GetComponent<SingleCastSpellDialog>();
                         m_SingleCastSpellDialog.transform.parent = UIManager.inst.ui2DCamera.transform;
                         m_SingleCastSpellDialog.transform.localPosition = Vector3.zero;
                         m_SingleCastSpellDialog.transform.localScale = Vector3.one;
                     }
 
                     {
-                        GameObject spellRangeHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SPELL_RANGE", (Type)typeof(GameObject)) as GameObject;
-                        spellRangeHighLight = (GameObject)GameObject.Instantiate(spellRangeHighLight);
+                        GameObject spellRangeHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SPELL_RANGE", typeof(GameObject)) as GameObject;
+                        spellRangeHighLight = GameObject.Instantiate(spellRangeHighLight);
 
                         m_SpellRangeHighlight = spellRangeHighLight.GetComponent<SpellRangeHighlight>();
                         m_SpellRangeHighlight.InitCamera(m_TileCamera);
@@ -3124,10 +3122,10 @@ public class PVPMap : MonoBehaviour
             case PVPMapMode.SingleSpell:
                 {
                     {
-                        GameObject singleCastSpellTeleportHighLight = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", (Type)typeof(GameObject)) as GameObject;
-                        singleCastSpellTeleportHighLight = (GameObject)GameObject.Instantiate(singleCastSpellTeleportHighLight);
+                        GameObject singleCastSpellDialog = AssetManager.Instance.HandyLoad("Prefab/Kingdom/SINGLE_CAST_SPELL", typeof(GameObject)) as GameObject;
+                        singleCastSpellDialog = GameObject.Instantiate(singleCastSpellDialog);
 
-                        m_SingleCastSpellDialog = singleCastSpellTeleportHighLight.GetComponent<SingleCastSpellDialog>();
+                        m_SingleCastSpellDialog = singleCastSpellDialog.GetComponent<SingleCastSpellDialog>();
                         m_SingleCastSpellDialog.transform.parent = UIManager.inst.ui2DCamera.transform;
                         m_SingleCastSpellDialog.transform.localPosition = Vector3.zero;
                         m_SingleCastSpellDialog.transform.localScale = Vector3.one;

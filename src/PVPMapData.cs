@@ -222,11 +222,10 @@ public class PVPMapData
 
     public TileData GetTileAt(int k, int x, int y)
     {
-        BlockData tData = GetBlockAt(k, x, y);
-        if (tData != null)
+        BlockData blockData = GetBlockAt(k, x, y);
+        if (blockData != null)
         {
-            TileData tileData = tData.GetTileAt(k, x, y);
-            return tileData;
+            return blockData.GetTileAt(k, x, y);
         }
         return null;
     }
@@ -524,7 +523,7 @@ public class PVPMapData
             var name = I2.Loc.ScriptLocalization.Get(item ["NAME"] as string, true);
             var prefab = item ["PREFAB"] as string;
             var key = long.Parse(item ["ID"] as string);
-            var tileType = (TileType)(int)(long.Parse(item["TILE_TYPE"] as string));
+            var tileType = (TileType)long.Parse(item["TILE_TYPE"] as string);
 
             TileDefinition def = new TileDefinition{ID = key, PrefabName = prefab, Name = name, TileType = tileType};
             def.UpdatePrefab();
