@@ -265,19 +265,19 @@ public class MiniMapController : MonoBehaviour
         GameObject landMark = null;
         if (flag == MiniMapFlag.Leader)
         {
-            landMark = Instantiate(MiniMapSystem.Instance.Leader.gameObject) as GameObject;
+            landMark = Instantiate(MiniMapSystem.Instance.Leader.gameObject);
         }
         else if (flag == MiniMapFlag.Member)
         {
-            landMark = Instantiate(MiniMapSystem.Instance.Member.gameObject) as GameObject;
+            landMark = Instantiate(MiniMapSystem.Instance.Member.gameObject);
         }
         else if (flag == MiniMapFlag.Yourself)
         {
-            landMark = Instantiate(MiniMapSystem.Instance.Yourself.gameObject) as GameObject;
+            landMark = Instantiate(MiniMapSystem.Instance.Yourself.gameObject);
         }
         else if (flag == MiniMapFlag.Fortress)
         {
-            landMark = Instantiate(MiniMapSystem.Instance.Fortress.gameObject) as GameObject;
+            landMark = Instantiate(MiniMapSystem.Instance.Fortress.gameObject);
         }
 
         if (landMark)

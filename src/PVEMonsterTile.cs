@@ -26,7 +26,7 @@ public class PVEMonsterTile : MonoBehaviour
 		GameObject prefab = AssetManager.Instance.HandyLoad(MODEL_FOLDER + modelName, typeof(GameObject)) as GameObject;
 		if (prefab != null)
 		{
-			m_Model = Instantiate(prefab, transform) as GameObject;
+			m_Model = Instantiate(prefab, transform);
 			m_Model.SetActive(true);
 		}
 	}

@@ -309,7 +309,7 @@ public class PVPMap : MonoBehaviour
         // The highlight object is created once on first use and reused afterwards.
         if (m_Highlight == null)
         {
-            m_Highlight = GameObject.Instantiate(PVPSystem.inst.TileHight) as GameObject;
+            m_Highlight = GameObject.Instantiate(PVPSystem.inst.TileHight);
             m_Highlight.transform.parent = gameObject.transform;
             m_Highlight.transform.rotation = Quaternion.identity;
             m_Highlight.transform.localScale = Vector3.one;

@@ -66,7 +66,7 @@ public class PVPSystem : MonoBehaviour
 		if (!_singleton)
 		{
 			GameObject res = AssetManager.Instance.HandyLoad("Prefab/Kingdom/PVPSystem", null) as GameObject;
-			GameObject obj = GameObject.Instantiate(res) as GameObject;
+			GameObject obj = GameObject.Instantiate(res);
 			_singleton = obj.GetComponent<PVPSystem>();
 			_singleton.Setup();
 		}
@@ -139,9 +139,9 @@ public class PVPSystem : MonoBehaviour
 		_troopViewManager.CreateTroopViews(transform);
 		// The serialized prefab references are replaced by their instances, which are parented to
 		// the tile camera so they follow it. Shutdown destroys these instances, not the prefabs.
-		GodLight = GameObject.Instantiate(GodLight) as GameObject;
+		GodLight = GameObject.Instantiate(GodLight);
 		GodLight.transform.SetParent(UIManager.inst.tileCamera.transform, false);
-		Fog = GameObject.Instantiate(Fog) as GameObject;
+		Fog = GameObject.Instantiate(Fog);
 		Fog.transform.SetParent(UIManager.inst.tileCamera.transform, false);
 		KingdomCircleBtnCollection.Instance.Create();
 	}
