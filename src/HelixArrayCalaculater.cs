@@ -97,12 +97,12 @@ public static class HelixArrayCalaculater{
 		int loopCount = GetLoopCount (loopIndex);
 		// Quarter of the ring, 0 to 3. A value of 4 means the last cell of the ring, the (k,k)
 		// corner, which case 4 handles with the right edge.
-		int flag = (valueIndex * 4) / loopCount;
+		int quarter = (valueIndex * 4) / loopCount;
 		int step = (int)(loopCount * 0.25f);
 		// step is 2k, the edge length less one shared corner. For ring 1, index 2 gives valueIndex
 		// 1 and the cell (1,0).
 		int value = valueIndex % step;
-		switch (flag) {
+		switch (quarter) {
 		case 0:
 		case 4:
 			result.X = loopIndex;
