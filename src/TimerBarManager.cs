@@ -173,11 +173,11 @@ public class TimerBarManager
 			if(jc == null)
 				return null;
 			
-            var hashtable = jc.Data as System.Collections.Hashtable;
-			if(hashtable != null)
+            var jobData = jc.Data as System.Collections.Hashtable;
+			if(jobData != null)
 			{
 				// Throws when the job data has no building_id key.
-				long buildingId = long.Parse(hashtable["building_id"].ToString());
+				long buildingId = long.Parse(jobData["building_id"].ToString());
                 CityManager.BuildingItem bi = CityManager.inst.GetBuildingFromID(buildingId);
                 ret = CitadelSystem.inst.GetBuildControllerFromBuildingItem(bi);
             }
