@@ -56,10 +56,10 @@ public class PVPFortressBorder
         if (!m_StaticBorderMesh)
         {
             GameObject prefab = AssetManager.Instance.HandyLoad("Prefab/Kingdom/FORTRESS_BORDER", null) as GameObject;
-            GameObject obj = Utils.DuplicateGOB(prefab, PVPSystem.inst.Map.Fortress);
-            obj.transform.localPosition = UnityEngine.Vector3.zero;
-            obj.transform.localScale = UnityEngine.Vector3.one;
-            m_StaticBorderMesh = obj.GetComponent<ZoneBorderMesh>();
+            GameObject border = Utils.DuplicateGOB(prefab, PVPSystem.inst.Map.Fortress);
+            border.transform.localPosition = UnityEngine.Vector3.zero;
+            border.transform.localScale = UnityEngine.Vector3.one;
+            m_StaticBorderMesh = border.GetComponent<ZoneBorderMesh>();
         }
     }
 
@@ -105,10 +105,10 @@ public class PVPFortressBorder
         if (!m_DynamicBorderMesh)
         {
             GameObject prefab = AssetManager.Instance.HandyLoad("Prefab/Kingdom/FORTRESS_BORDER_DYNAMIC", null) as GameObject;
-            GameObject obj = Utils.DuplicateGOB(prefab, PVPSystem.inst.Map.Fortress);
-            obj.transform.localPosition = UnityEngine.Vector3.zero;
-            obj.transform.localScale = UnityEngine.Vector3.one;
-            m_DynamicBorderMesh = obj.GetComponent<ZoneBorderMesh>();
+            GameObject border = Utils.DuplicateGOB(prefab, PVPSystem.inst.Map.Fortress);
+            border.transform.localPosition = UnityEngine.Vector3.zero;
+            border.transform.localScale = UnityEngine.Vector3.one;
+            m_DynamicBorderMesh = border.GetComponent<ZoneBorderMesh>();
         }
         // The stored zone data is used, not the parameter; the only caller passes the same object.
         m_DynamicBorderMesh.BuildMesh(m_ZoneBorderData);
