@@ -66,8 +66,8 @@ public class PVPSystem : MonoBehaviour
 		if (!_singleton)
 		{
 			GameObject res = AssetManager.Instance.HandyLoad("Prefab/Kingdom/PVPSystem", null) as GameObject;
-			GameObject obj = GameObject.Instantiate(res);
-			_singleton = obj.GetComponent<PVPSystem>();
+			GameObject instance = GameObject.Instantiate(res);
+			_singleton = instance.GetComponent<PVPSystem>();
 			_singleton.Setup();
 		}
 	}
@@ -600,11 +600,11 @@ public class PVPSystem : MonoBehaviour
 				RequestManager.inst.SendRequest("wonder:getWonderCapacity", para, (bool ret, object orgData) => {
 					if (ret)
 					{
-						Hashtable hashtable = orgData as Hashtable;
+						Hashtable data = orgData as Hashtable;
 						string capacity = string.Empty;
-						if (hashtable != null && hashtable.ContainsKey("capacity"))
+						if (data != null && data.ContainsKey("capacity"))
 						{
-							capacity = hashtable["capacity"].ToString();
+							capacity = data["capacity"].ToString();
 						}
 						if (tileDataWonder.WonderData != null && !string.IsNullOrEmpty(capacity))
 						{
@@ -635,11 +635,11 @@ public class PVPSystem : MonoBehaviour
 				RequestManager.inst.SendRequest("wonder:getWonderCapacity", paraTower, (bool ret, object orgData) => {
 					if (ret)
 					{
-						Hashtable hashtable = orgData as Hashtable;
+						Hashtable data = orgData as Hashtable;
 						string capacity = string.Empty;
-						if (hashtable != null && hashtable.ContainsKey("capacity"))
+						if (data != null && data.ContainsKey("capacity"))
 						{
-							capacity = hashtable["capacity"].ToString();
+							capacity = data["capacity"].ToString();
 						}
 						if (tileDataWonderTower.WonderTowerData != null && !string.IsNullOrEmpty(capacity))
 						{
