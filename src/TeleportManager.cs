@@ -261,9 +261,9 @@ public class TeleportManager
 			// Only ALLIANCE_TELEPORT ignores the wonder area when the landing tile is searched;
 			// other modes passed here respect it.
 			m_IgnoreWonderArea = teleportMode == TeleportMode.ALLIANCE_TELEPORT;
-			System.Collections.Hashtable hashtable = new System.Collections.Hashtable ();
-			hashtable ["alliance_id"] = PlayerData.inst.allianceId;//联盟id
-			MessageHub.inst.GetPortByAction ("Alliance:getAllianceMemberInfo").SendRequest (hashtable, (bool noError, object result) =>
+			System.Collections.Hashtable param = new System.Collections.Hashtable ();
+			param ["alliance_id"] = PlayerData.inst.allianceId;//联盟id
+			MessageHub.inst.GetPortByAction ("Alliance:getAllianceMemberInfo").SendRequest (param, (bool noError, object result) =>
 			 {                
                 // The target is the city of the alliance creator, looked up after the member info
                 // request returns. A failed request or a creator's city not known starts no teleport.
