@@ -618,7 +618,7 @@ public class PVPMap : MonoBehaviour
             }
         }
 
-        return (title == 6 || title == 3);
+        return (title == AllianceData.TITLE_HIGH_LORD || title == 3);
     }
 
     /// <summary>
