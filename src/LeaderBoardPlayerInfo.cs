@@ -117,10 +117,10 @@ public class LeaderBoardPlayerInfo : UI.Popup
 	/// </summary>
 	public void OnLookUpBtnClicked()
 	{
-		long uid_number = long.Parse(this._data.UID);
+		long uid = long.Parse(this._data.UID);
 		UIManager.inst.OpenDlg("PlayerProfile/PlayerProfileDlgDetail", new PlayerProfileDlgDetail.Parameter
 		{
-			uid = uid_number
+			uid = uid
 		}, true, true, true);
 		this.OnCloseBtnClicked();
 	}
