@@ -407,10 +407,10 @@ public class PlayerProfileDlgDetail : Dialog
         for (int i = 0; i < list.Count; i++)
         {
             ConfigPlayerProfileInfo configPlayerProfileInfo = list[i];
-            GameObject obj = NGUITools.AddChild(detailTable.gameObject, contentTemplate.gameObject);
+            GameObject row = NGUITools.AddChild(detailTable.gameObject, contentTemplate.gameObject);
 
-            obj.SetActive(true);
-            Icon icon = obj.GetComponent<Icon>();
+            row.SetActive(true);
+            Icon icon = row.GetComponent<Icon>();
             icon.FeedData(new IconData(null,
                 new string[]{
                     configPlayerProfileInfo.Name,
@@ -438,10 +438,10 @@ public class PlayerProfileDlgDetail : Dialog
         for (int i = 0; i < list.Count; i++)
         {
             ConfigPlayerProfileInfo configPlayerProfileInfo = list[i];
-            GameObject obj = NGUITools.AddChild(detailTable.gameObject, contentTemplate.gameObject);
+            GameObject row = NGUITools.AddChild(detailTable.gameObject, contentTemplate.gameObject);
 
-            obj.SetActive(true);
-            Icon icon = obj.GetComponent<Icon>();
+            row.SetActive(true);
+            Icon icon = row.GetComponent<Icon>();
             icon.FeedData(new IconData(null, 
                                         new string[]{ 
                                             configPlayerProfileInfo.Name, 
@@ -453,9 +453,9 @@ public class PlayerProfileDlgDetail : Dialog
 
 	void AddInfoTitle(string title)
     {
-        GameObject obj = NGUITools.AddChild(detailTable.gameObject, titleTemplate.gameObject);
-        obj.SetActive(true);
-        Icon icon = obj.GetComponent<Icon>();
+        GameObject row = NGUITools.AddChild(detailTable.gameObject, titleTemplate.gameObject);
+        row.SetActive(true);
+        Icon icon = row.GetComponent<Icon>();
         // The title key is built from the category. For example, "power" becomes
         // "lord_details_power_subtitle".
         icon.FeedData(new IconData(null, 
