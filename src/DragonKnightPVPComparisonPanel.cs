@@ -35,11 +35,11 @@ public class DragonKnightPVPComparisonPanel : MonoBehaviour
         // Adds a single "no benefit" row when neither side has any benefit to list.
         if(benefits.Count == 0)
         {
-            var obj = GameObject.Instantiate(m_NoBenefit);
-            obj.transform.parent = m_Table.transform;
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localRotation = Quaternion.identity;
-            obj.transform.localScale = Vector3.one;
+            var row = GameObject.Instantiate(m_NoBenefit);
+            row.transform.parent = m_Table.transform;
+            row.transform.localPosition = Vector3.zero;
+            row.transform.localRotation = Quaternion.identity;
+            row.transform.localScale = Vector3.one;
             Reposition();
             return;
         }
@@ -52,20 +52,20 @@ public class DragonKnightPVPComparisonPanel : MonoBehaviour
         var count = 0;
         foreach (KeyValuePair<string, string> pair in benefits)
         {
-            GameObject obj = null;
+            GameObject row = null;
             if (count == index)
             {
-                obj = GameObject.Instantiate(m_ItemPrefabLast);
+                row = GameObject.Instantiate(m_ItemPrefabLast);
             }
             else
             {
-                 obj = GameObject.Instantiate(m_ItemPrefab);
+                 row = GameObject.Instantiate(m_ItemPrefab);
             }
-            obj.SetActive(true);
-            obj.transform.parent = m_Table.transform;
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localRotation = Quaternion.identity;
-            obj.transform.localScale = Vector3.one;
+            row.SetActive(true);
+            row.transform.parent = m_Table.transform;
+            row.transform.localPosition = Vector3.zero;
+            row.transform.localRotation = Quaternion.identity;
+            row.transform.localScale = Vector3.one;
 
             var shortId = pair.Key;
             // A benefit that only one side has counts as 0 on the other side, so it still shows an
@@ -74,7 +74,7 @@ public class DragonKnightPVPComparisonPanel : MonoBehaviour
             var otherValue = (otherBenefits.ContainsKey(shortId)) ? otherBenefits[shortId] : 0;
             var id = ConfigManager.inst.DB_Properties.GetIDByShortKey(shortId);
             var prop = ConfigManager.inst.DB_Properties[id];
-            var renderer = obj.GetComponent<DragonKnightPVPBenefitRenderer>();
+            var renderer = row.GetComponent<DragonKnightPVPBenefitRenderer>();
             renderer.SetData(prop, yourValue, otherValue);
 
             count++;
