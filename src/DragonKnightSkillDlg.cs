@@ -87,9 +87,9 @@ public class DragonKnightSkillDlg : Dialog
 
     private DragonKnightSkillStageRenderer CreateItemRenderer(List<DragonKnightSkillInfo> stageInfo)
     {
-        var obj = itemPool.AddChild(grid.gameObject);
-        obj.SetActive(true);
-        var renderer = obj.GetComponent<DragonKnightSkillStageRenderer>();
+        var itemObject = itemPool.AddChild(grid.gameObject);
+        itemObject.SetActive(true);
+        var renderer = itemObject.GetComponent<DragonKnightSkillStageRenderer>();
         renderer.SetData(stageInfo);
 
         return renderer;
