@@ -68,9 +68,9 @@ public class AchievementItemRenderer : MonoBehaviour
 
         icon.SetData(achievementid);
         achievementName.text = ScriptLocalization.Get(mainInfo.LocName, true);
-        Dictionary<string, string> paramter = new Dictionary<string, string>();
+        Dictionary<string, string> parameters = new Dictionary<string, string>();
 
-        paramter.Add("1", target);
+        parameters.Add("1", target);
         if (mainInfo.Category == "equip")
         {
             // For equip achievements the part after the first '=' in the formula names a color;
@@ -81,10 +81,10 @@ public class AchievementItemRenderer : MonoBehaviour
                 string colorType = data.Formula.Substring(index + 1, data.Formula.Length - index - 1);
                 string key = "equip_color_" + colorType;
                 colorType = ScriptLocalization.Get(key, true);
-                paramter.Add("2", colorType);
+                parameters.Add("2", colorType);
             }
         }
-        desc.text = ScriptLocalization.GetWithPara(mainInfo.LocDesc, paramter, true);
+        desc.text = ScriptLocalization.GetWithPara(mainInfo.LocDesc, parameters, true);
         rewardCount.text = data.ItemCount.ToString();
 
         AchievementData dataItem = DBManager.inst.DB_Achievements.Get(achievementid);
