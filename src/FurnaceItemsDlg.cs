@@ -91,26 +91,25 @@ public class FurnaceItemsDlg : UI.Dialog
 
     List<ItemStaticInfo> GetData()
     {
-        List<ItemStaticInfo> temps = ConfigManager.inst.DB_MagicSelter.GetAllDisbandItems(bar.SelectedIndex);
-        return temps;
+        return ConfigManager.inst.DB_MagicSelter.GetAllDisbandItems(bar.SelectedIndex);
     }
 
     void UpdateUI()
     {
-        List<ItemStaticInfo> temps = GetData();
-        NGUITools.SetActive(empty, temps.Count == 0);
+        List<ItemStaticInfo> items = GetData();
+        NGUITools.SetActive(empty, items.Count == 0);
 
         // Records which ids belong to the current tab, so stale entries can be hidden in the loop
         // below.
         Dictionary<int, bool> pairs = new Dictionary<int, bool>();
 
-        for (int i = 0; i < temps.Count; i++)
+        for (int i = 0; i < items.Count; i++)
         {
-            FurnaceItem item = GetItem(temps[i].internalId);
+            FurnaceItem item = GetItem(items[i].internalId);
             // Assigned rather than added, so a reused entry never holds more than one callback.
             item.OnItemSelected = OnItemSelectedHandler;
-            pairs.Add(temps[i].internalId, true);
-            item.SetData(temps[i].internalId);
+            pairs.Add(items[i].internalId, true);
+            item.SetData(items[i].internalId);
         }
 
         foreach (int key in totals.Keys)
