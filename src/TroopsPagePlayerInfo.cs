@@ -59,40 +59,40 @@ public class TroopsPagePlayerInfo : MonoBehaviour
         // Troops sharing m_Name end up under one heading, even when they are different TroopInfo
         // keys.
         Dictionary<string, List<KeyValuePair<TroopInfo, KeyValuePair<int, int>>>> troopsByName = new Dictionary<string, List<KeyValuePair<TroopInfo, KeyValuePair<int, int>>>>();
-        foreach (KeyValuePair<TroopInfo, KeyValuePair<int, int>> keyValuePair in unitMap)
+        foreach (KeyValuePair<TroopInfo, KeyValuePair<int, int>> unit in unitMap)
         {
-            TroopInfo key = keyValuePair.Key;
-            if (!troopsByName.ContainsKey(key.m_Name))
-                troopsByName.Add(key.m_Name, new List<KeyValuePair<TroopInfo, KeyValuePair<int, int>>>());
+            TroopInfo troop = unit.Key;
+            if (!troopsByName.ContainsKey(troop.m_Name))
+                troopsByName.Add(troop.m_Name, new List<KeyValuePair<TroopInfo, KeyValuePair<int, int>>>());
 
-            troopsByName[key.m_Name].Add(keyValuePair);
+            troopsByName[troop.m_Name].Add(unit);
         }
 
         // Each group spawns a heading label followed by its troop list, so the table holds label
         // and list in alternating pairs.
-        foreach (string current in troopsByName.Keys)
+        foreach (string troopName in troopsByName.Keys)
         {
-            GameObject obj;
+            GameObject entry;
             UILabel label;
 
-            obj = PrefabManager.Instance.Spawn(troopTypeLabelTemplate.gameObject, troopTable.gameObject.transform);
-            label = obj.GetComponent<UILabel>();
-            label.text = ScriptLocalization.Get(current);
+            entry = PrefabManager.Instance.Spawn(troopTypeLabelTemplate.gameObject, troopTable.gameObject.transform);
+            label = entry.GetComponent<UILabel>();
+            label.text = ScriptLocalization.Get(troopName);
             // The letter names 'a', 'b', 'c' and so on give each spawned child a name that sorts
             // in spawn order. After 'z' the names run on into '{', '|' and other symbols.
-            obj.name = _currentChar.ToString();
+            entry.name = _currentChar.ToString();
             _currentChar++;
-            obj.SetActive(true);
+            entry.SetActive(true);
             _troopLabelEntries.Add(label);
-            obj = PrefabManager.Instance.Spawn(troopInfoTableTemplate.gameObject, troopTable.gameObject.transform);
-            obj.name = _currentChar.ToString();
+            entry = PrefabManager.Instance.Spawn(troopInfoTableTemplate.gameObject, troopTable.gameObject.transform);
+            entry.name = _currentChar.ToString();
             _currentChar++;
-            var troopList = obj.GetComponent<HorizontalTroopList>();
-            obj.SetActive(true);
+            var troopList = entry.GetComponent<HorizontalTroopList>();
+            entry.SetActive(true);
             // Each list reports back once it has laid itself out, and the table repositions only
             // after every list has done so.
             troopList.OnTablePositioned += OnTablePositioned;
-            troopList.SetData(troopsByName[current]);
+            troopList.SetData(troopsByName[troopName]);
             _troopTableEntries.Add(troopList);
         }
 
@@ -142,34 +142,34 @@ public class TroopsPagePlayerInfo : MonoBehaviour
         {
             item.Clear();
 
-            var obj = item.gameObject;
-            obj.SetActive(false);
-            obj.name = _troopTableEntryName;
-            PrefabManager.Instance.Destroy(obj, true);
+            var entry = item.gameObject;
+            entry.SetActive(false);
+            entry.name = _troopTableEntryName;
+            PrefabManager.Instance.Destroy(entry, true);
         }
 
         _troopTableEntries.Clear();
 
         foreach (var item in _troopLabelEntries)
         {
-            var obj = item.gameObject;
-            obj.SetActive(false);
-            obj.name = _troopLabelEntryName;
-            PrefabManager.Instance.Destroy(obj, true);
+            var entry = item.gameObject;
+            entry.SetActive(false);
+            entry.name = _troopLabelEntryName;
+            PrefabManager.Instance.Destroy(entry, true);
         }
 
         _troopLabelEntries.Clear();
     }
 
-    private void SetPlayerData(Hashtable hashtable)
+    private void SetPlayerData(Hashtable side)
     {
         // If the payload has no name, the localized "Monster" text is shown in its place.
-        labelName.text = hashtable.ContainsKey("name") ? hashtable["name"].ToString() : ScriptLocalization.Get("Monster");
+        labelName.text = side.ContainsKey("name") ? side["name"].ToString() : ScriptLocalization.Get("Monster");
 
-        if (hashtable.ContainsKey("end_power"))
+        if (side.ContainsKey("end_power"))
         {
             // end_power must parse as an int. A value outside the int range makes int.Parse throw.
-            int powerNum = int.Parse(hashtable["end_power"].ToString());
+            int powerNum = int.Parse(side["end_power"].ToString());
             currentPower.text = powerNum.ToString();
             currentPower.gameObject.SetActive(true);
         }
@@ -178,9 +178,9 @@ public class TroopsPagePlayerInfo : MonoBehaviour
             currentPower.gameObject.SetActive(false);
         }
 
-        if (hashtable.ContainsKey("city_name"))
+        if (side.ContainsKey("city_name"))
         {
-            cityName.text = hashtable["city_name"] as string;
+            cityName.text = side["city_name"] as string;
             cityName.gameObject.SetActive(true);
         }
         else
@@ -188,7 +188,7 @@ public class TroopsPagePlayerInfo : MonoBehaviour
             cityName.gameObject.SetActive(false);
         }
 
-        var alliance = hashtable["alliance"] as Hashtable;
+        var alliance = side["alliance"] as Hashtable;
         if (alliance == null)
         {
             allianceDataContainer.SetActive(false);
