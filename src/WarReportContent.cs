@@ -43,13 +43,13 @@ public class WarReportContent
     {
         if (disastrous)
             return false;
-        TroopLeader theOne;
+        TroopLeader ownSide;
         if (IsAttacker())
-            theOne = attacker;
+            ownSide = attacker;
         else
-            theOne = defender;
+            ownSide = defender;
 
-        if (winner_uid == theOne.uid)
+        if (winner_uid == ownSide.uid)
             return true;
         else
             return false;
